@@ -1,0 +1,206 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+public class CSVReader : MonoBehaviour {
+
+    TextAsset t;
+    Dictionary<int, List<string>> languages = new Dictionary<int, List<string>>();
+    Dictionary<int, string> languagesName = new Dictionary<int, string>();
+
+    Dictionary<int, string> valueStringHead = new Dictionary<int, string>();
+    Dictionary<int, string> valueStringController = new Dictionary<int, string>();
+
+    Dictionary<string, int> valueStringIntHead = new Dictionary<string, int>();
+    Dictionary<string, int> valueStringIntController = new Dictionary<string, int>();
+
+    List<string> gameValuesStandard = new List<string>();
+
+    // Start is called before the first frame update
+    void Start() {
+        t = Resources.Load<TextAsset>("CsvGameRangi");
+        Debug.Log(t.text);
+
+        string d = t.text;
+        string[] x = d.Split(new string[] { ";", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+
+        int LanguageCount = 0;
+        bool IsFillingDone = false;
+
+        foreach (var itemX in x) {
+
+            LanguageCount++;
+
+            if (IsFillingDone == false) {
+                if (IsFillingDone == false && LanguageCount <= 10) {
+                    languages.Add(LanguageCount, new List<string>());
+                    languagesName.Add(LanguageCount, itemX);
+                }
+                else {
+                    IsFillingDone = true;
+                    LanguageCount = 1;
+                    languages[LanguageCount].Add(itemX);
+                }
+            }
+
+
+            else if (LanguageCount <= 10) {
+                languages[LanguageCount].Add(itemX);
+            }
+
+            else {
+                LanguageCount = 1;
+                languages[LanguageCount].Add(itemX);
+            }
+
+        }
+
+
+        foreach (var itemY in languages.Keys) {
+            Debug.Log(languagesName[itemY] + ": ");
+            foreach (var itemZ in languages[itemY]) {
+                Debug.Log(itemZ);
+            }
+        }
+
+        LocaliseEnglishJsonFormat(languagesName[1], languages[1]);
+
+        for (int j = 1; j <= 10; j++) {
+            TransformIntoTutoJsonFormat(languagesName[j], languages[j]);
+        }
+
+    }
+
+    void LocaliseEnglishJsonFormat(string languageName, List<string> values) {
+        TutStrings.TutStringsInit(true);
+
+        foreach (var item in TutStrings.translationValues.tutoStrings) {
+            valueStringIntHead.Add(item, 0);
+        }
+
+        foreach (var item in TutStrings.translationValues.tutoStringsController) {
+            valueStringIntController.Add(item, 0);
+        }
+
+        foreach (var item in values) {
+            foreach (var subItem in TutStrings.translationValues.tutoStrings) {
+
+                if (item.ToLower().Contains("HEADCONTROLLER".ToLower()) && item.ToLower().Contains(subItem.ToLower())) {
+                    valueStringHead.Add(values.IndexOf(item), subItem);
+                    valueStringIntHead[subItem] = values.IndexOf(item);
+                }
+
+            }
+
+            foreach (var subItem in TutStrings.translationValues.tutoStringsController) {
+
+                if (item.ToLower().Contains("HANDCONTROL".ToLower()) && item.ToLower().Contains(subItem.ToLower())) {
+                    valueStringController.Add(values.IndexOf(item), subItem);
+                    valueStringIntController[subItem] = values.IndexOf(item);
+                }
+
+            }
+        }
+
+        foreach (var item in valueStringHead.Keys) {
+            Debug.Log(values[item]+" : "+valueStringHead[item]);
+        }
+
+        foreach (var item in valueStringController.Keys) {
+            Debug.Log(values[item] + " : "+valueStringController[item]);
+        }
+
+        foreach (var item in values) {
+            if (valueStringController.ContainsKey(values.IndexOf(item)) || valueStringHead.ContainsKey(values.IndexOf(item))) {
+                continue;
+            }
+
+            gameValuesStandard.Add(item);
+        }
+
+        foreach (var item in gameValuesStandard) {
+            Debug.Log("============" + item);
+        }
+
+    }
+
+    void TransformIntoTutoJsonFormat(string languageName, List<string> values) {
+
+        if (!File.Exists("D:\\gearRangi - Master New\\Assets\\GameSystem\\Resources\\" + languageName + ".json")) {
+            FileStream fs = File.Create("D:\\gearRangi - Master New\\Assets\\GameSystem\\Resources\\" + languageName.Replace("\r", string.Empty) + ".json");
+            fs.Close();
+        }
+
+        string header = "{\n\"tutoStrings\" : [\"FOCUS ON THE WARP\" ,\"YOU CAN TELEPORT\", \"TAP TO RELEASE\",\"FOCUS ON A BLOCK\",\"TO FLY\",\"ROTATE THE ARTIFACT\",\"HOLD THEN ROTATE THE BLOCK\",\"HOLD THEN ROTATE THE WHEEL\",\"HOLD THEN SHIFT\"] ,";
+
+        string padding = "\"tutoStringsHead\" : [";
+        int counter = 0;
+        foreach (var item in valueStringIntHead.Keys) {
+            if (counter == 0) {
+                padding = padding + "\n\"" + values[valueStringIntHead[item]] + "\"";
+                counter++;
+                continue;
+            }
+
+            padding = padding + ",\n\"" + values[valueStringIntHead[item]] + "\"";
+        }
+        padding = padding + "],";
+
+        counter = 0;
+        string padding2 = "\"tutoStringsController\" : [";
+        foreach (var item in valueStringIntController.Keys) {
+            if (counter == 0) {
+                padding2 = padding2 + "\n\"" + values[valueStringIntController[item]] + "\"";
+                counter++;
+                continue;
+            }
+
+            padding2 = padding2 + ",\n\"" + values[valueStringIntController[item]] + "\"";
+        }
+        padding2 = padding2 + "],";
+
+        counter = 0;
+        string padding3 = "\n\"gameValuesStandard\" : [";
+        foreach (var item in gameValuesStandard) {
+            if (counter == 0) {
+                padding3 = padding3 + "\n\"" + item + "\"";
+                counter++;
+                continue;
+            }
+
+            padding3 = padding3 + ",\n\"" + item + "\"";
+        }
+        padding3 = padding3 + "],";
+
+        counter = 0;
+        string padding4 = "\n\"gameValuesStandardTranslate\" : [";
+        foreach (var item in values) {
+            if (valueStringController.ContainsKey(values.IndexOf(item)) || valueStringHead.ContainsKey(values.IndexOf(item))) {
+                continue;
+            }
+
+            if (counter == 0) {
+                padding4 = padding4 + "\n\"" + item + "\"";
+                counter++;
+                continue;
+            }
+
+            padding4 = padding4 + ",\n\"" + item + "\"";
+        }
+        padding4 = padding4 + "]";
+
+
+        header = header + "\n" + padding2 + "\n" + padding + "\n" + padding3 + padding4 + "}";
+
+        Debug.Log(padding);
+        Debug.Log(padding2);
+
+        File.WriteAllText("D:\\gearRangi - Master New\\Assets\\GameSystem\\Resources\\" + languageName.Replace("\r", string.Empty) + ".json", header);
+    }
+
+    // Update is called once per frame
+    void Update() {
+        
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class GameObjectPrefabLocalization : LocalizationComponent
+{
+    [SerializeField] public FLocalizationObjects LocalizationPrefabs;
+
+	void Awake () {
+
+	}
+
+	void Start ()
+	{
+	}
+}

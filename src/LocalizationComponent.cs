@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LocalizationComponent : MonoBehaviour
+{
+    public int EntryIndex;
+}

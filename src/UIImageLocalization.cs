@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIImageLocalization : LocalizationComponent
+{
+    [SerializeField] public FLocalizationObjects LocalizationImages;
+
+    Image TargetImage;
+
+    void Awake()
+    {
+        TargetImage = GetComponent<Image>();
+    }
+
+    // Use this for initialization
+    void Start ()
+    {
+
+	}
+}

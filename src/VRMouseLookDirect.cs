@@ -1,0 +1,8 @@
+/*
+ * Empty behaviour component; adding it to an object has no effect.
+ */
+using UnityEngine;
+
+public class VRMouseLookDirect : MonoBehaviour
+{
+}

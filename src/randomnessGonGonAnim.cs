@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class randomnessGonGonAnim : MonoBehaviour
+{
+
+    public List<Animator> animGonGons;
+	// Use this for initialization
+	void Start ()
+    {
+        foreach (Animator g in animGonGons)
+        {
+            float GG = Random.Range(0.5f,1.5f);
+            g.speed = GG;
+        }
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+		
+	}
+}
