@@ -1,5 +1,12 @@
 using UnityEngine;
 
+[System.Serializable]
+public struct OutlineColors
+{
+    public Color Focus;
+    public Color FocusLost;
+}
+
 public class AssetsContainer : MonoBehaviour
 {
     private static AssetsContainer instance;

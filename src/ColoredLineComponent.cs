@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public enum ESpace { Self, Global };
+
 /// <summary>
 /// Drawing mesh-based lines with custom line width and basic snap to surface.
 /// Its color is taken from a source or sampled from another line.

@@ -10,5 +10,6 @@ public class GameObjectPrefabLocalization : LocalizationComponent
 
 	void Start ()
 	{
+		Instantiate((GameObject)LocalizationPrefabs.GetObjectByLanguage(LocalizationManager.GetSystemLanguage()), transform);
 	}
 }

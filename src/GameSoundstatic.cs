@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
+
+public enum ESoundType { NOISE, MUSIC };
 
 #region UI
 [Serializable]
@@ -23,6 +26,46 @@ public struct FGameSoundTracks
         return Maps[MapArrayIndex];
     }
 
+}
+
+[Serializable]
+public struct FUISoundEffects
+{
+    public AudioClip ButtonClick;
+    public AudioClip ButtonHover;
+    public AudioClip ButtonError;
+}
+
+[Serializable]
+public struct FGameplaySoundEffects
+{
+    public AudioClip Teleport;
+    public AudioClip Door;
+    public AudioClip WoodDoor;
+    public AudioClip DoorOpen;
+    public AudioClip DoorSource;
+    public AudioClip EndDoorOpen;
+    public AudioClip BeginLineSfx;
+    public AudioClip LoopLine;
+    public AudioClip EndLine;
+    public AudioClip TurnLine;
+    public AudioClip BeginSnapStone;
+    public AudioClip BeginMoveRock;
+    public AudioClip DefaultRockLoop;
+    public AudioClip FallingRock13;
+    public AudioClip MagnetBlock;
+    public AudioClip MagneticSoundLoop;
+    public AudioClip PlayerDead;
+    public AudioClip SwitcherSfx;
+    public AudioClip EnemyAttack;
+    public AudioClip Collect;
+    public AudioClip ArtifactCollect;
+}
+
+[Serializable]
+public struct FGonGonHUHU
+{
+    public List<AudioClip> ClipGonGon;
 }
 
 [Serializable]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 #region << Enumerations AND CLASSES >>
-public enum EInterractionType { Auto, Touch , LookAtSensitive};
+public enum EInterractionType { Auto, Touch , LookAtSensitive, Both};
 
 #endregion
 
@@ -65,7 +65,7 @@ public class InteractiveObject : MonoBehaviour {
     {
         yield return new WaitForSeconds(2);
 
-        if (PlatformDetector.Instance.currentControlScheme == ConnectionMode.GOOGLE_CARDBOARD)
+        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
             MinTimeToInterract = 0.5f;
         else
             MinTimeToInterract = 1f;
@@ -102,7 +102,7 @@ public class InteractiveObject : MonoBehaviour {
 
         float CurrentMinTimeToInteract = 0;
 
-        if (PlatformDetector.Instance.currentControlScheme == ConnectionMode.GOOGLE_CARDBOARD && isFastPossessed)
+        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD && isFastPossessed)
         {
             CurrentMinTimeToInteract = 0.1f;
         }

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum EGameLanguage { ENGLISH, FRENCH, SPANISH, GERMAN, ITALIAN };
+
 [System.Serializable] public struct FLocalizationObjects
 {
     public Object English;

@@ -61,7 +61,7 @@ public class MainCharacterFly : MainCharacterBase
             }
         }
 
-        if (PlatformDetector.Instance.currentControlScheme == PlatformDetector.ControlScheme.cardboard)
+        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
         {
             if (GvrController.ClickButton)
             {

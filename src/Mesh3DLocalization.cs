@@ -14,5 +14,6 @@ public class Mesh3DLocalization : LocalizationComponent
     // Use this for initialization
     void Start ()
     {
+        TargetMeshRenderer.material = (Material)LocalizationMeshes.GetObjectByLanguage(LocalizationManager.GetSystemLanguage());
 	}
 }

@@ -2,6 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+public enum ERunningCoroutine { NONE, MOVING, STOPPING };
+public enum EDynamicBlockType { DEFAULT_ROCK, FallingBlock13 };
+
 public class MovableBlockEffectsScript : MonoBehaviour
 {
     private Vector3[] Directions = new Vector3[] { Vector3.right, Vector3.left, Vector3.up, Vector3.down, Vector3.forward, Vector3.back };

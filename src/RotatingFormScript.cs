@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+public enum ERotationDirection { Idle, Left, Right };
 
 
 public class RotatingFormScript : MonoBehaviour

@@ -47,7 +47,7 @@ public class RotatingSwitcher : InteractiveObject
     public override void OnUpdate()
     {
         base.OnUpdate();
-        if (PlatformDetector.Instance.currentControlScheme == ControlScheme.Cardboard)
+        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
         {
             bool cond = GvrController.IsTouching;
             if (cond)

@@ -67,7 +67,7 @@ public class RotatingTarget : InteractiveObject
         if (isHolded)
         {
             base.OnUpdate();
-            if (PlatformDetector.Instance.currentControlScheme == ControlScheme.Cardboard)
+            if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
             {
                 bool cond = GvrController.IsTouching;
                 if (cond)

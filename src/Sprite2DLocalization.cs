@@ -14,6 +14,6 @@ public class Sprite2DLocalization : LocalizationComponent
     // Use this for initialization
     void Start ()
     {
-        
+        TargetSpriteRenderer.sprite = (Sprite)LocalizationSprites.GetObjectByLanguage(LocalizationManager.GetSystemLanguage());
 	}
 }

@@ -23,7 +23,7 @@ public class TeleportDoor : InteractiveObject
     public override void OnInteractionStart()
     {
         base.OnInteractionStart();
-        TriggerDoor.Instance.LoadNextLevel();
+        InGameMenuManager.Instance.LoadNextLevel();
     }
 
     public override void ObjectInView(Vector3 startHitposition)

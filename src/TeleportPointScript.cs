@@ -89,7 +89,7 @@ public class TeleportPointScript : InteractiveObject {
 
     void SetInteractionTime()
     {
-        if (PlatformDetector.Instance.currentControlScheme == ConnectionMode.GOOGLE_CARDBOARD)
+        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
             MinTimeToInterract = 0.5f;
         else
             MinTimeToInterract = 1f;
@@ -163,7 +163,7 @@ public class TeleportPointScript : InteractiveObject {
         {
             Quaternion CurPointRotation = Quaternion.identity;
             
-            bool Success = (LastTeleportCollider != null && LastTeleportCollider.GetComponent<TeleportPointRotationHolder>() != null) ? LastTeleportCollider.GetComponent<TeleportPointRotationHolder>().GetpointRotation (transform, out CurPointRotation) :  false;
+            bool Success = (LastTeleportCollider != null && LastTeleportCollider.GetComponent<TeleportPointRotationHolder>() != null) ? LastTeleportCollider.GetComponent<TeleportPointRotationHolder>().GetpointRotation (transform, ref CurPointRotation) :  false;
 
             if (Success)
             {

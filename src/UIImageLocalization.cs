@@ -15,6 +15,6 @@ public class UIImageLocalization : LocalizationComponent
     // Use this for initialization
     void Start ()
     {
-
+        TargetImage.sprite = (Sprite)LocalizationImages.GetObjectByLanguage(LocalizationManager.GetSystemLanguage());
 	}
 }

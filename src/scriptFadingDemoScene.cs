@@ -14,7 +14,7 @@ public class scriptFadingDemoScene : MonoBehaviour
         AudioController.instance.PlayAudioSrc(AudioController.instance.GonGonSound, true);
         yield return new WaitForSeconds(10f);
         DetectionComponent.Instance.PlayEndFadeAnimation();
-        if (PlatformDetector.Instance.currentControlScheme == ControlScheme.Cardboard)
+        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
         {
 
             DetectionComponent.Instance.HideTheDamnLaser();

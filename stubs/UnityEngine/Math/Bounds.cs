@@ -1,0 +1,183 @@
+// Stand-in for the Unity engine's Bounds: real math, written for the headless build.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    // Axis-aligned bounding box, stored as center and extents (half the size).
+    public struct Bounds : IEquatable<Bounds>
+    {
+        private Vector3 m_Center;
+        private Vector3 m_Extents;
+
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            m_Center = center;
+            m_Extents = size * 0.5f;
+        }
+
+        public Vector3 center
+        {
+            get { return m_Center; }
+            set { m_Center = value; }
+        }
+
+        public Vector3 size
+        {
+            get { return m_Extents * 2f; }
+            set { m_Extents = value * 0.5f; }
+        }
+
+        public Vector3 extents
+        {
+            get { return m_Extents; }
+            set { m_Extents = value; }
+        }
+
+        public Vector3 min
+        {
+            get { return m_Center - m_Extents; }
+            set { SetMinMax(value, max); }
+        }
+
+        public Vector3 max
+        {
+            get { return m_Center + m_Extents; }
+            set { SetMinMax(min, value); }
+        }
+
+        public void SetMinMax(Vector3 min, Vector3 max)
+        {
+            m_Extents = (max - min) * 0.5f;
+            m_Center = min + m_Extents;
+        }
+
+        public void Encapsulate(Vector3 point)
+        {
+            SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
+        }
+
+        public void Encapsulate(Bounds bounds)
+        {
+            Encapsulate(bounds.m_Center - bounds.m_Extents);
+            Encapsulate(bounds.m_Center + bounds.m_Extents);
+        }
+
+        public void Expand(float amount)
+        {
+            amount *= 0.5f;
+            m_Extents = new Vector3(m_Extents.x + amount, m_Extents.y + amount, m_Extents.z + amount);
+        }
+
+        public bool Contains(Vector3 point)
+        {
+            Vector3 lo = min;
+            Vector3 hi = max;
+            return point.x >= lo.x && point.x <= hi.x
+                && point.y >= lo.y && point.y <= hi.y
+                && point.z >= lo.z && point.z <= hi.z;
+        }
+
+        public bool Intersects(Bounds bounds)
+        {
+            Vector3 lo = min;
+            Vector3 hi = max;
+            Vector3 otherLo = bounds.min;
+            Vector3 otherHi = bounds.max;
+            return lo.x <= otherHi.x && hi.x >= otherLo.x
+                && lo.y <= otherHi.y && hi.y >= otherLo.y
+                && lo.z <= otherHi.z && hi.z >= otherLo.z;
+        }
+
+        // The point of the box nearest to point (point itself when it is inside).
+        public Vector3 ClosestPoint(Vector3 point)
+        {
+            Vector3 lo = min;
+            Vector3 hi = max;
+            return new Vector3(
+                Mathf.Clamp(point.x, lo.x, hi.x),
+                Mathf.Clamp(point.y, lo.y, hi.y),
+                Mathf.Clamp(point.z, lo.z, hi.z));
+        }
+
+        public bool IntersectRay(Ray ray)
+        {
+            float distance;
+            return IntersectRay(ray, out distance);
+        }
+
+        // Slab method. distance is where the ray enters the box, 0 when the origin is inside.
+        public bool IntersectRay(Ray ray, out float distance)
+        {
+            Vector3 origin = ray.origin;
+            Vector3 dir = ray.direction;
+            Vector3 lo = min;
+            Vector3 hi = max;
+            float tMin = float.NegativeInfinity;
+            float tMax = float.PositiveInfinity;
+            distance = 0f;
+
+            for (int i = 0; i < 3; i++)
+            {
+                float o = origin[i];
+                float d = dir[i];
+                if (Math.Abs(d) < 1e-8f)
+                {
+                    if (o < lo[i] || o > hi[i])
+                    {
+                        return false;
+                    }
+                    continue;
+                }
+                float inv = 1f / d;
+                float t1 = (lo[i] - o) * inv;
+                float t2 = (hi[i] - o) * inv;
+                if (t1 > t2)
+                {
+                    float tmp = t1;
+                    t1 = t2;
+                    t2 = tmp;
+                }
+                if (t1 > tMin)
+                {
+                    tMin = t1;
+                }
+                if (t2 < tMax)
+                {
+                    tMax = t2;
+                }
+                if (tMin > tMax)
+                {
+                    return false;
+                }
+            }
+
+            if (tMax < 0f)
+            {
+                return false;
+            }
+            distance = tMin > 0f ? tMin : 0f;
+            return true;
+        }
+
+        public override bool Equals(object other)
+        {
+            return other is Bounds && Equals((Bounds)other);
+        }
+
+        public bool Equals(Bounds other)
+        {
+            return m_Center.Equals(other.m_Center) && m_Extents.Equals(other.m_Extents);
+        }
+
+        public override int GetHashCode()
+        {
+            return m_Center.GetHashCode() ^ (m_Extents.GetHashCode() << 2);
+        }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);
+        }
+    }
+}
