@@ -103,14 +103,18 @@ public class Host
     void Click()
     {
         bool controller = GvrController.State == GvrConnectionState.Connected;
+        // the controller's click button is its touchpad: the thumb touches its centre through the click
         Input.SetMouseButton(0, true);
         GvrController.ClickButton = controller;
+        GvrController.IsTouching = controller;
+        GvrController.TouchPos = new Vector2(0.5f, 0.5f);
         Frames(1);
         Input.SetMouseButton(0, false);
         GvrController.ClickButton = false;
         GvrController.ClickButtonUp = controller;
         Frames(1);
         GvrController.ClickButtonUp = false;
+        GvrController.IsTouching = false;
         Frames(1);
     }
 

@@ -18,14 +18,17 @@ public static partial class Scenes
         }
         Engine.Scenes.Add(("logo", Splash));
         for (int level = 1; level <= 22; level++)
-            Engine.Scenes.Add(("lvl" + level.ToString("00"), () => Player()));
-        Engine.Scenes.Add(("menu", () => Player()));
-        Engine.Scenes.Add(("LoadingScene", () => Player()));
-        Engine.Scenes.Add(("LoadingBlackSceneMenu", () => Player()));
-        Engine.Scenes.Add(("story", () => Player()));
-        Engine.Scenes.Add(("lvl00_intro0", () => Player()));
-        Engine.Scenes.Add(("lvl00_intro1", () => Player()));
-        Engine.Scenes.Add(("credits", () => Player()));
+        {
+            int index = level;
+            Engine.Scenes.Add(("lvl" + level.ToString("00"), () => Level(index)));
+        }
+        Engine.Scenes.Add(("menu", MainMenu));
+        Engine.Scenes.Add(("LoadingScene", Loading));
+        Engine.Scenes.Add(("LoadingBlackSceneMenu", BlackTransition));
+        Engine.Scenes.Add(("story", Story));
+        Engine.Scenes.Add(("lvl00_intro0", () => Intro(0)));
+        Engine.Scenes.Add(("lvl00_intro1", () => Intro(1)));
+        Engine.Scenes.Add(("credits", Credits));
     }
 
     // ---- helpers ----
@@ -44,19 +47,12 @@ public static partial class Scenes
         return New(name, parent, position).AddComponent<T>();
     }
 
-    // The player's head: the main camera.
-    static Camera Player()
-    {
-        var head = Add<Camera>("Head", New("Player").transform);
-        head.tag = "MainCamera";
-        return head;
-    }
-
     // ---- scenes ----
 
     static void Splash()
     {
         Player();
+        Managers();
         var logos = Add<LogoSceneManager>("LogoSceneManager");
         logos.RangiLogo = Add<SpriteRenderer>("RangiLogo", logos.transform);
         logos.LogoSpritesList = new List<SpriteRenderer>
@@ -65,8 +61,9 @@ public static partial class Scenes
             Add<SpriteRenderer>("Logo2", logos.transform)
         };
         var download = Add<DownloadObbExample>("DownloadObb");
-        GameObject box = New("BoxCanvas");
+        GameObject box = New("BoxCanvas", null, new Vector3(0, 1.6f, 5));
         download.textOUTPUT = Add<Text>("Message", box.transform);
+        Button("Download", box.transform, new Vector3(0, -1, 0), download.DownloadMissingData);
         logos.BoxCanvas = box;
         logos.UIPLayer = New("UIPlayer");
         box.SetActive(false);

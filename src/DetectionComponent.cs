@@ -622,17 +622,18 @@ public class DetectionComponent : MonoBehaviour
                                 //turn off the object in reticle
                                 ClearLastInteractiveObject();
                             }
-
-
-                            //checking if it is on view because it can be set off by
-                            //lost raycast
-                            //or jumping to the next object in the reticle
-                            if (!LastInteractiveObject.IsInView)
+                            else
                             {
-                                LastInteractiveObject = HitedObject;
-                                LastInteractiveObject.ObjectInView(Hit.point);
+                                //checking if it is on view because it can be set off by
+                                //lost raycast
+                                //or jumping to the next object in the reticle
+                                if (!LastInteractiveObject.IsInView)
+                                {
+                                    LastInteractiveObject = HitedObject;
+                                    LastInteractiveObject.ObjectInView(Hit.point);
+                                }
+                                LastInteractiveObject.UpdateHitPosition(Hit.point);
                             }
-                            LastInteractiveObject.UpdateHitPosition(Hit.point);
                         }
                         else
                         {
@@ -745,17 +746,18 @@ public class DetectionComponent : MonoBehaviour
                             //turn off the object in reticle
                             ClearLastInteractiveObject();
                         }
-
-
-                        //checking if it is on view because it can be set off by
-                        //lost raycast
-                        //or jumping to the next object in the reticle
-                        if (!LastInteractiveObject.IsInView)
+                        else
                         {
-                            LastInteractiveObject = HitedObject;
-                            LastInteractiveObject.ObjectInView(Hit.point);
+                            //checking if it is on view because it can be set off by
+                            //lost raycast
+                            //or jumping to the next object in the reticle
+                            if (!LastInteractiveObject.IsInView)
+                            {
+                                LastInteractiveObject = HitedObject;
+                                LastInteractiveObject.ObjectInView(Hit.point);
+                            }
+                            LastInteractiveObject.UpdateHitPosition(Hit.point);
                         }
-                        LastInteractiveObject.UpdateHitPosition(Hit.point);
                     }
                     else
                     {

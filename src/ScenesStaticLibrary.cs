@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.SceneManagement;
 
 public enum ESceneLoadingType { Directly, WithLoading };
@@ -32,8 +33,10 @@ public static class ScenesStaticLibrary
     public static readonly FGameScene IntroScene1 = new FGameScene("lvl00_intro1", 28);
     static readonly FGameScene CreditsScene = new FGameScene("credits", 29);
 
-    public static Dictionary<int, int> matchingBuildIndexWithIndex = new Dictionary<int, int>();
-    public static Dictionary<int, int> matchingIndexWithBuildIndex = new Dictionary<int, int>();
+    // Level number <-> build index (the same numbers): filled here, as a level can open without the main menu (which
+    // fills them only when they are empty).
+    public static Dictionary<int, int> matchingBuildIndexWithIndex = Enumerable.Range(1, 22).ToDictionary(i => i);
+    public static Dictionary<int, int> matchingIndexWithBuildIndex = Enumerable.Range(1, 22).ToDictionary(i => i);
 
     public static int CurrentSceneIndex
     {

@@ -303,6 +303,7 @@ namespace UnityEngine
             Input.Reset();
             Application.s_Quit = false;
             SceneManagement.SceneManager.Reset();
+            Physics.Reset();
         }
     }
 }

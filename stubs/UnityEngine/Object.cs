@@ -208,6 +208,8 @@ namespace UnityEngine
                 return value;
             if (value is Object o)
                 return map.TryGetValue(o, out Object n) ? n : o;
+            if (value is Events.UnityEvent e)
+                return e.CloneFor(target => Remap(target, map));
             Type t = value.GetType();
             if (t.IsArray && typeof(Object).IsAssignableFrom(t.GetElementType()))
             {
