@@ -6,12 +6,15 @@
 //                 "GameSoundManager(Clone)" and "InGameMenu(Clone)" (pause, game-over, skip-level and
 //                 quit panels: buttons Resume, Restart, MainMenu, Quit, QuitYes, QuitNo, Skip).
 //   LevelPrefabs  inactive: the managers above, ArtifactPiece and the nine piece meshes.
+//   UIButtonsManager, AssetsContainer, QuitGameIFReturnClicked   (Scenes.Managers).
 //   Pads          TeleportPointsManager; pads Pad1 (start, 0,0,0), Pad2 (0,0,12), Pad3 (0,0,24, on its
 //                 anchor Pad3Anchor) and Pad4 (10,0,0, the trap pad); each pad has Idle, Selected,
-//                 StandOn and Indicator. Neighbours: Pad1-Pad2, Pad1-Pad4, Pad2-Pad3.
+//                 StandOn and Indicator, and teleports on a dwell or a click. Neighbours: Pad1-Pad2,
+//                 Pad1-Pad4, Pad2-Pad3. More pads: Pad(parent, name, position), then visibleSpawners.
 //   Door          TeleportDoor (0,2,32): too far from Pad1, reached from Pad2 or Pad3.
 //   Hazard        KillEnemy on a MovementPathScript (path HazardPath) sweeping over Pad4 along z.
-//   ArtifactsManager, ArtifactPlace (-4,2,24)   the piece of the level (Scenes.ArtifactLevels).
+//   ArtifactsManager, ArtifactPlace (-4,2,24)   the level's piece (Scenes.ArtifactLevels) lies
+//                 there as "ArtifactPiece(Clone)" until collected.
 //   GazeBlock (-5,2,6), TouchBlock (5,2,6)      plain interactive objects (dwell / click).
 //   Wall          (0,3,-10), behind the start: something that is not interactive to look at.
 // Content of one level: add a `case N: YourMethod(); break;` to the switch at the end of Level,
@@ -106,8 +109,11 @@ public static partial class Scenes
         Interactive("TouchBlock", new Vector3(5, 2, 6)).InteractionType = EInterractionType.Touch;
         New("Wall", null, new Vector3(0, 3, -10)).AddComponent<BoxCollider>().size = new Vector3(20, 6, 1);
 
+        // the content of each level (see the top of this file)
         switch (index)
         {
+            default:
+                break;
         }
     }
 
