@@ -15,7 +15,7 @@ public class Host
     public Host(string[] args)
     {
         string scene = null;
-        bool demo = false;
+        bool demo = false, debug = false;
         string obb = Path.Combine(AppContext.BaseDirectory, "obb");
         Application.systemLanguage = SystemLanguage.English;
         for (int i = 0; i < args.Length; i++)
@@ -26,6 +26,7 @@ public class Host
                 case "--demo": demo = true; break;
                 case "--lang": Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[++i], true); break;
                 case "--obb": obb = args[++i]; break;
+                case "--debug": debug = true; break;
                 default: throw new ArgumentException("unknown option " + args[i]);
             }
         }
@@ -37,6 +38,8 @@ public class Host
         int index = scene == null ? 0 : Engine.Scenes.FindIndex(s => s.Name == scene);
         if (index < 0)
             throw new ArgumentException("no scene " + scene + " in the build list");
+        if (debug)
+            Scenes.DebugCheats(index);
         Engine.Start(index);
     }
 
@@ -70,6 +73,7 @@ public class Host
             case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? Number(words[2]) : 0f); break;
             case "controller": GvrController.State = words[1] == "on" ? GvrConnectionState.Connected : GvrConnectionState.Disconnected; Frames(1); break;
             case "swipe": Swipe(Number(words[1]), Number(words[2])); break;
+            case "mouse": Mouse(Number(words[1]), Number(words[2])); break;
             case "app": GvrController.AppButtonUp = true; Frames(1); GvrController.AppButtonUp = false; Frames(1); break;
             case "show": Console.WriteLine(Show(rest)); break;
             case "prefs": foreach (var pair in PlayerPrefs.All) Console.WriteLine(pair.Key + " = " + pair.Value); break;
@@ -141,6 +145,17 @@ public class Host
             Frames(1);
         }
         GvrController.IsTouching = false;
+        Frames(1);
+    }
+
+    // Moves the mouse by dx, dy (the "Mouse X" and "Mouse Y" axes) for one frame.
+    void Mouse(float dx, float dy)
+    {
+        Input.SetAxis("Mouse X", dx);
+        Input.SetAxis("Mouse Y", dy);
+        Frames(1);
+        Input.SetAxis("Mouse X", 0f);
+        Input.SetAxis("Mouse Y", 0f);
         Frames(1);
     }
 

@@ -39,7 +39,7 @@ public static partial class Scenes
     {
         Player();
         Managers();
-        var story = Add<StorySequenceScript>("Story", null, new Vector3(0, 0, 5));
+        var story = Add<StorySequenceScript>("Story", null, new Vector3(0, 1.6f, 5));
         story.ColoredStorySpriteRenderer = Add<SpriteRenderer>("Colored", story.transform);
         story.GrayscaleStorySpriteRenderer = Add<SpriteRenderer>("Grayscale", story.transform);
         for (int i = 0; i < 3; i++)
@@ -50,7 +50,7 @@ public static partial class Scenes
         story.StoryTextPart1 = Add<Text>("Text1", story.transform);
         story.StoryTextPart2 = Add<Text>("Text2", story.transform);
         story.StoryAnimator = story.gameObject.AddComponent<Animator>();
-        story.SkipButtonContainer = New("Skip", story.transform, new Vector3(0, -2, 0));
+        story.SkipButtonContainer = New("Skip", story.transform, new Vector3(0, -1, 0));
         var skip = Add<UIButtonEventTrigger>("SkipButton", story.SkipButtonContainer.transform);
         skip.gameObject.AddComponent<Canvas>();
         skip.gameObject.AddComponent<BoxCollider>();
@@ -67,6 +67,7 @@ public static partial class Scenes
         Player();
         Managers();
         Add<TeleportDoor>("Door", null, new Vector3(0, 1.6f, 4)).gameObject.AddComponent<BoxCollider>();
+        Tutorials("lvl00_intro" + number);
     }
 
     static void Credits()
@@ -82,5 +83,6 @@ public static partial class Scenes
         noise.clip = new AudioClip { name = "CreditsNoise" };
         noise.loop = true;
         noise.gameObject.AddComponent<AudioSourceAutoVolume>();
+        ThanksText();
     }
 }

@@ -29,7 +29,7 @@ using VRStandardAssets.Examples;
 
 public static partial class Scenes
 {
-    static void Level(int index)
+    static void LevelLayout()
     {
         Camera head = Player();
         GameObject body = head.transform.parent.gameObject;
@@ -108,10 +108,22 @@ public static partial class Scenes
         Interactive("GazeBlock", new Vector3(-5, 2, 6)).InteractionType = EInterractionType.Auto;
         Interactive("TouchBlock", new Vector3(5, 2, 6)).InteractionType = EInterractionType.Touch;
         New("Wall", null, new Vector3(0, 3, -10)).AddComponent<BoxCollider>().size = new Vector3(20, 6, 1);
+    }
 
+    static void Level(int index)
+    {
+        LevelLayout();
+        Tutorials("lvl" + index.ToString("00"));
         // the content of each level (see the top of this file)
         switch (index)
         {
+            case 2: LinesContents(); break;
+            case 4: BlocksContents(); break;
+            case 6: PathsContents(); break;
+            case 11: ToolsContents(); break;
+            case 12: Level12Contents(); break;
+            case 8: OldGazeContents(); break;
+            case 9: FlyingContents(); break;
             default:
                 break;
         }

@@ -45,6 +45,7 @@ public static partial class Scenes
         Block("Play", menu.transform, -4, LevelSection(menu.transform, prefabs.transform));
         Block("Options", menu.transform, 0, OptionsSection(menu.transform));
         Block("Artifacts", menu.transform, 4, GallerySection(menu.transform));
+        MenuTexts(menu.transform, prefabs.transform);
     }
 
     static void Block(string name, Transform menu, float x, MenuManagerBase section)

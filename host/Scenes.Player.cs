@@ -1,6 +1,6 @@
 // The player as the scenes carry it: the body (MainCharacterScript, InputsManager, PlatformDetector),
-// the head (main camera with DetectionComponent, its reticle, fill bar and fade) and the Daydream
-// wand; and the managers most scenes carry.
+// the head (main camera with DetectionComponent, its reticle, fill bar and fade, the VR set-up), the
+// Daydream wand and the VRDeviceManager; and the managers most scenes carry.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -24,6 +24,11 @@ public static partial class Scenes
         laserSound.clip = new AudioClip { name = "LaserStart" };
         laserSound.playOnAwake = false;
         head.gameObject.AddComponent<Reticle>().ReticleTransform = New("Reticle", head.transform).transform;
+        // the VR set-up: the reticle's canvas above all others, recentring on pause, the VR layer on
+        typeof(VRCameraUI).GetField("m_Canvas", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .SetValue(head.gameObject.AddComponent<VRCameraUI>(), head.GetComponent<Reticle>().ReticleTransform.gameObject.AddComponent<Canvas>());
+        head.gameObject.AddComponent<VRTrackingReset>();
+        Add<VRDeviceManager>("VRDeviceManager");
         var detection = head.gameObject.AddComponent<DetectionComponent>();
         detection.laserStart = head.GetComponent<AudioSource>().clip;
         detection.RayPTf = New("RaySource", head.transform).transform;
@@ -60,7 +65,7 @@ public static partial class Scenes
     public static void Managers()
     {
         var sound = Add<GameSoundManager>("GameSoundManager");
-        sound.DefaultAudioSource = sound.gameObject.AddComponent<AudioSource>();
+        sound.DefaultAudioSource = Add<AudioSource>("DefaultAudioSource", sound.transform);
         sound.SoundTrackAudioSource2D = Add<AudioSource>("SoundTrack", sound.transform);
         sound.SoundTrackAudioSource2D.loop = true;
         sound.OneShotAudioSource2D = Add<AudioSource>("OneShot", sound.transform);
@@ -90,7 +95,7 @@ public static partial class Scenes
         sound.gongonSounds = new FGonGonHUHU { ClipGonGon = new List<AudioClip> { new AudioClip { name = "GonGon" } } };
 
         Add<UIButtonsManager>("UIButtonsManager");
-        Add<AssetsContainer>("AssetsContainer");
+        Add<AssetsContainer>("AssetsContainer").LineFX = LineFx();
         Add<QuitGameIFReturnClicked>("QuitGameIFReturnClicked");
 
         var menu = Add<InGameMenuManager>("InGameMenu", null, new Vector3(0, 100, 0));
@@ -108,6 +113,7 @@ public static partial class Scenes
         Button("Resume", menu.PauseMenuContainer.transform, new Vector3(0, 1.6f, 3), menu.ResumeGame);
         Button("QuitYes", menu.QuitGameGO.transform, new Vector3(-1, 1.6f, 3), () => menu.QuitGame(true));
         Button("QuitNo", menu.QuitGameGO.transform, new Vector3(1, 1.6f, 3), () => menu.QuitGame(false));
+        MenuTitles(menu);
     }
 
     // A world-space UI button whose scene event calls the action when clicked.

@@ -12,8 +12,7 @@ public static partial class Scenes
     {
         if (demo)
         {
-            foreach (string name in new[] { "menu_demo_3d", "lvl_demo_01", "lvl_demo_02", "lvl_demo_15", "LoadingSceneDemo", "LoadingBlackSceneDemo", "WHITE", "gongonDemo" })
-                Engine.Scenes.Add((name, () => Player()));
+            RegisterDemo();
             return;
         }
         Engine.Scenes.Add(("logo", Splash));
@@ -29,6 +28,7 @@ public static partial class Scenes
         Engine.Scenes.Add(("lvl00_intro0", () => Intro(0)));
         Engine.Scenes.Add(("lvl00_intro1", () => Intro(1)));
         Engine.Scenes.Add(("credits", Credits));
+        Engine.Scenes.Add(("translations", Translations));
     }
 
     // ---- helpers ----

@@ -127,8 +127,8 @@ public class CSVReader : MonoBehaviour {
 
     void TransformIntoTutoJsonFormat(string languageName, List<string> values) {
 
-        if (!File.Exists("D:\\gearRangi - Master New\\Assets\\GameSystem\\Resources\\" + languageName + ".json")) {
-            FileStream fs = File.Create("D:\\gearRangi - Master New\\Assets\\GameSystem\\Resources\\" + languageName.Replace("\r", string.Empty) + ".json");
+        if (!File.Exists(Application.dataPath + "/Resources/" + languageName + ".json")) {
+            FileStream fs = File.Create(Application.dataPath + "/Resources/" + languageName.Replace("\r", string.Empty) + ".json");
             fs.Close();
         }
 
@@ -196,7 +196,7 @@ public class CSVReader : MonoBehaviour {
         Debug.Log(padding);
         Debug.Log(padding2);
 
-        File.WriteAllText("D:\\gearRangi - Master New\\Assets\\GameSystem\\Resources\\" + languageName.Replace("\r", string.Empty) + ".json", header);
+        File.WriteAllText(Application.dataPath + "/Resources/" + languageName.Replace("\r", string.Empty) + ".json", header);
     }
 
     // Update is called once per frame

@@ -268,6 +268,7 @@ public class InGameMenuManager : MonoBehaviour
             {
                 PlayerPrefs.SetInt("loadingDemoIndex", SceneManager.GetActiveScene().buildIndex);
             }
+            ScenesStaticLibrary.OpenSceneDirectly("LoadingSceneDemo");
         }
         else if (SceneIndex == ScenesStaticLibrary.IntroScene0.Index)
         {

@@ -97,7 +97,20 @@ public enum EGameLanguage { ENGLISH, FRENCH, SPANISH, GERMAN, ITALIAN };
 
     public static EGameLanguage GetSystemLanguage()
     {
-        return EGameLanguage.ENGLISH;
+        switch (Application.systemLanguage)
+        {
+            case SystemLanguage.French:
+                return EGameLanguage.FRENCH;
+            case SystemLanguage.Spanish:
+                return EGameLanguage.SPANISH;
+            case SystemLanguage.German:
+                return EGameLanguage.GERMAN;
+            case SystemLanguage.Italian:
+                return EGameLanguage.ITALIAN;
+
+            default:
+                return EGameLanguage.ENGLISH;
+        }
     }
 
     public static int GetSystemLanguageIndex()

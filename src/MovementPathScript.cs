@@ -196,7 +196,7 @@ public class MovementPathScript : MonoBehaviour
                 {
                     foreach (MeshRenderer l in inputLineMeshRenderer)
                     {
-                        if (cl[0].Source == null)
+                        if (cl[i].Source == null)
                         {
                             l.enabled = false;
                             NonFilledLine.AddNonFilledLine(inputLinecl[i]);

@@ -304,6 +304,8 @@ namespace UnityEngine
             Application.s_Quit = false;
             SceneManagement.SceneManager.Reset();
             Physics.Reset();
+            VR.VRSettings.enabled = false;
+            VR.InputTracking.RecenterCount = 0;
         }
     }
 }

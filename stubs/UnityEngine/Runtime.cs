@@ -160,6 +160,9 @@ namespace UnityEngine
         // Set by the host's --lang option.
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
+        // The folder whose Resources/ Resources.Load reads (the output folder; <project>/Assets in the editor).
+        public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
+
         // True once the game has asked to quit; the host ends then.
         public static bool HasQuit { get { return s_Quit; } }
 

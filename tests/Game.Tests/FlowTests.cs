@@ -25,6 +25,23 @@ public class FlowTests
         Assert.False(Play.Find("UIPlayer").activeSelf);
     }
 
+    // J03: Play opens the story for a new player; after skipping it, intro 0; after finishing intro 0, level 1.
+    [Fact]
+    public void PlayOpensStoryThenIntro0ThenLevel1()
+    {
+        string[] play = { "wait 2", "controller on", "look Menu/Play", "click", "wait 11" };
+        var host = Play.Start("--scene", "menu").Do(play);
+        Assert.Equal("story", Scene);
+        host.Do("wait 2", "look Story/Skip/SkipButton", "click", "wait 13");
+        Assert.Equal("lvl00_intro0", Scene);
+        host = Play.Restart("--scene", "menu").Do(play);
+        Assert.Equal("lvl00_intro0", Scene);
+        host.Do("wait 1", "look Door", "wait 11");
+        Assert.Equal("lvl01", Scene);
+        Play.Restart("--scene", "menu").Do(play);
+        Assert.Equal("lvl01", Scene);
+    }
+
     // J08: the story shows its pictures, then the skip button; skip saves the flags and opens intro 0.
     [Fact]
     public void StorySkipSavesFlagsAndOpensIntro0()
@@ -32,12 +49,29 @@ public class FlowTests
         var host = Play.Start("--scene", "story").Do("wait 1.1");
         var story = Play.Find("Story").GetComponent<StorySequenceScript>();
         Assert.Equal("Story0", story.ColoredStorySpriteRenderer.sprite.name);
+        Assert.StartsWith("Listen.", story.StoryTextPart1.text);
         Assert.Equal("Story_Animation", story.StoryAnimator.CurrentState);
         Assert.False(story.SkipButtonContainer.activeSelf);
-        host.Do("wait 1", "look Story/Skip/SkipButton", "click", "wait 4");
+        host.Do("wait 1", "controller on", "look Story/Skip/SkipButton", "click", "wait 4");
         Assert.True(SavingSystemStaticLibrary.IsStorySceneFinished());
         Assert.Equal(1, PlayerPrefs.GetInt("FirstLaunchPerformed"));
         host.Do("wait 10");
+        Assert.Equal("lvl00_intro0", Scene);
+    }
+
+    // J08's other end: the story's animation events call NextSequence for each picture; after the
+    // last one the flags are saved and intro 0 opens.
+    [Fact]
+    public void StoryEndOpensIntro0()
+    {
+        var host = Play.Start("--scene", "story").Do("wait 1");
+        var story = Play.Find("Story").GetComponent<StorySequenceScript>();
+        story.NextSequence();
+        Assert.Equal("Story1", story.ColoredStorySpriteRenderer.sprite.name);
+        story.NextSequence();
+        story.NextSequence();
+        host.Do("wait 13");
+        Assert.True(SavingSystemStaticLibrary.IsStorySceneFinished());
         Assert.Equal("lvl00_intro0", Scene);
     }
 

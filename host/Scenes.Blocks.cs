@@ -1,0 +1,130 @@
+// Level 4's content: movable blocks on their rails (J16), rotating pieces and switches (J17).
+//
+// Objects (world positions; the player's head is at 0,1.6,0 and looks along +z):
+//   Rail          PathComponent: nodes End (0,0.5,1.5) - Start (0,0.5,3, collinear, removed at start) -
+//                 Fork (0,0.5,5.5), then branches Left (-1.5,0.5,9.5) and Right (1.5,0.5,9.5).
+//   Block         MovableBlockScript at Start (its ConnectorScript's target is Socket), its effects
+//                 (MovableBlockEffectsScript, dust Dust/Dust1..2) and Outline.
+//   Socket        the connector target at the end of the left branch.
+//   Obstacle      a box across the right branch (from z 8).
+//   Freezer       OnFreezerContact pad behind End (z 1..1.4), its frost Frost/Frost1.
+//   Aims          what the player looks at to lead the block: Back, Fork, Left, SocketNear, Right.
+//   Wheel         RotatingBlock (-3,1.6,-4) facing the player, its mesh Wheel/Mesh; WheelEdge beside its centre.
+//   Turner        RotatingSwitcher (0,1.6,-4), its knob Turner/Knob and linked platform TurnerTable.
+//   Target        RotatingTarget (3,1.6,-4), its body Target/Body.
+//   Lever         Switcher (-1.5,1.2,-3) with an animator and its clip's event (EventAnimationTriggering):
+//                 right turns Turntable (TurnPlatform19, 1.5,0.2,-6), left hides Gate.
+//   DebugForm     RotatingFormScript (E and R keys).
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+
+public static partial class Scenes
+{
+    static void BlocksContents()
+    {
+        // the rail, in the plane z 4 in front of the player
+        var rail = Add<PathComponent>("Rail", null, new Vector3(0, 3.1f, 4));
+        GameObject nodes = New("NodesTransform", rail.transform);
+        rail.NodesList = new List<NodeComponent>();
+        foreach (Vector3 position in new[] { new Vector3(-1.2f, 0, 0), new Vector3(-0.5f, 0, 0), Vector3.zero, Vector3.up, new Vector3(2, 0, 0) })
+        {
+            var node = nodes.AddComponent<NodeComponent>();
+            node.Position = position;
+            rail.NodesList.Add(node);
+        }
+        foreach (int[] pair in new[] { new[] { 0, 1 }, new[] { 1, 2 }, new[] { 2, 3 }, new[] { 2, 4 } })
+        {
+            rail.NodesList[pair[0]].ConnectTo(rail.NodesList[pair[1]]);
+            rail.NodesList[pair[1]].ConnectTo(rail.NodesList[pair[0]]);
+        }
+
+        var block = Add<MovableBlockScript>("Block", null, new Vector3(-0.5f, 3.1f, 4));
+        block.gameObject.AddComponent<BoxCollider>();
+        block.SetNewPathContainer(rail);
+        block.MovableBlockEffects = block.gameObject.AddComponent<MovableBlockEffectsScript>();
+        block.MovableBlockEffects.IsStaticDustEffect = true;
+        block.MovableBlockEffects.IsFollowing = true;
+        GameObject dust = New("Dust", block.transform);
+        foreach (string name in new[] { "Dust1", "Dust2" })
+            Add<ParticleSystem>(name, dust.transform).playOnAwake = false;
+        var outline = Add<MeshRenderer>("Outline", block.transform);
+        outline.sharedMaterial = new Material(Shader.Find("Standard"));
+        block.OutlineGameObject = outline.gameObject;
+        block.gameObject.AddComponent<ConnectorScript>().TargetTransform = New("Socket", null, new Vector3(0, 4.1f, 4)).transform;
+
+        New("Obstacle", null, new Vector3(1.4f, 3.1f, 4)).AddComponent<BoxCollider>();
+        var freezer = Add<OnFreezerContact>("Freezer", null, new Vector3(-1.72f, 3.1f, 4));
+        freezer.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.5f, 1, 1);
+        freezer.ps = new ParticleSystem[0];
+        freezer.Par = New("Frost", freezer.transform);
+        Add<ParticleSystem>("Frost1", freezer.Par.transform).playOnAwake = false;
+
+        // where the player looks to lead the block, a step at a time
+        GameObject aims = New("Aims", null, rail.transform.position);
+        foreach (var aim in new[] { ("Back", -0.95f, 0f), ("Mid", -0.5f, 0f), ("Fork", -0.05f, 0f), ("Right", 0.05f, 0f), ("Right1", 0.35f, 0f), ("Right2", 0.65f, 0f), ("Return", 0.2f, 0f), ("Up", 0.1f, 0.1f), ("Up1", 0.1f, 0.45f), ("Up2", 0.1f, 0.95f) })
+            New(aim.Item1, aims.transform, new Vector3(aim.Item2, aim.Item3, 0));
+
+        // behind the player: a wheel turned by gaze, a switcher with its platform, a target, a lever
+        var wheel = Add<RotatingBlock>("Wheel", null, new Vector3(-3, 3.1f, -4));
+        wheel.gameObject.AddComponent<BoxCollider>().size = new Vector3(2, 2, 0.2f);
+        wheel.BlockMesh = New("Mesh", wheel.transform).transform;
+        New("WheelEdge", null, new Vector3(-2.2f, 3.1f, -4));
+
+        var turner = Add<RotatingSwitcher>("Turner", null, new Vector3(0, 3.1f, -4));
+        turner.gameObject.AddComponent<BoxCollider>().size = new Vector3(1, 1, 0.2f);
+        turner.rotateObj = New("Knob", turner.transform);
+        turner.minDistance = 10;
+        var table = Add<RotatingDegrees>("TurnerTable", null, new Vector3(0, 1.5f, -6));
+        table.currVec = Vector3.up;
+        turner.rotatingDegreesPlatform = new List<RotatingDegrees> { table };
+
+        var target = Add<RotatingTarget>("Target", null, new Vector3(3, 3.1f, -4));
+        target.gameObject.AddComponent<BoxCollider>().size = new Vector3(1, 1, 0.2f);
+        target.rotateObj = target.interactifObj = Add<MeshRenderer>("Body", target.transform).gameObject;
+        target.interactifObj.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+        target.mSwitcher = new Material(Shader.Find("Standard")) { name = "Held" };
+        target.minDistance = 10;
+
+        var lever = Add<Switcher>("Lever", null, new Vector3(-1.5f, 2.5f, -3));
+        lever.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1, 0.2f);
+        lever.minDistance = 10;
+        lever.anim = Add<Animator>("Handle", lever.transform);
+        lever.animEventScript = lever.anim.gameObject.AddComponent<EventAnimationTriggering>();
+        lever.anim.gameObject.AddComponent<LeverClips>();
+        lever.OnSwitcherTriggred = new UnityEvent();
+        lever.OnSwitcherRightTriggred = new UnityEvent();
+        lever.OnSwitcherLeftTriggered = new UnityEvent();
+        var turntable = Add<TurnPlatform19>("Turntable", null, new Vector3(1.5f, 1.5f, -6));
+        turntable.timeSec = 1;
+        turntable.clip = new AudioClip { name = "Turntable" };
+        lever.OnSwitcherRightTriggred.AddListener(turntable.TurnPlatform);
+        GameObject gate = New("Gate", null, new Vector3(-1.5f, 1.5f, -6));
+        lever.OnSwitcherLeftTriggered.AddListener(() => gate.SetActive(false));
+
+        Add<RotatingFormScript>("DebugForm", null, new Vector3(4, 3.1f, 2));
+    }
+}
+
+// Stands in for the lever's two turn clips: when its animator turns to a side, the clip's animation
+// event calls PlayAnimationEvent at the clip's end, as the engine does.
+public class LeverClips : MonoBehaviour
+{
+    public float Length = 0.5f;
+    bool right, left;
+
+    void Update()
+    {
+        var anim = GetComponent<Animator>();
+        bool r = anim.GetBool("TurnRight"), l = anim.GetBool("TurnLeft");
+        if ((r && !right) || (l && !left))
+            Invoke("ClipEvent", Length);
+        right = r;
+        left = l;
+    }
+
+    void ClipEvent()
+    {
+        GetComponent<EventAnimationTriggering>().PlayAnimationEvent();
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using VRStandardAssets.Examples;
+using Xunit;
+
+// Localised texts and assets (J27), tutorial and story texts by language (J28), soundtracks and
+// sounds (J29) and the translation files made from the sheet (J30).
+public class TextAndSoundTests
+{
+    // A new run on a save past the first level (so the menu opens plainly) with these volumes.
+    static Host Run(string scene, string language = "English", float music = 1f, float noise = 1f)
+    {
+        TutStrings.initialized = false; // loaded once a run of the program
+        Play.Start("--scene", "menu");
+        PlayerPrefs.SetInt("FirstLevelFinished", 1);
+        PlayerPrefs.SetInt("OldPlayer", 1);
+        SavingSystemStaticLibrary.SetMusicVolumeSaveData(music);
+        SavingSystemStaticLibrary.SetNoiseVolumeSaveData(noise);
+        return Play.Restart("--scene", scene, "--lang", language);
+    }
+
+    static T Get<T>(string path) where T : Component
+    {
+        return Play.Find(path).GetComponent<T>();
+    }
+
+    // J27: the menu's texts show their sheet entry in French; the sprite, material, image and prefab follow.
+    [Fact]
+    public void MenuTextsAndAssetsFollowTheSheetInTheSystemLanguage()
+    {
+        Run("menu", "French").Do("wait 2", "controller on", "look Menu/Options", "click", "wait 2");
+        Assert.Equal("JOUER", Get<TextMesh>("Menu/Play/Label").text);
+        Assert.Equal("Logo_FR", Get<SpriteRenderer>("Menu/Logo").sprite.name);
+        Assert.Equal("Subtitle_FR", Get<MeshRenderer>("Menu/Subtitle").sharedMaterial.name);
+        const string options = "Menu/OptionsMenu/OptionsButtons/";
+        Assert.Equal("MUSIQUE", Get<Text>(options + "MusicSlider/Label").text);
+        Assert.Equal("Controls_FR", Get<Image>(options + "ControlsPicture").sprite.name);
+        Assert.NotNull(Play.Find(options + "About/About_FR(Clone)"));
+    }
+
+    // J27: the sheet's last cell is the last language of the last row; outside it, the error text.
+    [Fact]
+    public void EntriesOutsideTheSheetShowTheError()
+    {
+        Application.systemLanguage = SystemLanguage.Italian;
+        Assert.Equal("USCIRE DAL GIOCO?", LocalizationManager.GetEntryText(11));
+        Assert.Equal("Localization Error !", LocalizationManager.GetEntryText(12));
+        Assert.Equal("Localization Error !", LocalizationManager.GetEntryText(0));
+    }
+
+    // J28: tutorial texts show the head wording of the language, with the sizes of its script, also
+    // with the Daydream controller; story and credits texts show their translation.
+    [Fact]
+    public void TutorialAndStoryTextsShowTheWordingOfTheLanguage()
+    {
+        Run("lvl00_intro0").Do("wait 1");
+        var text = Get<Text>("Tutorial1/Canvas/Text");
+        Assert.Equal(TutStrings.dicStringsHead["FOCUS ON THE WARP"], text.text);
+        Assert.Contains("FOCUS ON THE WARP TO TELEPORT", text.text);
+        Assert.True(text.resizeTextForBestFit);
+        Assert.Equal(60, text.fontSize);
+
+        Run("lvl00_intro0", "Japanese").Do("wait 1", "controller on", "wait 1");
+        text = Get<Text>("Tutorial1/Canvas/Text");
+        Assert.Equal("ワープを見つめてテレポートしよう", text.text);
+        Assert.False(text.resizeTextForBestFit);
+        Assert.Equal(116, text.fontSize);
+        Assert.True(Get<Image>("Tutorial1/Canvas/PressIcon").enabled);
+
+        Run("credits", "Japanese").Do("wait 0.5");
+        Assert.Equal("遊んでくれてありがとう!", Get<Text>("ThanksText/Canvas/Thanks").text);
+        Assert.Equal(300, Get<Text>("ThanksText/Canvas/Thanks").resizeTextMaxSize);
+        Run("story", "French").Do("wait 0.5");
+        Assert.StartsWith("Écoute. Entends-tu le rythme ?", Get<Text>("Story/Text1").text);
+        TutStrings.initialized = false;
+    }
+
+    // J29: each scene plays its soundtrack at the saved music volume, levels 14 and 22 none; buttons
+    // and gameplay play at the saved noise volume (squared).
+    [Fact]
+    public void ScenesPlayTheirSoundtrackAndSoundsAtTheSavedVolumes()
+    {
+        Run("menu", music: 0.5f, noise: 0.6f).Do("wait 2", "controller on", "look Menu/Options", "click", "wait 2", "look ClearSave", "click");
+        var track = Get<AudioSource>("GameSoundManager/SoundTrack");
+        Assert.Equal("MainMenuMusic", track.clip.name);
+        Assert.True(track.isPlaying);
+        Assert.Equal(0.5f * 0.761f, track.volume, 3);
+        var ui = Get<AudioSource>("GameSoundManager/OneShot");
+        Assert.Equal("ButtonClick", ui.lastOneShot.name);
+        Assert.Equal(0.36f, ui.lastOneShotVolumeScale, 3);
+
+        Play.Restart("--scene", "lvl03").Do("wait 2", "look Pads/Pad2", "wait 1.5");
+        track = Get<AudioSource>("GameSoundManager(Clone)/SoundTrack");
+        Assert.Equal("Map03", track.clip.name);
+        Assert.True(track.isPlaying);
+        Assert.Equal(0.5f * 0.761f, track.volume, 3);
+        AudioSource pad = Get<Spawner>("Pads/Pad2").AS;
+        Assert.Equal("Teleport", pad.lastOneShot.name);
+        Assert.Equal(0.36f, pad.volume, 3);
+
+        foreach (string silent in new[] { "lvl14", "lvl22" })
+        {
+            Play.Restart("--scene", silent).Do("wait 1");
+            Assert.False(Get<AudioSource>("GameSoundManager(Clone)/SoundTrack").isPlaying);
+        }
+    }
+
+    // J30: the translation tool writes one JSON a language column into Resources, which TutStrings
+    // loads; the English one is the ControllerTranslate the tool reads.
+    [Fact]
+    public void CsvReaderWritesOneJsonPerLanguageColumn()
+    {
+        DateTime start = DateTime.UtcNow;
+        Play.Start("--scene", "translations").Do("wait 0.1");
+        string resources = Path.Combine(Application.dataPath, "Resources");
+        string[] languages = File.ReadAllLines(Path.Combine(resources, "CsvGameRangi.csv"))[0].Split(';');
+        Assert.Equal(10, languages.Length);
+        foreach (string language in languages)
+            Assert.True(File.GetLastWriteTimeUtc(Path.Combine(resources, language + ".json")) >= start, language);
+        Assert.Equal(File.ReadAllText(Path.Combine(resources, "ControllerTranslate.json")), File.ReadAllText(Path.Combine(resources, "English.json")));
+
+        Application.systemLanguage = SystemLanguage.French;
+        TutStrings.TutStringsInit();
+        Assert.Equal("VISE LE PORTAIL ET CLIQUE POUR TE TÉLÉPORTER", TutStrings.dicStrings["FOCUS ON THE WARP"]);
+        TutStrings.initialized = false;
+    }
+}
