@@ -1,20 +1,21 @@
-// Level 4's content: movable blocks on their rails (J16), rotating pieces and switches (J17).
+// Level 4's content: a movable block on its rail (J16), rotating pieces and switches (J17).
 //
-// Objects (world positions; the player's head is at 0,1.6,0 and looks along +z):
-//   Rail          PathComponent: nodes End (0,0.5,1.5) - Start (0,0.5,3, collinear, removed at start) -
-//                 Fork (0,0.5,5.5), then branches Left (-1.5,0.5,9.5) and Right (1.5,0.5,9.5).
-//   Block         MovableBlockScript at Start (its ConnectorScript's target is Socket), its effects
-//                 (MovableBlockEffectsScript, dust Dust/Dust1..2) and Outline.
-//   Socket        the connector target at the end of the left branch.
-//   Obstacle      a box across the right branch (from z 8).
-//   Freezer       OnFreezerContact pad behind End (z 1..1.4), its frost Frost/Frost1.
-//   Aims          what the player looks at to lead the block: Back, Fork, Left, SocketNear, Right.
-//   Wheel         RotatingBlock (-3,1.6,-4) facing the player, its mesh Wheel/Mesh; WheelEdge beside its centre.
-//   Turner        RotatingSwitcher (0,1.6,-4), its knob Turner/Knob and linked platform TurnerTable.
-//   Target        RotatingTarget (3,1.6,-4), its body Target/Body.
-//   Lever         Switcher (-1.5,1.2,-3) with an animator and its clip's event (EventAnimationTriggering):
-//                 right turns Turntable (TurnPlatform19, 1.5,0.2,-6), left hides Gate.
-//   DebugForm     RotatingFormScript (E and R keys).
+// Objects (world positions; the player's head is at 0,3.1,0 and looks along +z):
+//   Rail          PathComponent in the plane z 4, nodes relative to it at (0,3.1,4): End (-1.2,0) -
+//                 Start (-0.5,0; collinear, removed at start) - Fork (0,0), branches Up (0,1), Right (2,0).
+//   Block         MovableBlockScript at Start with its effects (dust Block/Dust/Dust1, Dust2, the rumble
+//                 AudioSource added at start), Block/Outline, and a ConnectorScript whose target is Socket.
+//   Socket        the connector target at Up.  Obstacle  a box on the right branch (its face at x 0.9).
+//   Freezer       OnFreezerContact pad beyond End (its face at x -1.47), its frost Freezer/Frost/Frost1.
+//   Aims/...      points in the rail's plane that the player looks at to lead the block a step at a
+//                 time (a step must stay on the block): Back, Mid, Fork, Right, Right1, Right2, Return,
+//                 Up, Up1, Up2.
+//   Behind the player (z -4): Wheel (RotatingBlock, -3,3.1; its Wheel/Mesh turns; WheelEdge is a point
+//                 off its centre), Turner (RotatingSwitcher, 0,3.1; Turner/Knob and the linked platform
+//                 TurnerTable), Target (RotatingTarget, 3,3.1; Target/Body), Lever (Switcher, -1.5,2.5,-3;
+//                 its Lever/Handle animator's clips end in an event: right turns Turntable
+//                 (TurnPlatform19), left hides Gate).
+//   DebugForm     RotatingFormScript (keys E and R).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;

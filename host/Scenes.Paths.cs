@@ -1,7 +1,7 @@
 // Level 6's content: moving paths and splines, hazards and creatures, the cutscene and trigger zones.
 //
 // Objects (root; positions are world). Zones are triggers the player's body enters on a pad.
-//   Pad5 (-10,0,0), Pad6 (20,0,0)  more pads, neighbours of Pad1.
+//   Pad6 (20,0,0)    one more pad, a neighbour of Pad1.
 //   LoopPlatform     a MovementPathScript looping on LoopPath (-15,1,8)-(-15,1,14).
 //   BlockedPlatform  on BlockedPath (-20,1,8)-(-20,1,20): it stops against Gate (-20,1,14) and goes on
 //                    when the gate has gone.
@@ -17,7 +17,8 @@
 //                    its Mask (tag MASK) passes GonGons (scriptSoundHiHi, randomnessGonGonAnim).
 //   SleepingCreature (26,1,-4) asleep on its path.
 //   Saw              KillEnemy (scie) and ScieDirectionParticles looping on SawPath (24,2,10)-(34,2,10)
-//                    through SawPlatform (ExplosingMovingPlatform, tag MovingPTF: Graph, FX).
+//                    through SawPlatform (ExplosingMovingPlatform, tag MovingPTF: Graph, FX) and
+//                    SawRock (tag BlockKill).
 //   BlockedSaw       the same on BlockedSawPath (24,2,16)-(34,2,16), stopped by SawBlocker (a blocker).
 //   Freezer          FreezerAnimScript (-24,1,-10): Magnet animator, Feed.
 //   CutSceneSwitch (-3,2,-3)  a Switcher (trigger once) starting CutScene: the player goes to
@@ -38,10 +39,8 @@ public static partial class Scenes
     {
         Transform pads = GameObject.Find("Pads").transform;
         Spawner pad1 = pads.Find("Pad1").GetComponent<Spawner>();
-        TeleportPointScript pad5 = Pad(pads, "Pad5", new Vector3(-10, 0, 0));
         TeleportPointScript pad6 = Pad(pads, "Pad6", new Vector3(20, 0, 0));
-        pad1.visibleSpawners = new List<GameObject>(pad1.visibleSpawners) { pad5.gameObject, pad6.gameObject }.ToArray();
-        pad5.GetComponent<Spawner>().visibleSpawners = new[] { pad1.gameObject };
+        pad1.visibleSpawners = new List<GameObject>(pad1.visibleSpawners) { pad6.gameObject }.ToArray();
         pad6.GetComponent<Spawner>().visibleSpawners = new[] { pad1.gameObject };
         Vector3 onPad2 = new Vector3(0, 2.4f, 12), onPad3 = new Vector3(0, 2.4f, 24);
 
@@ -123,6 +122,7 @@ public static partial class Scenes
         Saw("BlockedSaw", 16);
         Breakable("SawPlatform", new Vector3(29, 2, 10));
         Breakable("SawBlocker", new Vector3(29, 2, 16)).blocker = true;
+        New("SawRock", null, new Vector3(32, 2, 10)).AddComponent<BoxCollider>().tag = "BlockKill";
 
         var freezer = Add<FreezerAnimScript>("Freezer", null, new Vector3(-24, 1, -10));
         freezer.anims.Add(Add<Animator>("Magnet", freezer.transform));

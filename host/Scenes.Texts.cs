@@ -20,9 +20,10 @@ public static partial class Scenes
         Add<MeshRenderer>("Subtitle", menu, new Vector3(0, 2, 0)).gameObject.AddComponent<Mesh3DLocalization>().LocalizationMeshes = PerLanguage(code => new Material(Shader.Find("Standard")) { name = "Subtitle_" + code });
 
         Transform options = menu.Find("OptionsMenu/OptionsButtons");
-        Label(options.Find("MusicSlider"), 4);
-        Label(options.Find("NoiseSlider"), 5);
-        Label(options.Find("ClearSave"), 6);
+        var above = new Vector3(0, 0.6f, 0);
+        Label(options.Find("MusicSlider"), 4, above);
+        Label(options.Find("NoiseSlider"), 5, above);
+        Label(options.Find("ClearSave"), 6, above);
         menu.Find("OptionsMenu/ClearSaveMenu/ClearSaveText").gameObject.AddComponent<UITextLocalization>().EntryIndex = 7;
         menu.Find("UpdateNotice/UpdateText").gameObject.AddComponent<UITextLocalization>().EntryIndex = 8;
         Add<Image>("ControlsPicture", options, new Vector3(4, 0, 0)).gameObject.AddComponent<UIImageLocalization>().LocalizationImages = PerLanguage(code => new Sprite { name = "Controls_" + code });
@@ -34,14 +35,15 @@ public static partial class Scenes
 
     static void MenuTitles(InGameMenuManager menu)
     {
-        Label(menu.PauseMenuContainer.transform, 9);
-        Label(menu.GameoverMenuContainer.transform, 10);
-        Label(menu.QuitGameGO.transform, 11);
+        var above = new Vector3(0, 2.4f, 3);
+        Label(menu.PauseMenuContainer.transform, 9, above);
+        Label(menu.GameoverMenuContainer.transform, 10, above);
+        Label(menu.QuitGameGO.transform, 11, above);
     }
 
-    static void Label(Transform parent, int entry)
+    static void Label(Transform parent, int entry, Vector3 position)
     {
-        Add<Text>("Label", parent, new Vector3(0, 0.6f, 0)).gameObject.AddComponent<UITextLocalization>().EntryIndex = entry;
+        Add<Text>("Label", parent, position).gameObject.AddComponent<UITextLocalization>().EntryIndex = entry;
     }
 
     // One placeholder a language of the sheet, named by its code.
@@ -56,7 +58,7 @@ public static partial class Scenes
         { "lvl00_intro0", new[] { "FOCUS ON THE WARP TO TELEPORT" } },
         { "lvl01", new[] { "YOU CAN TELEPORT TO ANY WARP YOU SEE" } },
         { "lvl04", new[] { "FOCUS ON A BLOCK TO MOVE IT", "TAP TO RELEASE THE BLOCK" } },
-        //X{ "lvl06", new[] { "HOLD THEN ROTATE THE BLOCK" } },
+        { "lvl06", new[] { "HOLD THEN ROTATE THE BLOCK" } },
         { "lvl08", new[] { "HOLD THEN ROTATE THE WHEEL" } },
         { "lvl10", new[] { "HOLD THEN SHIFT THE LEVER" } },
         { "lvl00_intro1", new[] { "LOOK WHERE YOU WANT TO FLY" } }

@@ -263,6 +263,11 @@ namespace UnityEngine
             return Mathf.Max(0f, at - m_State.Start) * Mathf.Abs(m_Pitch);
         }
 
+        internal override void EnabledChanged()
+        {
+            Sync();
+        }
+
         // Notices, on each use, what the engine would have told an AudioSource: that it has been
         // enabled (play on awake) or disabled (it stops); and ends a non-looping clip that is over.
         void Sync()

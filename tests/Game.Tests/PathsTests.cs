@@ -67,7 +67,7 @@ public class PathsTests
     }
 
     // J19: the freezer hums, a creature sleeps; the saw breaks the platform, which comes back, and a
-    // blocker stops the other saw; the creature walks, turns at its path's end, comes back, attacks
+    // rock, and a blocker stops the other saw; the creature walks, turns at its path's end, comes back, attacks
     // the player on Pad6 and kills: game over 5 s later.
     [Fact]
     public void CreaturesPatrolAndAttackSawsBreakPlatformsAndFreezersHum()
@@ -82,6 +82,7 @@ public class PathsTests
 
         Assert.False(Play.Find("SawPlatform/Graph").activeSelf);
         Assert.True(Play.Find("SawPlatform/FX").activeSelf);
+        Assert.Null(Play.Find("SawRock"));
         Assert.True(Play.Find("BlockedSaw/Sparks").activeSelf);
         Assert.True(Get<KillEnemy>("BlockedSaw").blocked);
         host.Do("wait 0.5");
@@ -102,6 +103,20 @@ public class PathsTests
         Assert.Equal("GonGon", Get<AudioSource>("GonGons").lastOneShot.name);
         host.Do("wait 5");
         Assert.True(InGameMenuManager.GameIsOver);
+    }
+
+    // TriggerSpline: a left pull does nothing before the first right one; after it the movers run back.
+    [Fact]
+    public void SwitchRunsItsMoversBackOnlyAfterAFirstRightPull()
+    {
+        var host = Level().Do("look Switch", "wait 1.5", "swipe -0.3 0", "wait 0.5");
+        Assert.Equal(2f, At("SwitchMover").z, 3);
+        Assert.False(Get<MovementPathScript>("SwitchPlatform").CanMove);
+
+        host.Do("swipe 0.3 0", "wait 3.5", "swipe -0.3 0", "wait 3.5");
+        Assert.Equal(2f, At("SwitchMover").z, 3);
+        Assert.Equal(-14f, At("SwitchPlatform").x, 1);
+        Assert.True(Get<Switcher>("Switch").canSwitch);
     }
 
     // J24: a pull of the lever takes the player to the cutscene pad, moves the path and stops the
