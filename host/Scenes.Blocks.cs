@@ -92,7 +92,10 @@ public static partial class Scenes
         lever.minDistance = 10;
         lever.anim = Add<Animator>("Handle", lever.transform);
         lever.animEventScript = lever.anim.gameObject.AddComponent<EventAnimationTriggering>();
-        lever.anim.gameObject.AddComponent<LeverClips>();
+        // the turn clips end with the event that fires the lever's side
+        var turned = new[] { new AnimationEvent { time = 0.5f, functionName = "PlayAnimationEvent" } };
+        lever.anim.Events["TurnRight"] = turned;
+        lever.anim.Events["TurnLeft"] = turned;
         lever.OnSwitcherTriggred = new UnityEvent();
         lever.OnSwitcherRightTriggred = new UnityEvent();
         lever.OnSwitcherLeftTriggered = new UnityEvent();
@@ -104,28 +107,5 @@ public static partial class Scenes
         lever.OnSwitcherLeftTriggered.AddListener(() => gate.SetActive(false));
 
         Add<RotatingFormScript>("DebugForm", null, new Vector3(4, 3.1f, 2));
-    }
-}
-
-// Stands in for the lever's two turn clips: when its animator turns to a side, the clip's animation
-// event calls PlayAnimationEvent at the clip's end, as the engine does.
-public class LeverClips : MonoBehaviour
-{
-    public float Length = 0.5f;
-    bool right, left;
-
-    void Update()
-    {
-        var anim = GetComponent<Animator>();
-        bool r = anim.GetBool("TurnRight"), l = anim.GetBool("TurnLeft");
-        if ((r && !right) || (l && !left))
-            Invoke("ClipEvent", Length);
-        right = r;
-        left = l;
-    }
-
-    void ClipEvent()
-    {
-        GetComponent<EventAnimationTriggering>().PlayAnimationEvent();
     }
 }

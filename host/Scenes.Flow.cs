@@ -1,4 +1,5 @@
 // The story, loading, black transition, intro and credits scenes.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -50,6 +51,8 @@ public static partial class Scenes
         story.StoryTextPart1 = Add<Text>("Text1", story.transform);
         story.StoryTextPart2 = Add<Text>("Text2", story.transform);
         story.StoryAnimator = story.gameObject.AddComponent<Animator>();
+        // the story clip's events turn to the next picture every 8 s
+        story.StoryAnimator.Events["Story_Animation"] = new[] { 8f, 16f, 24f }.Select(t => new AnimationEvent { time = t, functionName = "NextSequence" }).ToArray();
         story.SkipButtonContainer = New("Skip", story.transform, new Vector3(0, -1, 0));
         var skip = Add<UIButtonEventTrigger>("SkipButton", story.SkipButtonContainer.transform);
         skip.gameObject.AddComponent<Canvas>();

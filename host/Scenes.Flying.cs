@@ -56,7 +56,8 @@ public static partial class Scenes
             var shape = sphere.gameObject.AddComponent<SphereCollider>();
             shape.isTrigger = true;
             shape.radius = 0.5f;
-            sphere.gameObject.AddComponent<Animator>();
+            // the entered clip's event sends the energy on
+            sphere.gameObject.AddComponent<Animator>().Events["entered"] = new[] { new AnimationEvent { time = 0.5f, functionName = "ShowFollowEnergy" } };
             var mover = sphere.gameObject.AddComponent<splineMove>();
             mover.pathContainer = path;
             mover.speed = 10;

@@ -68,9 +68,34 @@ namespace UnityEngine
             get { return m_State.PlayCount; }
         }
 
+        // The animation events of each state's clip, as the scene's animator controller holds them
+        // (set by the host): they are sent to the object's scripts when the state starts playing.
+        public readonly Dictionary<string, AnimationEvent[]> Events = new Dictionary<string, AnimationEvent[]>();
+
+        void StartState(string stateName)
+        {
+            if (!Events.TryGetValue(stateName, out AnimationEvent[] events))
+                return;
+            int play = m_State.PlayCount;
+            foreach (AnimationEvent e in events)
+            {
+                Engine.After(e.time / m_Speed, () =>
+                {
+                    if (this && isActiveAndEnabled && m_State.PlayCount == play)
+                        Engine.SendMessage(gameObject, e.functionName);
+                });
+            }
+        }
+
         public void SetBool(string name, bool value)
         {
+            bool was = GetBool(name);
             m_Bools[name] = value;
+            if (value && !was)
+            {
+                m_State.PlayCount++;
+                StartState(name);
+            }
         }
 
         // An unknown parameter answers false.
@@ -84,6 +109,7 @@ namespace UnityEngine
             m_State.CurrentState = stateName;
             m_State.CurrentStateHash = null;
             m_State.PlayCount++;
+            StartState(stateName);
         }
 
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
@@ -99,6 +125,13 @@ namespace UnityEngine
         {
             return new AnimatorStateInfo(m_Bools.Where(p => p.Value).Select(p => p.Key).ToArray());
         }
+    }
+
+    // An event of an animation clip: the script method called at its time.
+    public sealed class AnimationEvent
+    {
+        public float time;
+        public string functionName;
     }
 
     // A placeholder clip; the host makes it (new AnimationClip { name = "...", length = 2f }).

@@ -21,6 +21,7 @@ namespace UnityEngine
         static readonly List<GameObject> s_GameObjects = new List<GameObject>();
         static readonly List<Behaviour> s_Behaviours = new List<Behaviour>();
         static readonly List<(Object obj, float time)> s_ToDestroy = new List<(Object, float)>();
+        static readonly List<(float time, Action action)> s_Timers = new List<(float, Action)>();
         static int s_Building;
 
         // The build list: scene names and the builders that stand in for the scene files.
@@ -196,6 +197,14 @@ namespace UnityEngine
             Physics.Step();
             CallAll("Update");
             RunInvokes();
+            foreach (var timer in s_Timers.ToArray())
+            {
+                if (timer.time <= Time.time)
+                {
+                    s_Timers.Remove(timer);
+                    timer.action();
+                }
+            }
             RunCoroutines(Phase.Update);
             CallAll("LateUpdate");
             RunCoroutines(Phase.EndOfFrame);
@@ -219,6 +228,19 @@ namespace UnityEngine
                 if (b.m_Started && b.m_EnableCalled && b.isActiveAndEnabled && b is MonoBehaviour mb)
                     mb.CallMessage(message);
             }
+        }
+
+        // Runs an action after some game time (the engine's own timed work, e.g. animation events).
+        internal static void After(float seconds, Action action)
+        {
+            s_Timers.Add((Time.time + seconds, action));
+        }
+
+        // Calls a method by name on every script of the object, as SendMessage does.
+        internal static void SendMessage(GameObject go, string methodName)
+        {
+            foreach (Component c in go.m_Components.ToArray())
+                (c as MonoBehaviour)?.CallMessage(methodName);
         }
 
         static void RunInvokes()
@@ -298,6 +320,7 @@ namespace UnityEngine
             s_GameObjects.Clear();
             s_Behaviours.Clear();
             s_ToDestroy.Clear();
+            s_Timers.Clear();
             Scenes.Clear();
             Time.Reset();
             Input.Reset();

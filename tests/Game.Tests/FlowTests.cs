@@ -59,18 +59,15 @@ public class FlowTests
         Assert.Equal("lvl00_intro0", Scene);
     }
 
-    // J08's other end: the story's animation events call NextSequence for each picture; after the
-    // last one the flags are saved and intro 0 opens.
+    // J08's other end: the story clip's events turn the pictures; after the last one the flags are
+    // saved and intro 0 opens.
     [Fact]
     public void StoryEndOpensIntro0()
     {
-        var host = Play.Start("--scene", "story").Do("wait 1");
+        var host = Play.Start("--scene", "story").Do("wait 10");
         var story = Play.Find("Story").GetComponent<StorySequenceScript>();
-        story.NextSequence();
         Assert.Equal("Story1", story.ColoredStorySpriteRenderer.sprite.name);
-        story.NextSequence();
-        story.NextSequence();
-        host.Do("wait 13");
+        host.Do("wait 16", "wait 13");
         Assert.True(SavingSystemStaticLibrary.IsStorySceneFinished());
         Assert.Equal("lvl00_intro0", Scene);
     }

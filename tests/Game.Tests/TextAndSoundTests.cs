@@ -112,13 +112,14 @@ public class TextAndSoundTests
     [Fact]
     public void CsvReaderWritesOneJsonPerLanguageColumn()
     {
-        DateTime start = DateTime.UtcNow;
-        Play.Start("--scene", "translations").Do("wait 0.1");
         string resources = Path.Combine(Application.dataPath, "Resources");
         string[] languages = File.ReadAllLines(Path.Combine(resources, "CsvGameRangi.csv"))[0].Split(';');
         Assert.Equal(10, languages.Length);
         foreach (string language in languages)
-            Assert.True(File.GetLastWriteTimeUtc(Path.Combine(resources, language + ".json")) >= start, language);
+            File.Delete(Path.Combine(resources, language + ".json"));
+        Play.Start("--scene", "translations").Do("wait 0.1");
+        foreach (string language in languages)
+            Assert.True(File.Exists(Path.Combine(resources, language + ".json")), language);
         Assert.Equal(File.ReadAllText(Path.Combine(resources, "ControllerTranslate.json")), File.ReadAllText(Path.Combine(resources, "English.json")));
 
         Application.systemLanguage = SystemLanguage.French;
