@@ -16,7 +16,7 @@ public class Host
     {
         string scene = null;
         bool demo = false, debug = false;
-        string obb = Path.Combine(AppContext.BaseDirectory, "obb");
+        string obb = Path.Combine(AppContext.BaseDirectory, "obb"), device = "daydream";
         Application.systemLanguage = SystemLanguage.English;
         for (int i = 0; i < args.Length; i++)
         {
@@ -26,12 +26,14 @@ public class Host
                 case "--demo": demo = true; break;
                 case "--lang": Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[++i], true); break;
                 case "--obb": obb = args[++i]; break;
+                case "--device": device = args[++i]; break;
                 case "--debug": debug = true; break;
                 default: throw new ArgumentException("unknown option " + args[i]);
             }
         }
         Engine.Reset();
         GooglePlayDownloader.ExpansionFilePath = obb;
+        UnityEngine.VR.VRSettings.loadedDeviceName = device;
         GvrController.State = GvrConnectionState.Disconnected;
         Scenes.Register(demo);
         SceneManager.sceneLoaded += OnSceneLoaded;

@@ -1,10 +1,12 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.VR;
 
 public enum EOControlScheme { NONE, DAYDREAM, GearVR, GOOGLE_CARDBOARD };
 
 /// <summary>
-/// Tells which control scheme is in use: DAYDREAM while the controller is connected, else NONE (gaze only).
+/// Tells which control scheme is in use: DAYDREAM while the controller is connected, else GearVR on an
+/// Oculus headset, else NONE (gaze only).
 /// </summary>
 public class PlatformDetector : MonoBehaviour
 {
@@ -37,7 +39,14 @@ public class PlatformDetector : MonoBehaviour
 
     public void CheckCurrentPlatform()
     {
-        currentControlScheme = GvrController.State == GvrConnectionState.Connected ? EOControlScheme.DAYDREAM : EOControlScheme.NONE;
+        if (GvrController.State == GvrConnectionState.Connected)
+        {
+            currentControlScheme = EOControlScheme.DAYDREAM;
+        }
+        else
+        {
+            currentControlScheme = VRSettings.loadedDeviceName == "Oculus" ? EOControlScheme.GearVR : EOControlScheme.NONE;
+        }
     }
 
     public void DemoRotateOculusIcon()

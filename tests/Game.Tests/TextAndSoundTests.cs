@@ -10,7 +10,7 @@ using Xunit;
 public class TextAndSoundTests
 {
     // A new run on a save past the first level (so the menu opens plainly) with these volumes.
-    static Host Run(string scene, string language = "English", float music = 1f, float noise = 1f)
+    static Host Run(string scene, string language = "English", float music = 1f, float noise = 1f, string device = "daydream")
     {
         TutStrings.initialized = false; // loaded once a run of the program
         Play.Start("--scene", "menu");
@@ -18,7 +18,7 @@ public class TextAndSoundTests
         PlayerPrefs.SetInt("OldPlayer", 1);
         SavingSystemStaticLibrary.SetMusicVolumeSaveData(music);
         SavingSystemStaticLibrary.SetNoiseVolumeSaveData(noise);
-        return Play.Restart("--scene", scene, "--lang", language);
+        return Play.Restart("--scene", scene, "--lang", language, "--device", device);
     }
 
     static T Get<T>(string path) where T : Component
@@ -51,7 +51,8 @@ public class TextAndSoundTests
     }
 
     // J28: tutorial texts show the head wording of the language, with the sizes of its script, also
-    // with the Daydream controller; story and credits texts show their translation.
+    // with the Daydream controller, and the controller wording on GearVR; story and credits texts
+    // show their translation.
     [Fact]
     public void TutorialAndStoryTextsShowTheWordingOfTheLanguage()
     {
@@ -68,6 +69,11 @@ public class TextAndSoundTests
         Assert.False(text.resizeTextForBestFit);
         Assert.Equal(116, text.fontSize);
         Assert.True(Get<Image>("Tutorial1/Canvas/PressIcon").enabled);
+
+        Run("lvl00_intro0", "Japanese", device: "Oculus").Do("wait 1");
+        Assert.Equal(TutStrings.dicStrings["FOCUS ON THE WARP"], Get<Text>("Tutorial1/Canvas/Text").text);
+        Assert.NotEqual(TutStrings.dicStringsHead["FOCUS ON THE WARP"], Get<Text>("Tutorial1/Canvas/Text").text);
+        Assert.True(Play.Find("Tutorial1/Canvas/ControllerIcon").activeSelf);
 
         Run("credits", "Japanese").Do("wait 0.5");
         Assert.Equal("遊んでくれてありがとう!", Get<Text>("ThanksText/Canvas/Thanks").text);

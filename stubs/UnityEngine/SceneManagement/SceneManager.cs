@@ -88,6 +88,7 @@ namespace UnityEngine.SceneManagement
         internal static void Reset()
         {
             s_ActiveHandle = -1;
+            sceneLoaded = null;
             s_Pending = -1;
             s_PendingOperation = null;
         }
