@@ -6,10 +6,7 @@ using UnityEngine;
 public enum GvrConnectionState
 {
     Disconnected,
-    Scanning,
-    Connecting,
-    Connected,
-    Error
+    Connected
 }
 
 public static class GvrController

@@ -29,7 +29,6 @@ namespace UnityEngine
         sealed class PlayState
         {
             public string CurrentState;
-            public int? CurrentStateHash;
             public int PlayCount;
         }
 
@@ -44,28 +43,10 @@ namespace UnityEngine
             set { m_Speed = value; }
         }
 
-        // The bool parameters set so far (read-only view for tests).
-        public IReadOnlyDictionary<string, bool> Bools
-        {
-            get { return m_Bools; }
-        }
-
         // The name of the state last played by name (null if none, or if played by hash).
         public string CurrentState
         {
             get { return m_State.CurrentState; }
-        }
-
-        // The hash of the state last played by hash (null if none, or if played by name).
-        public int? CurrentStateHash
-        {
-            get { return m_State.CurrentStateHash; }
-        }
-
-        // How many times Play was called.
-        public int PlayCount
-        {
-            get { return m_State.PlayCount; }
         }
 
         // The animation events of each state's clip, as the scene's animator controller holds them
@@ -107,7 +88,6 @@ namespace UnityEngine
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             m_State.CurrentState = stateName;
-            m_State.CurrentStateHash = null;
             m_State.PlayCount++;
             StartState(stateName);
         }
@@ -115,7 +95,6 @@ namespace UnityEngine
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             m_State.CurrentState = null;
-            m_State.CurrentStateHash = stateNameHash;
             m_State.PlayCount++;
         }
 
@@ -134,17 +113,9 @@ namespace UnityEngine
         public string functionName;
     }
 
-    // A placeholder clip; the host makes it (new AnimationClip { name = "...", length = 2f }).
+    // A placeholder clip; the host makes it (new AnimationClip { name = "..." }).
     public sealed class AnimationClip : Object
     {
-        float m_Length = 1f;
-
-        // Seconds; default 1.
-        public float length
-        {
-            get { return m_Length; }
-            set { m_Length = value; }
-        }
     }
 
     // A state of a legacy Animation: its clip (null if the Animation has no clip of that name) and speed.
@@ -163,12 +134,6 @@ namespace UnityEngine
         public string name { get; }
 
         public AnimationClip clip { get; }
-
-        // The clip's length in seconds; 0 without a clip.
-        public float length
-        {
-            get { return clip != null ? clip.length : 0f; }
-        }
 
         public float speed
         {
@@ -206,13 +171,6 @@ namespace UnityEngine
         readonly List<AnimationState> m_Playing = new List<AnimationState>(1);
         readonly List<string> m_Played = new List<string>(1);
 
-        // The default clip; it is also a state under its own name.
-        public AnimationClip clip
-        {
-            get { return m_Clip; }
-            set { m_Clip = value; }
-        }
-
         // The host gives the Animation its clips, as the engine's inspector does.
         public void AddClip(AnimationClip clip, string newName)
         {
@@ -240,19 +198,6 @@ namespace UnityEngine
         public string LastPlayed
         {
             get { return m_Played.Count > 0 ? m_Played[0] : null; }
-        }
-
-        // True while the state played has not reached the end of its clip (length / |speed|); a
-        // state without a clip does not play, as in the engine.
-        public bool isPlaying
-        {
-            get
-            {
-                if (m_Playing.Count == 0 || !isActiveAndEnabled)
-                    return false;
-                AnimationState state = m_Playing[0];
-                return state.clip != null && state.time >= 0f && state.time < state.length;
-            }
         }
 
         // Records the state played and rewinds it; false when the Animation has no clip of that name.

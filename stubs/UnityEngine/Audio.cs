@@ -6,8 +6,7 @@ namespace UnityEngine
     public enum AudioRolloffMode
     {
         Logarithmic,
-        Linear,
-        Custom
+        Linear
     }
 
     // A placeholder clip; the host makes it (new AudioClip { name = "...", length = 2f }) or
@@ -46,7 +45,6 @@ namespace UnityEngine
         float m_Volume = 1f;
         float m_Pitch = 1f;
         bool m_Loop;
-        bool m_Mute;
         bool m_PlayOnAwake = true;
         float m_SpatialBlend;
         float m_MinDistance = 1f;
@@ -78,25 +76,6 @@ namespace UnityEngine
             set { m_Volume = Mathf.Clamp01(value); }
         }
 
-        // Clamped to -3..3 as in the engine; the end of a non-looping clip comes after length / |pitch|.
-        public float pitch
-        {
-            get { return m_Pitch; }
-            set
-            {
-                Sync();
-                float p = Mathf.Clamp(value, -3f, 3f);
-                if (m_State.Playing && !m_State.Paused && p != 0f)
-                {
-                    float now = Time.time;
-                    float position = Position(now);
-                    if (position > 0f)
-                        m_State.Start = now - position / Mathf.Abs(p);
-                }
-                m_Pitch = p;
-            }
-        }
-
         public bool loop
         {
             get { return m_Loop; }
@@ -105,12 +84,6 @@ namespace UnityEngine
                 Sync();
                 m_Loop = value;
             }
-        }
-
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
         }
 
         // Default true: the clip starts when the source is enabled in an active object (the holder
@@ -164,7 +137,7 @@ namespace UnityEngine
             set { m_Priority = Mathf.Clamp(value, 0, 256); }
         }
 
-        // True from Play (or PlayDelayed, or play on awake) until Stop, Pause, a change of clip, the
+        // True from Play (or PlayDelayed, or play on awake) until Stop, a change of clip, the
         // source being disabled, or - for a clip that does not loop - its end (length / |pitch|).
         public bool isPlaying
         {
@@ -211,26 +184,6 @@ namespace UnityEngine
             Sync();
             m_State.Playing = false;
             m_State.Paused = false;
-        }
-
-        public void Pause()
-        {
-            Sync();
-            if (m_State.Playing && !m_State.Paused)
-            {
-                m_State.Paused = true;
-                m_State.PausedAt = Time.time;
-            }
-        }
-
-        public void UnPause()
-        {
-            Sync();
-            if (m_State.Playing && m_State.Paused)
-            {
-                m_State.Start += Time.time - m_State.PausedAt;
-                m_State.Paused = false;
-            }
         }
 
         public void PlayOneShot(AudioClip clip)

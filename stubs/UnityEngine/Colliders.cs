@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's Collider, BoxCollider, SphereCollider, CapsuleCollider and
-// MeshCollider: shapes reduced to their world bounding boxes (a sphere is ray-tested exactly).
+// Stand-in for the Unity engine's Collider, BoxCollider, SphereCollider and CapsuleCollider:
+// shapes reduced to their world bounding boxes (a sphere is ray-tested exactly).
 using System;
 
 namespace UnityEngine
@@ -173,25 +173,6 @@ namespace UnityEngine
             Bounds result = new Bounds(c + half, ext * 2f);
             result.Encapsulate(new Bounds(c - half, ext * 2f));
             return result;
-        }
-    }
-
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh;
-        public bool convex;
-
-        internal override bool HasShape
-        {
-            get { return sharedMesh != null; }
-        }
-
-        internal override Bounds WorldBounds()
-        {
-            if (sharedMesh == null)
-                return new Bounds(transform.position, Vector3.zero);
-            Bounds local = sharedMesh.bounds;
-            return TransformBox(transform.localToWorldMatrix, local.center, local.size);
         }
     }
 }

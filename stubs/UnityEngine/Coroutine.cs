@@ -33,7 +33,6 @@ namespace UnityEngine
         readonly MonoBehaviour m_Owner;
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal readonly IEnumerator m_Root;
-        internal string m_MethodName;
         internal bool m_Done;
         object m_Wait;
         float m_WaitUntil;

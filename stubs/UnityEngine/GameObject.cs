@@ -24,12 +24,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components)
-                AddComponent(t);
-        }
-
         internal GameObject(string name, bool rect)
         {
             this.name = name;
@@ -65,11 +59,6 @@ namespace UnityEngine
             }
         }
 
-        public SceneManagement.Scene scene
-        {
-            get { return new SceneManagement.Scene(transform.root.gameObject.m_SceneHandle); }
-        }
-
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value)
@@ -81,11 +70,6 @@ namespace UnityEngine
                 Engine.Deactivate(this);
             else if (!before && after)
                 Engine.Activate(this);
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
         }
 
         internal void AttachComponent(Component c)
@@ -129,19 +113,9 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            return m_Components.FirstOrDefault(c => c.GetType().Name == type && !c.m_Destroyed);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_Components.Where(c => c is T && !c.m_Destroyed).Cast<T>().ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return m_Components.Where(c => type.IsInstanceOfType(c) && !c.m_Destroyed).ToArray();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -178,19 +152,9 @@ namespace UnityEngine
             return Engine.AllGameObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             return Engine.AllGameObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.AllGameObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
     }
 }

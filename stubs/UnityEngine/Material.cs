@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public enum FilterMode
     {
-        Point = 0,
         Bilinear = 1,
         Trilinear = 2
     }
@@ -14,9 +13,7 @@ namespace UnityEngine
     public enum TextureWrapMode
     {
         Repeat = 0,
-        Clamp = 1,
-        Mirror = 2,
-        MirrorOnce = 3
+        Clamp = 1
     }
 
     public class Shader : Object
@@ -75,12 +72,6 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
         public void SetColor(string name, Color value)
         {
             m_Colors = m_Colors.SetItem(name, value);
@@ -97,29 +88,14 @@ namespace UnityEngine
             m_Floats = m_Floats.SetItem(name, value);
         }
 
-        public float GetFloat(string name)
-        {
-            return m_Floats.TryGetValue(name, out float value) ? value : 0f;
-        }
-
         public void SetTexture(string name, Texture value)
         {
             m_Textures = m_Textures.SetItem(name, value);
         }
 
-        public Texture GetTexture(string name)
-        {
-            return m_Textures.TryGetValue(name, out Texture value) ? value : null;
-        }
-
         public void SetTextureOffset(string name, Vector2 value)
         {
             m_Offsets = m_Offsets.SetItem(name, value);
-        }
-
-        public Vector2 GetTextureOffset(string name)
-        {
-            return m_Offsets.TryGetValue(name, out Vector2 value) ? value : default(Vector2);
         }
     }
 
@@ -135,11 +111,6 @@ namespace UnityEngine
         public virtual int width
         {
             get { return m_Width; }
-        }
-
-        public virtual int height
-        {
-            get { return m_Height; }
         }
 
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
@@ -186,12 +157,7 @@ namespace UnityEngine
             m_Pixels[Index(x, y)] = color;
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            return m_Pixels.Length == 0 ? default(Color) : m_Pixels[Index(x, y)];
-        }
-
-        // Nothing is uploaded: the pixels are already where GetPixel reads them.
+        // Nothing is uploaded: the pixels are already where SetPixel wrote them.
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false)
         {
         }
@@ -203,7 +169,5 @@ namespace UnityEngine
         public Sprite()
         {
         }
-
-        public Texture2D texture { get; set; }
     }
 }

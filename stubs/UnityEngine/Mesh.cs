@@ -58,12 +58,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3[] normals
-        {
-            get { return CopyOf(m_Normals); }
-            set { m_Normals = CopyOf(value); }
-        }
-
         public Vector2[] uv
         {
             get { return CopyOf(m_UV); }
@@ -89,26 +83,11 @@ namespace UnityEngine
             set { m_SubMeshes = new[] { CopyOf(value) }; }
         }
 
-        public int subMeshCount
-        {
-            get { return m_SubMeshes.Length; }
-        }
-
-        public int vertexCount
-        {
-            get { return m_Vertices.Length; }
-        }
-
         // The local bounding box: recomputed when the vertices are set, or set by hand.
         public Bounds bounds
         {
             get { return m_Bounds; }
             set { m_Bounds = value; }
-        }
-
-        public int[] GetTriangles(int submesh)
-        {
-            return CopyOf(m_SubMeshes[submesh]);
         }
 
         public void Clear()

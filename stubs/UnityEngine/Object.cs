@@ -79,11 +79,6 @@ namespace UnityEngine
             return (T)Clone(original, parent, false, null, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Clone(original, parent, worldPositionStays, null, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Clone(original, null, false, position, rotation);
@@ -92,21 +87,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             return (T)Clone(original, parent, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Clone(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Clone(original, null, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Clone(original, parent, false, null, null);
         }
 
         static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)

@@ -13,23 +13,6 @@ namespace UnityEngine
         {
             get { return m_Collider; }
         }
-
-        public Rigidbody rigidbody
-        {
-            get { return m_Collider != null ? m_Collider.attachedRigidbody : null; }
-        }
-
-        // The Rigidbody's transform when the collider has one, else the collider's, as in the engine.
-        public Transform transform
-        {
-            get
-            {
-                Rigidbody body = rigidbody;
-                if (body != null)
-                    return body.transform;
-                return m_Collider != null ? m_Collider.transform : null;
-            }
-        }
     }
 
     // The other side of a contact, as passed to OnCollisionEnter/Stay/Exit.
@@ -44,25 +27,10 @@ namespace UnityEngine
             m_Body = body;
         }
 
-        public Collider collider
-        {
-            get { return m_Collider; }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return m_Body; }
-        }
-
         // The Rigidbody's object when the other collider has one, else the collider's, as in the engine.
         public GameObject gameObject
         {
             get { return m_Body != null ? m_Body.gameObject : m_Collider.gameObject; }
-        }
-
-        public Transform transform
-        {
-            get { return m_Body != null ? m_Body.transform : m_Collider.transform; }
         }
     }
 }

@@ -191,17 +191,6 @@ namespace UnityEngine
             m_Positions = positions;
         }
 
-        public Vector3 GetPosition(int index)
-        {
-            return index >= 0 && index < m_Positions.Length ? m_Positions[index] : Vector3.zero;
-        }
-
-        public void SetPositions(Vector3[] positions)
-        {
-            for (int i = 0; i < positions.Length && i < m_Positions.Length; i++)
-                SetPosition(i, positions[i]);
-        }
-
         public void SetVertexCount(int count)
         {
             positionCount = count;
@@ -232,18 +221,10 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int s_Level;
-
         public static int vSyncCount { get; set; } = 1;
 
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true)
         {
-            s_Level = index;
-        }
-
-        public static int GetQualityLevel()
-        {
-            return s_Level;
         }
     }
 }

@@ -7,32 +7,25 @@ namespace UnityEngine
 {
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePositionX = 2,
         FreezePositionY = 4,
         FreezePositionZ = 8,
         FreezeRotationX = 16,
         FreezeRotationY = 32,
         FreezeRotationZ = 64,
-        FreezePosition = 14,
         FreezeRotation = 112,
         FreezeAll = 126
     }
 
     public enum CollisionDetectionMode
     {
-        Discrete = 0,
-        Continuous = 1,
-        ContinuousDynamic = 2,
-        ContinuousSpeculative = 3
+        ContinuousDynamic = 2
     }
 
     public class Rigidbody : Component
     {
         public bool isKinematic;
         public bool useGravity = true;
-        public Vector3 velocity;
-        public Vector3 angularVelocity;
         public RigidbodyConstraints constraints;
         public float mass = 1f;
         public float drag;

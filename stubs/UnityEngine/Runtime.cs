@@ -94,11 +94,6 @@ namespace UnityEngine
             return s_KeysNow.Contains(key);
         }
 
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return s_KeysNow.Contains(key) && !s_KeysPrev.Contains(key);
-        }
-
         public static bool GetKeyUp(KeyCode key)
         {
             return !s_KeysNow.Contains(key) && s_KeysPrev.Contains(key);
@@ -267,16 +262,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f)
         {
             return Values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Set(key, value);
-        }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return Values.TryGetValue(key, out string v) ? v : defaultValue;
         }
     }
 

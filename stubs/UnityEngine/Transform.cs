@@ -93,12 +93,6 @@ namespace UnityEngine
             set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
         }
 
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        }
-
         public Transform parent
         {
             get { return m_Parent; }

@@ -63,32 +63,6 @@ namespace UnityEngine
             Encapsulate(bounds.m_Center + bounds.m_Extents);
         }
 
-        public void Expand(float amount)
-        {
-            amount *= 0.5f;
-            m_Extents = new Vector3(m_Extents.x + amount, m_Extents.y + amount, m_Extents.z + amount);
-        }
-
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            return point.x >= lo.x && point.x <= hi.x
-                && point.y >= lo.y && point.y <= hi.y
-                && point.z >= lo.z && point.z <= hi.z;
-        }
-
-        public bool Intersects(Bounds bounds)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            Vector3 otherLo = bounds.min;
-            Vector3 otherHi = bounds.max;
-            return lo.x <= otherHi.x && hi.x >= otherLo.x
-                && lo.y <= otherHi.y && hi.y >= otherLo.y
-                && lo.z <= otherHi.z && hi.z >= otherLo.z;
-        }
-
         // The point of the box nearest to point (point itself when it is inside).
         public Vector3 ClosestPoint(Vector3 point)
         {
@@ -98,66 +72,6 @@ namespace UnityEngine
                 Mathf.Clamp(point.x, lo.x, hi.x),
                 Mathf.Clamp(point.y, lo.y, hi.y),
                 Mathf.Clamp(point.z, lo.z, hi.z));
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
-        }
-
-        // Slab method. distance is where the ray enters the box, 0 when the origin is inside.
-        public bool IntersectRay(Ray ray, out float distance)
-        {
-            Vector3 origin = ray.origin;
-            Vector3 dir = ray.direction;
-            Vector3 lo = min;
-            Vector3 hi = max;
-            float tMin = float.NegativeInfinity;
-            float tMax = float.PositiveInfinity;
-            distance = 0f;
-
-            for (int i = 0; i < 3; i++)
-            {
-                float o = origin[i];
-                float d = dir[i];
-                if (Math.Abs(d) < 1e-8f)
-                {
-                    if (o < lo[i] || o > hi[i])
-                    {
-                        return false;
-                    }
-                    continue;
-                }
-                float inv = 1f / d;
-                float t1 = (lo[i] - o) * inv;
-                float t2 = (hi[i] - o) * inv;
-                if (t1 > t2)
-                {
-                    float tmp = t1;
-                    t1 = t2;
-                    t2 = tmp;
-                }
-                if (t1 > tMin)
-                {
-                    tMin = t1;
-                }
-                if (t2 < tMax)
-                {
-                    tMax = t2;
-                }
-                if (tMin > tMax)
-                {
-                    return false;
-                }
-            }
-
-            if (tMax < 0f)
-            {
-                return false;
-            }
-            distance = tMin > 0f ? tMin : 0f;
-            return true;
         }
 
         public override bool Equals(object other)

@@ -19,12 +19,6 @@ namespace UnityEngine
             { "UI", 5 },
         };
 
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
         public static implicit operator int(LayerMask mask)
         {
             return mask.m_Mask;
@@ -46,19 +40,6 @@ namespace UnityEngine
                 return layer;
             }
             return -1;
-        }
-
-        // "" when the layer has no name.
-        public static string LayerToName(int layer)
-        {
-            foreach (KeyValuePair<string, int> pair in Layers)
-            {
-                if (pair.Value == layer)
-                {
-                    return pair.Key;
-                }
-            }
-            return "";
         }
 
         // Unknown names are skipped.

@@ -28,77 +28,6 @@ namespace UnityEngine
         public float m23;
         public float m33;
 
-        public static Matrix4x4 identity
-        {
-            get
-            {
-                Matrix4x4 m = new Matrix4x4();
-                m.m00 = 1f;
-                m.m11 = 1f;
-                m.m22 = 1f;
-                m.m33 = 1f;
-                return m;
-            }
-        }
-
-        public float this[int row, int column]
-        {
-            get
-            {
-                if (row < 0 || row > 3 || column < 0 || column > 3)
-                {
-                    throw new IndexOutOfRangeException("Invalid matrix index!");
-                }
-                switch (row + column * 4)
-                {
-                    case 0: return m00;
-                    case 1: return m10;
-                    case 2: return m20;
-                    case 3: return m30;
-                    case 4: return m01;
-                    case 5: return m11;
-                    case 6: return m21;
-                    case 7: return m31;
-                    case 8: return m02;
-                    case 9: return m12;
-                    case 10: return m22;
-                    case 11: return m32;
-                    case 12: return m03;
-                    case 13: return m13;
-                    case 14: return m23;
-                    case 15: return m33;
-                    default:
-                        throw new IndexOutOfRangeException("Invalid matrix index!");
-                }
-            }
-            set
-            {
-                if (row < 0 || row > 3 || column < 0 || column > 3)
-                {
-                    throw new IndexOutOfRangeException("Invalid matrix index!");
-                }
-                switch (row + column * 4)
-                {
-                    case 0: m00 = value; break;
-                    case 1: m10 = value; break;
-                    case 2: m20 = value; break;
-                    case 3: m30 = value; break;
-                    case 4: m01 = value; break;
-                    case 5: m11 = value; break;
-                    case 6: m21 = value; break;
-                    case 7: m31 = value; break;
-                    case 8: m02 = value; break;
-                    case 9: m12 = value; break;
-                    case 10: m22 = value; break;
-                    case 11: m32 = value; break;
-                    case 12: m03 = value; break;
-                    case 13: m13 = value; break;
-                    case 14: m23 = value; break;
-                    case 15: m33 = value; break;
-                }
-            }
-        }
-
         public Vector4 GetColumn(int index)
         {
             switch (index)
@@ -123,18 +52,6 @@ namespace UnityEngine
                 default:
                     throw new IndexOutOfRangeException("Invalid row index!");
             }
-        }
-
-        public void SetColumn(int index, Vector4 column)
-        {
-            if (index < 0 || index > 3)
-            {
-                throw new IndexOutOfRangeException("Invalid column index!");
-            }
-            this[0, index] = column.x;
-            this[1, index] = column.y;
-            this[2, index] = column.z;
-            this[3, index] = column.w;
         }
 
         // Translation * Rotation * Scale.
@@ -204,21 +121,6 @@ namespace UnityEngine
             r.m32 = lhs.m30 * rhs.m02 + lhs.m31 * rhs.m12 + lhs.m32 * rhs.m22 + lhs.m33 * rhs.m32;
             r.m33 = lhs.m30 * rhs.m03 + lhs.m31 * rhs.m13 + lhs.m32 * rhs.m23 + lhs.m33 * rhs.m33;
             return r;
-        }
-
-        // Full transform of a point, with the perspective divide.
-        public Vector3 MultiplyPoint(Vector3 point)
-        {
-            Vector3 res;
-            res.x = m00 * point.x + m01 * point.y + m02 * point.z + m03;
-            res.y = m10 * point.x + m11 * point.y + m12 * point.z + m13;
-            res.z = m20 * point.x + m21 * point.y + m22 * point.z + m23;
-            float w = m30 * point.x + m31 * point.y + m32 * point.z + m33;
-            w = 1f / w;
-            res.x *= w;
-            res.y *= w;
-            res.z *= w;
-            return res;
         }
 
         // Affine transform of a point (ignores the bottom row).

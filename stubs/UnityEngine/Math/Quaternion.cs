@@ -89,30 +89,6 @@ namespace UnityEngine
             return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(half));
         }
 
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = this;
-            float mag = (float)Math.Sqrt(Dot(q, q));
-            if (mag < Mathf.Epsilon)
-            {
-                angle = 0f;
-                axis = Vector3.right;
-                return;
-            }
-            q = new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
-            double cw = Math.Max(-1.0, Math.Min(1.0, q.w));
-            angle = (float)(2.0 * Math.Acos(cw) * 180.0 / Math.PI);
-            double s = Math.Sqrt(1.0 - cw * cw);
-            if (s < 0.001)
-            {
-                axis = Vector3.right;
-            }
-            else
-            {
-                axis = new Vector3((float)(q.x / s), (float)(q.y / s), (float)(q.z / s));
-            }
-        }
-
         public static Quaternion LookRotation(Vector3 forward)
         {
             return LookRotation(forward, Vector3.up);
@@ -137,16 +113,6 @@ namespace UnityEngine
             xAxis = xAxis / xMag;
             Vector3 yAxis = Vector3.Cross(zAxis, xAxis);
             return FromBasis(xAxis, yAxis, zAxis);
-        }
-
-        public void SetLookRotation(Vector3 view)
-        {
-            this = LookRotation(view);
-        }
-
-        public void SetLookRotation(Vector3 view, Vector3 up)
-        {
-            this = LookRotation(view, up);
         }
 
         public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
@@ -195,21 +161,6 @@ namespace UnityEngine
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             return SlerpUnclampedInternal(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-        {
-            return LerpUnclampedInternal(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0f)
-            {
-                return to;
-            }
-            return SlerpUnclampedInternal(from, to, Math.Min(1f, maxDegreesDelta / angle));
         }
 
         private static Quaternion LerpUnclampedInternal(Quaternion a, Quaternion b, float t)

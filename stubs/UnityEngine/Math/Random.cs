@@ -3,25 +3,11 @@ using System;
 
 namespace UnityEngine
 {
-    // Backed by one static System.Random; InitState(seed) replaces it, making runs repeatable.
+    // Backed by one static System.Random.
     public static class Random
     {
         private static readonly object s_Lock = new object();
         private static System.Random s_Random = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            lock (s_Lock)
-            {
-                s_Random = new System.Random(seed);
-            }
-        }
-
-        // Uniform in [0, 1], both ends included.
-        public static float value
-        {
-            get { return Next01(); }
-        }
 
         // Uniform in [min, max], both ends included.
         public static float Range(float min, float max)
@@ -49,52 +35,6 @@ namespace UnityEngine
             return min < max ? (int)(min + r) : (int)(min - r);
         }
 
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 p = new Vector3(NextSigned(), NextSigned(), NextSigned());
-                    if (p.sqrMagnitude <= 1f)
-                    {
-                        return p;
-                    }
-                }
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 p = new Vector2(NextSigned(), NextSigned());
-                    if (p.sqrMagnitude <= 1f)
-                    {
-                        return p;
-                    }
-                }
-            }
-        }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 p = new Vector3(NextSigned(), NextSigned(), NextSigned());
-                    float sqr = p.sqrMagnitude;
-                    if (sqr <= 1f && sqr > 1e-6f)
-                    {
-                        return p / (float)Math.Sqrt(sqr);
-                    }
-                }
-            }
-        }
-
         private static float Next01()
         {
             int n;
@@ -104,11 +44,6 @@ namespace UnityEngine
             }
             // Next() is in [0, int.MaxValue - 1], so this reaches 1 exactly.
             return (float)(n / (double)(int.MaxValue - 1));
-        }
-
-        private static float NextSigned()
-        {
-            return Next01() * 2f - 1f;
         }
     }
 }

@@ -20,13 +20,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0f;
-        }
-
         public static Vector3 zero
         {
             get { return new Vector3(0f, 0f, 0f); }
@@ -117,23 +110,6 @@ namespace UnityEngine
             get { return Normalize(this); }
         }
 
-        public void Normalize()
-        {
-            float mag = magnitude;
-            if (mag > kEpsilon)
-            {
-                x /= mag;
-                y /= mag;
-                z /= mag;
-            }
-            else
-            {
-                x = 0f;
-                y = 0f;
-                z = 0f;
-            }
-        }
-
         public static Vector3 Normalize(Vector3 value)
         {
             float mag = value.magnitude;
@@ -142,13 +118,6 @@ namespace UnityEngine
                 return new Vector3(value.x / mag, value.y / mag, value.z / mag);
             }
             return zero;
-        }
-
-        public void Scale(Vector3 scale)
-        {
-            x *= scale.x;
-            y *= scale.y;
-            z *= scale.z;
         }
 
         public static Vector3 Scale(Vector3 a, Vector3 b)
@@ -217,17 +186,6 @@ namespace UnityEngine
             return (float)Math.Acos(dot) * Mathf.Rad2Deg;
         }
 
-        // Angle in degrees, -180..180, positive when turning clockwise around axis (left-handed).
-        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
-        {
-            float unsignedAngle = Angle(from, to);
-            float crossX = from.y * to.z - from.z * to.y;
-            float crossY = from.z * to.x - from.x * to.z;
-            float crossZ = from.x * to.y - from.y * to.x;
-            float sign = Mathf.Sign(axis.x * crossX + axis.y * crossY + axis.z * crossZ);
-            return unsignedAngle * sign;
-        }
-
         public static Vector3 Project(Vector3 vector, Vector3 onNormal)
         {
             float sqrMag = Dot(onNormal, onNormal);
@@ -261,59 +219,6 @@ namespace UnityEngine
         public static Vector3 Max(Vector3 lhs, Vector3 rhs)
         {
             return new Vector3(Mathf.Max(lhs.x, rhs.x), Mathf.Max(lhs.y, rhs.y), Mathf.Max(lhs.z, rhs.z));
-        }
-
-        public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-        {
-            float sqrMag = vector.sqrMagnitude;
-            if (sqrMag > maxLength * maxLength)
-            {
-                float mag = (float)Math.Sqrt(sqrMag);
-                return new Vector3(vector.x / mag * maxLength, vector.y / mag * maxLength, vector.z / mag * maxLength);
-            }
-            return vector;
-        }
-
-        public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
-        {
-            float factor = -2f * Dot(inNormal, inDirection);
-            return new Vector3(
-                factor * inNormal.x + inDirection.x,
-                factor * inNormal.y + inDirection.y,
-                factor * inNormal.z + inDirection.z);
-        }
-
-        // Spherical interpolation of the direction, linear interpolation of the length; t is clamped to 0..1.
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float magA = a.magnitude;
-            float magB = b.magnitude;
-            if (magA < kEpsilon || magB < kEpsilon)
-            {
-                return LerpUnclamped(a, b, t);
-            }
-            Vector3 dirA = a / magA;
-            Vector3 dirB = b / magB;
-            float dot = Mathf.Clamp(Dot(dirA, dirB), -1f, 1f);
-            if (dot > 0.9999f)
-            {
-                return LerpUnclamped(a, b, t);
-            }
-            Vector3 ortho = dirB - dirA * dot;
-            if (ortho.sqrMagnitude < kEpsilon * kEpsilon)
-            {
-                // Opposite directions: turn around any axis perpendicular to a.
-                ortho = Cross(dirA, right);
-                if (ortho.sqrMagnitude < kEpsilon)
-                {
-                    ortho = Cross(dirA, up);
-                }
-            }
-            ortho = Normalize(ortho);
-            float theta = (float)Math.Acos(dot) * t;
-            float length = magA + (magB - magA) * t;
-            return (dirA * (float)Math.Cos(theta) + ortho * (float)Math.Sin(theta)) * length;
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
