@@ -64,12 +64,10 @@ public static partial class Scenes
         story.AutoLoadSceneGO.SetActive(false);
     }
 
-    // Until the intros get their levels: a door in front of the player finishes the intro.
+    // The intros are small levels: the level layout, whose door finishes the intro.
     static void Intro(int number)
     {
-        Player();
-        Managers();
-        Add<TeleportDoor>("Door", null, new Vector3(0, 1.6f, 4)).gameObject.AddComponent<BoxCollider>();
+        LevelLayout();
         Tutorials("lvl00_intro" + number);
     }
 

@@ -36,7 +36,7 @@ public class FlowTests
         Assert.Equal("lvl00_intro0", Scene);
         host = Play.Restart("--scene", "menu").Do(play);
         Assert.Equal("lvl00_intro0", Scene);
-        host.Do("wait 1", "look Door", "wait 11");
+        host.Do("wait 2", "look Pads/Pad2", "wait 2", "look Door", "wait 11");
         Assert.Equal("lvl01", Scene);
         Play.Restart("--scene", "menu").Do(play);
         Assert.Equal("lvl01", Scene);
@@ -77,7 +77,7 @@ public class FlowTests
     [Fact]
     public void LoadingSceneLeadsThroughBlackSceneToTarget()
     {
-        var host = Play.Start("--scene", "lvl00_intro0").Do("wait 1", "look Door", "wait 1.5");
+        var host = Play.Start("--scene", "lvl00_intro0").Do("wait 2", "look Pads/Pad2", "wait 2", "look Door", "wait 1.5");
         Assert.Equal("LoadingScene", Scene);
         Assert.True(SavingSystemStaticLibrary.IsIntro0Finshed());
         Assert.Single(Enumerable.Range(0, 3), i => Play.Find("Setup" + i).activeSelf);
@@ -86,7 +86,7 @@ public class FlowTests
         host.Do("wait 0.8");
         Assert.StartsWith("Loading.", text.text);
         Assert.NotEqual(before, text.text);
-        host.Do("wait 4.7");
+        host.Do("wait 4.2");
         Assert.InRange(Play.Find("LoadingMusic").GetComponent<AudioSource>().volume, 0.1f, 0.9f);
         host.Do("wait 1");
         Assert.Equal("LoadingBlackSceneMenu", Scene);

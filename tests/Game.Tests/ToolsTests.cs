@@ -91,7 +91,7 @@ public class ToolsTests
         host.Do("pause");
         Assert.Equal(2, InputTracking.RecenterCount);
         VRDeviceManager manager = VRDeviceManager.Instance;
-        host.Do("look Door", "wait 1.5");
+        host.Do("wait 1", "look Pads/Pad2", "wait 2", "look Door", "wait 1.5");
         Assert.Equal("LoadingScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Single(Object.FindObjectsOfType<VRDeviceManager>());
         Assert.Same(manager, VRDeviceManager.Instance);
