@@ -71,7 +71,7 @@ public class Host
         {
             case "look": Look(rest); break;
             case "wait": Engine.Run(Number(words[1])); break;
-            case "click": Click(); break;
+            case "click": Click(words.Length > 1 ? Number(words[1]) : 0f); break;
             case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words.Length > 2 ? Number(words[2]) : 0f); break;
             case "controller": GvrController.State = words[1] == "on" ? GvrConnectionState.Connected : GvrConnectionState.Disconnected; Frames(1); break;
             case "swipe": Swipe(Number(words[1]), Number(words[2])); break;
@@ -106,7 +106,8 @@ public class Host
         Frames(2);
     }
 
-    void Click()
+    // Presses, holds for the given seconds (one frame when 0), then releases.
+    void Click(float seconds)
     {
         bool controller = GvrController.State == GvrConnectionState.Connected;
         // the controller's click button is its touchpad: the thumb touches its centre through the click
@@ -114,7 +115,7 @@ public class Host
         GvrController.ClickButton = controller;
         GvrController.IsTouching = controller;
         GvrController.TouchPos = new Vector2(0.5f, 0.5f);
-        Frames(1);
+        Hold(seconds);
         Input.SetMouseButton(0, false);
         GvrController.ClickButton = false;
         GvrController.ClickButtonUp = controller;
@@ -124,13 +125,19 @@ public class Host
         Frames(1);
     }
 
-    void Key(KeyCode key, float seconds)
+    // Runs the given seconds, or one frame when 0.
+    void Hold(float seconds)
     {
-        Input.SetKey(key, true);
         if (seconds > 0f)
             Engine.Run(seconds);
         else
             Frames(1);
+    }
+
+    void Key(KeyCode key, float seconds)
+    {
+        Input.SetKey(key, true);
+        Hold(seconds);
         Input.SetKey(key, false);
         Frames(1);
     }

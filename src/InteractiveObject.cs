@@ -65,7 +65,7 @@ public class InteractiveObject : MonoBehaviour {
     {
         yield return new WaitForSeconds(2);
 
-        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
+        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.DAYDREAM)
             MinTimeToInterract = 0.5f;
         else
             MinTimeToInterract = 1f;
@@ -102,7 +102,7 @@ public class InteractiveObject : MonoBehaviour {
 
         float CurrentMinTimeToInteract = 0;
 
-        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD && isFastPossessed)
+        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.DAYDREAM && isFastPossessed)
         {
             CurrentMinTimeToInteract = 0.1f;
         }

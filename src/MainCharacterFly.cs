@@ -1,6 +1,6 @@
 /*
  * Moves the player along the camera's gaze. Update does nothing in scenes whose name contains
- * "demo" in any case, or while the game is paused. Under the cardboard scheme the player moves
+ * "demo" in any case, or while the game is paused. Under the controller scheme the player moves
  * only while the click button is held. On other schemes each mouse release toggles continuous
  * movement. The first click hides the tutorial object. It also clears the laser flag whenever
  * InsideASphere.count is below 12.
@@ -61,11 +61,11 @@ public class MainCharacterFly : MainCharacterBase
             }
         }
 
-        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
+        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.DAYDREAM)
         {
             if (GvrController.ClickButton)
             {
-                // Cardboard movement ignores m_startMove, so motion stops as soon as the button is
+                // Controller movement ignores m_startMove, so motion stops as soon as the button is
                 // released.
                 rigidBody.position += Camera.main.transform.forward * MoveSpeed * Time.deltaTime;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.VR;
 
-public enum EOControlScheme { NONE, DAYDREAM, GearVR, GOOGLE_CARDBOARD };
+public enum EOControlScheme { NONE, DAYDREAM, GearVR };
 
 /// <summary>
 /// Tells which control scheme is in use: DAYDREAM while the controller is connected, else GearVR on an

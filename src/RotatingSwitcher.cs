@@ -47,7 +47,7 @@ public class RotatingSwitcher : InteractiveObject
     public override void OnUpdate()
     {
         base.OnUpdate();
-        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
+        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.DAYDREAM)
         {
             bool cond = GvrController.IsTouching;
             if (cond)

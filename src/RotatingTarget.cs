@@ -67,7 +67,7 @@ public class RotatingTarget : InteractiveObject
         if (isHolded)
         {
             base.OnUpdate();
-            if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
+            if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.DAYDREAM)
             {
                 bool cond = GvrController.IsTouching;
                 if (cond)

@@ -5,9 +5,11 @@ using UnityEngine;
 /// </summary>
 public static class SavingSystemStaticLibrary
 {
+    // Keeps the highest level reached, so replaying an earlier level locks none.
     public static void SetReachedLevelIndex(int LevelIndex)
     {
-        PlayerPrefs.SetInt("ReachedLevelIndex", LevelIndex);
+        if (LevelIndex > CheckReachedLevelIndex())
+            PlayerPrefs.SetInt("ReachedLevelIndex", LevelIndex);
     }
 
     public static int CheckReachedLevelIndex()

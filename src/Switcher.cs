@@ -66,7 +66,7 @@ public class Switcher : InteractiveObject {
         {
             Vector3 TouchPosition = t.InverseTransformPoint(HitPosition);
 
-            if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
+            if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.DAYDREAM)
             {
                 bool IsTouching = GvrController.IsTouching;
 

@@ -89,7 +89,7 @@ public class TeleportPointScript : InteractiveObject {
 
     void SetInteractionTime()
     {
-        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
+        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.DAYDREAM)
             MinTimeToInterract = 0.5f;
         else
             MinTimeToInterract = 1f;

@@ -14,7 +14,7 @@ public class scriptFadingDemoScene : MonoBehaviour
         AudioController.instance.PlayAudioSrc(AudioController.instance.GonGonSound, true);
         yield return new WaitForSeconds(10f);
         DetectionComponent.Instance.PlayEndFadeAnimation();
-        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.GOOGLE_CARDBOARD)
+        if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.DAYDREAM)
         {
 
             DetectionComponent.Instance.HideTheDamnLaser();

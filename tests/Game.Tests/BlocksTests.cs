@@ -94,7 +94,10 @@ public class BlocksTests
         host.Do("look Target", "wait 1.5", "swipe 0.6 0", "wait 2");
         Assert.Equal(90f, Angle("Target/Body", 2), 2);
 
-        host.Do("look Lever", "wait 1.5", "swipe 0.5 0", "wait 0.3");
+        // a swipe inside the controller's dead zone leaves the lever
+        host.Do("look Lever", "wait 1.5", "swipe 0.1 0", "wait 2");
+        Assert.Null(GameSoundManager.Instance.OneShotAudioSource2D.lastOneShot);
+        host.Do("swipe 0.5 0", "wait 0.3");
         Assert.Null(GameSoundManager.Instance.OneShotAudioSource2D.lastOneShot);
         host.Do("wait 2", "swipe 0.5 0", "wait 2"); // the same side again: nothing more
         Assert.Equal("SwitcherSfx", GameSoundManager.Instance.OneShotAudioSource2D.lastOneShot.name);

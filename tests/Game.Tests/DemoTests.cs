@@ -35,11 +35,12 @@ public class DemoTests
         Play.Start("--demo", "--scene", "lvl_demo_15").Do(LeaveMap).Do("wait 11");
         Assert.Equal("menu_demo_3d", Scene);
 
-        var host = Play.Start("--demo", "--scene", "WHITE").Do("wait 4.5");
+        var host = Play.Start("--demo", "--scene", "WHITE").Do("controller on", "wait 4.5");
         Assert.Equal("gongonDemo", Scene);
         Assert.Equal("GonGon", AudioController.instance.audioSrc.lastOneShot.name);
         host.Do("wait 10");
         Assert.Equal("EndFadingEffect", DetectionComponent.Instance.FadingEffect.LastPlayed);
+        Assert.False(DetectionComponent.Instance.canThrowLaser);
         host.Do("wait 1");
         Assert.Equal("menu_demo_3d", Scene);
     }

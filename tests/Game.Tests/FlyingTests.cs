@@ -43,6 +43,15 @@ public class FlyingTests
         Assert.Equal("transitionTwo", music.lastOneShot.name);
         Assert.True(Play.Find("Door").activeSelf);
         Assert.True(DetectionComponent.Instance.canThrowLaser);
+
+        // with the controller, the player flies while the click is held
+        host = Play.Start("--scene", "lvl09").Do("controller on", "wait 2", "look Spheres/Sphere1");
+        Vector3 start = Body;
+        host.Do("click 0.5");
+        Vector3 released = Body;
+        Assert.NotEqual(start, released);
+        host.Do("wait 1");
+        Assert.Equal(released, Body);
     }
 
     // J26: hover and clicks reach the VR items and both reticles follow the hit; the movingBlocks

@@ -66,6 +66,10 @@ public class LevelTests
 
         host.Do("controller on", "look Pads/Pad2", "click", "wait 0.7");
         Assert.Equal("Pad2", PlayerPlace);
+
+        // with the controller on from the start, a dwell of 0.5 s starts a pad
+        Play.Start("--scene", "lvl03").Do("controller on", "wait 2.5", "look Pads/Pad2", "wait 0.7");
+        Assert.Equal("Pad2", PlayerPlace);
     }
 
     // J20, J07: the app button pauses; resume puts the player back, quit asks, restart reloads, main menu leaves.
@@ -153,6 +157,11 @@ public class LevelTests
         Assert.Equal("LoadingScene", SceneManager.GetActiveScene().name);
         Assert.Equal(4, AutoLoadScene.NextScene);
         Assert.Equal(4, SavingSystemStaticLibrary.CheckReachedLevelIndex());
+
+        // replaying an earlier level keeps the highest level reached
+        SavingSystemStaticLibrary.SetReachedLevelIndex(22);
+        Play.Restart("--scene", "lvl03").Do("wait 2", "look Pads/Pad2", "wait 2", "look Door", "wait 1.5");
+        Assert.Equal(22, SavingSystemStaticLibrary.CheckReachedLevelIndex());
     }
 
     // J21: after level 14 comes intro 1, after level 22 the credits.
