@@ -7,7 +7,7 @@ public static partial class Scenes
 {
     static void Loading()
     {
-        Player();
+        InGameMenu(Player().transform.parent.gameObject);
         var loading = Add<LoadingSceneScript>("LoadingScene");
         loading.GongonContainer = New("Gongons", loading.transform, new Vector3(0, 0, 5));
         loading.GongonAudioSource = Add<AudioSource>("GongonSound", loading.GongonContainer.transform);
@@ -73,7 +73,7 @@ public static partial class Scenes
 
     static void Credits()
     {
-        Player();
+        InGameMenu(Player().transform.parent.gameObject);
         Add<CreditsSceneScript>("Credits");
         Add<CreditsScrollUpdate>("CreditsText", New("CreditsCanvas", null, new Vector3(0, 0, 5)).transform).gameObject.AddComponent<Text>().text = "Credits";
         var music = Add<AudioSource>("CreditsMusic");

@@ -29,15 +29,10 @@ using VRStandardAssets.Examples;
 
 public static partial class Scenes
 {
-    static void LevelLayout()
+    // The managers come with the player, as prefabs; the in-game menu has its pause, game-over and
+    // skip-level buttons. Returns the inactive holder of the prefabs.
+    static GameObject InGameMenu(GameObject body)
     {
-        Camera head = Player();
-        GameObject body = head.transform.parent.gameObject;
-        var collider = body.AddComponent<BoxCollider>();
-        collider.center = new Vector3(0, 0.9f, 0);
-        collider.size = new Vector3(0.6f, 1.8f, 0.6f);
-
-        // the managers come with the player, as prefabs
         Managers();
         GameObject prefabs = New("LevelPrefabs");
         prefabs.SetActive(false);
@@ -54,6 +49,18 @@ public static partial class Scenes
         Button("MainMenu", menu.GameoverMenuContainer.transform, new Vector3(0.5f, 1.6f, 3), menu.BackToMainMenu);
         Button("Skip", menu.SkipLevelContainer.transform, new Vector3(-0.5f, 1.6f, 3), menu.LoadNextLevel);
         Button("Restart", menu.SkipLevelContainer.transform, new Vector3(0.5f, 1.6f, 3), menu.RestartLevel);
+        return prefabs;
+    }
+
+    static void LevelLayout()
+    {
+        Camera head = Player();
+        GameObject body = head.transform.parent.gameObject;
+        var collider = body.AddComponent<BoxCollider>();
+        collider.center = new Vector3(0, 0.9f, 0);
+        collider.size = new Vector3(0.6f, 1.8f, 0.6f);
+
+        GameObject prefabs = InGameMenu(body);
 
         // the pads
         var pads = Add<TeleportPointsManager>("Pads");

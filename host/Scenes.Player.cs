@@ -15,7 +15,6 @@ public static partial class Scenes
         GameObject body = New("Player");
         body.tag = "MainCharacter";
         body.AddComponent<MainCharacterScript>().ManagersPrefabsList = new List<GameObject>();
-        body.AddComponent<InputsManager>();
         body.AddComponent<PlatformDetector>();
 
         var head = Add<Camera>("Head", body.transform, new Vector3(0, 1.6f, 0));
@@ -57,6 +56,8 @@ public static partial class Scenes
         detection.DetectionLaser = New("DetectionLaser", prefabs.transform);
         detection.DetectionLaser.AddComponent<LineRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
         Add<ParticleSystemRenderer>("HitEffect", detection.DetectionLaser.transform);
+        // the inputs update after the detection, so what they open is hovered from its next frame
+        body.AddComponent<InputsManager>();
         return head;
     }
 
@@ -120,7 +121,7 @@ public static partial class Scenes
     public static UIButtonEventTrigger Button(string name, Transform parent, Vector3 position, UnityAction action)
     {
         var button = Add<UIButtonEventTrigger>(name, parent, position);
-        button.gameObject.AddComponent<Canvas>();
+        button.ButtonCanvas = button.gameObject.AddComponent<Canvas>();
         button.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.5f, 0.1f);
         button.ButtonImagesList.Add(button.gameObject.AddComponent<Image>());
         button.ClickEvent = new UnityEvent();

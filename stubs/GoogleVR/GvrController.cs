@@ -16,10 +16,15 @@ public static class GvrController
     /// The controller's rotation in world space.
     /// </summary>
     public static Quaternion Orientation { get; set; } = Quaternion.identity;
+    static bool touching;
     /// <summary>
-    /// True while a finger is on the touchpad.
+    /// True while a finger is on the touchpad; a disconnected controller reports no touch.
     /// </summary>
-    public static bool IsTouching { get; set; }
+    public static bool IsTouching
+    {
+        get { return touching && State == GvrConnectionState.Connected; }
+        set { touching = value; }
+    }
     /// <summary>
     /// Finger position on the touchpad, 0..1 on each axis, (0, 0) at the top left.
     /// </summary>

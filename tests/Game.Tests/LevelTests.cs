@@ -98,6 +98,12 @@ public class LevelTests
 
         host.Do("wait 2", "app", "look MainMenu", "click", "wait 0.1");
         Assert.Equal("menu", SceneManager.GetActiveScene().name);
+
+        // gaze only, the first hover zooms and tints Resume, and the menu stays open
+        Level("lvl03").Do("app", "wait 0.3");
+        Assert.True(Menu("Pause").activeInHierarchy);
+        Assert.Equal(Color.white, Menu("Pause/Resume").GetComponent<Image>().color);
+        Assert.True(Menu("Pause/Resume").transform.localPosition.z < 2.5f);
     }
 
     // J20: confirming quit leaves for the headset's home and the logo scene.
@@ -126,7 +132,7 @@ public class LevelTests
         Assert.Equal("PlayerPosition", PlayerPlace);
     }
 
-    // J20: the fourth death in level 13 offers to skip it.
+    // J20: the fourth death in level 13 offers to skip it; Skip opens the next level.
     [Fact]
     public void FourthDeathInLevel13OffersToSkipIt()
     {
@@ -144,6 +150,14 @@ public class LevelTests
         host.Do("look Skip", "click", "wait 0.1");
         Assert.Equal("LoadingScene", SceneManager.GetActiveScene().name);
         Assert.Equal(14, AutoLoadScene.NextScene);
+
+        // the loading scene and the credits carry the in-game menu; the loading waits while paused
+        host.Do("wait 2", "app", "wait 10");
+        Assert.True(Menu("Pause").activeInHierarchy);
+        host.Do("look Resume", "click", "wait 15");
+        Assert.Equal("lvl14", SceneManager.GetActiveScene().name);
+        Play.Start("--scene", "credits").Do("wait 2", "app");
+        Assert.True(Menu("Pause").activeInHierarchy);
     }
 
     // J21: the door (out of reach from the start) saves the reached level and opens the next one.

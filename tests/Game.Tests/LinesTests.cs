@@ -16,10 +16,10 @@ public class LinesTests
         return Play.Find(linePath + "/DefaultAudioSource(Clone)").GetComponent<AudioSource>().lastOneShot.name;
     }
 
-    // Holds the block by dwelling on it, then swipes: it turns by 90°.
+    // Holds the block by dwelling on it, then swipes on the controller: it turns by 90°.
     static Host Turn(Host host, string block)
     {
-        return host.Do("look " + block, "wait 1.5", "swipe 1 0", "wait 3");
+        return host.Do("controller on", "look " + block, "wait 1.5", "swipe 1 0", "wait 3");
     }
 
     // J13: the source fills its line at 10 units a second with its colour, effect and sounds; the next line follows.
@@ -46,7 +46,7 @@ public class LinesTests
         Assert.Contains(Line("Lines/LineC").LineMeshFilter, NonFilledLine.meshFilters);
     }
 
-    // J14: turning the block into line joins its lines, through the chained relay; turning it away cuts them.
+    // J14: turning the block into line (by the controller's swipe) joins its lines, through the chained relay; turning it away cuts them.
     [Fact]
     public void TurningTheBlockIntoLineJoinsItsLines()
     {
@@ -54,6 +54,10 @@ public class LinesTests
         var host = Play.Start("--scene", "lvl02").Do("wait 2");
         Assert.Equal(0f, Line(lines[0]).FillAmount);
         Assert.True(Play.Find("Lines/Blocker").activeSelf);
+
+        // without the controller, the touchpad does not answer
+        host.Do("look Lines/Turner", "wait 1.5", "swipe 1 0", "wait 3");
+        Assert.Equal(0f, Line(lines[0]).FillAmount);
 
         Turn(host, "Lines/Turner");
         Assert.Equal("BeginSnapStone", Play.Find("GameSoundManager(Clone)/OneShot").GetComponent<AudioSource>().lastOneShot.name);

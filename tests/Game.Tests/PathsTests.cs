@@ -39,7 +39,7 @@ public class PathsTests
         Assert.True(At("Giant").x < -10f);
         Assert.False(Play.Find("GiantTrigger").activeSelf);
 
-        host.Do("look Switch", "wait 1.5", "swipe 0.3 0");
+        host.Do("controller on", "look Switch", "wait 1.5", "swipe 0.5 0");
         var switcher = Get<Switcher>("Switch");
         Assert.False(switcher.canSwitch);
         Assert.True(Get<MovementPathScript>("SwitchPlatform").CanMove);
@@ -109,11 +109,11 @@ public class PathsTests
     [Fact]
     public void SwitchRunsItsMoversBackOnlyAfterAFirstRightPull()
     {
-        var host = Level().Do("look Switch", "wait 1.5", "swipe -0.3 0", "wait 0.5");
+        var host = Level().Do("controller on", "look Switch", "wait 1.5", "swipe -0.5 0", "wait 0.5");
         Assert.Equal(2f, At("SwitchMover").z, 3);
         Assert.False(Get<MovementPathScript>("SwitchPlatform").CanMove);
 
-        host.Do("swipe 0.3 0", "wait 3.5", "swipe -0.3 0", "wait 3.5");
+        host.Do("swipe 0.5 0", "wait 3.5", "swipe -0.5 0", "wait 3.5");
         Assert.Equal(2f, At("SwitchMover").z, 3);
         Assert.Equal(-14f, At("SwitchPlatform").x, 1);
         Assert.True(Get<Switcher>("Switch").canSwitch);
@@ -124,7 +124,7 @@ public class PathsTests
     [Fact]
     public void CutsceneShowsThePathAndFreezerThenBringsThePlayerBack()
     {
-        var host = Level().Do("look CutSceneSwitch", "wait 1.5", "swipe 0.3 0", "wait 0.3");
+        var host = Level().Do("controller on", "look CutSceneSwitch", "wait 1.5", "swipe 0.5 0", "wait 0.3");
         Assert.False(InputsManager.InputsEnabled);
         Assert.Equal("CutScenePad", MainCharacterBase.Instance.transform.parent.name);
         Assert.True(Play.Find("CutSceneLight").activeSelf);
