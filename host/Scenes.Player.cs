@@ -40,6 +40,10 @@ public static partial class Scenes
         detection.FillBarGO = New("FillBar", head.transform);
         detection.FillBar = detection.FillBarGO.AddComponent<Image>();
         detection.InterractionAnimation = detection.FillBarGO.AddComponent<Animator>();
+        // the fill clip (1 s at speed 1) ends with its event, which hides the bar
+        detection.FillBarGO.AddComponent<ReticuleEffectScript>();
+        detection.InterractionAnimation.DefaultState = "Fill";
+        detection.InterractionAnimation.Events["Fill"] = new[] { new AnimationEvent { time = 1f, functionName = "DisableReticuleEffect" } };
         detection.FillBarGO.SetActive(false);
 
         detection.wandAnchorPoint = New("WandAnchor", body.transform, new Vector3(0.2f, 1.1f, 0.3f)).transform;

@@ -53,6 +53,9 @@ namespace UnityEngine
         // (set by the host): they are sent to the object's scripts when the state starts playing.
         public readonly Dictionary<string, AnimationEvent[]> Events = new Dictionary<string, AnimationEvent[]>();
 
+        // The state the controller enters first, which Play by hash starts (set by the host).
+        public string DefaultState = "";
+
         void StartState(string stateName)
         {
             if (!Events.TryGetValue(stateName, out AnimationEvent[] events))
@@ -96,6 +99,7 @@ namespace UnityEngine
         {
             m_State.CurrentState = null;
             m_State.PlayCount++;
+            StartState(DefaultState);
         }
 
         // With no state graph, each bool parameter that is true stands for a transition into the

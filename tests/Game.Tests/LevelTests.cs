@@ -54,7 +54,13 @@ public class LevelTests
     [Fact]
     public void DwellStartsLookingAwayEndsAndTouchObjectsStartOnAClick()
     {
-        var host = Level("lvl03").Do("look GazeBlock", "wait 1.5");
+        // a fill that runs to its end hides the bar through its clip's end event
+        var host = Level("lvl03").Do("look Wall");
+        DetectionComponent.Instance.SetFillBarActive(true, 0.5f);
+        host.Do("wait 0.6");
+        Assert.False(DetectionComponent.Instance.IsFillBarActive());
+
+        host.Do("look GazeBlock", "wait 1.5");
         Assert.True(Play.Find("GazeBlock/Outline").activeSelf);
         host.Do("look Wall");
         Assert.False(Play.Find("GazeBlock/Outline").activeSelf);
@@ -68,7 +74,7 @@ public class LevelTests
         Assert.Equal("Pad2", PlayerPlace);
 
         // with the controller on from the start, a dwell of 0.5 s starts a pad
-        Play.Start("--scene", "lvl03").Do("controller on", "wait 2.5", "look Pads/Pad2", "wait 0.7");
+        host = Play.Start("--scene", "lvl03").Do("controller on", "wait 2.5", "look Pads/Pad2", "wait 0.7");
         Assert.Equal("Pad2", PlayerPlace);
     }
 
