@@ -7,7 +7,7 @@
 //                 head height (y 3.1): InsideASphere, trigger, animator, splineMove on EnergyPath, and
 //                 Effects/Collected, Explosion, Follow.
 //   Door          the layout's door is the portal: hidden until the twelfth sphere.
-//   AudioController  its source and clips (named as its fields).
+//   AudioController  its source (music volume) and clips (named as its fields); no map soundtrack.
 // Level 8 (the head at 0,3.1,0):
 //   Player/Head   + VRInput, VREyeRaycaster (with the head's Reticle), InteractiveGPERayCast (layer
 //                 InteractiveGPERay), child RayPtf, UIDetectionComponent; the layout's
@@ -37,8 +37,11 @@ public static partial class Scenes
         fly.MoveSpeed = 5;
         fly.tutoHide = New("FlyTutorial", head.transform, new Vector3(0, 0, 2));
 
+        // the level's music is AudioController's: the map's soundtrack slot stays empty
         var music = Add<AudioController>("AudioController");
         music.audioSrc = music.gameObject.AddComponent<AudioSource>();
+        music.gameObject.AddComponent<AudioSourceAutoVolume>().AudioSourceType = ESoundType.MUSIC;
+        body.GetComponent<MainCharacterScript>().ManagersPrefabsList[0].GetComponent<GameSoundManager>().SoundTracks.Maps[8] = null;
         foreach (FieldInfo field in typeof(AudioController).GetFields())
             if (field.FieldType == typeof(AudioClip))
                 field.SetValue(music, new AudioClip { name = field.Name });

@@ -83,8 +83,8 @@ public class TextAndSoundTests
         TutStrings.initialized = false;
     }
 
-    // J29: each scene plays its soundtrack at the saved music volume, levels 14 and 22 none; buttons
-    // and gameplay play at the saved noise volume (squared).
+    // J29: each scene plays its soundtrack at the saved music volume, levels 14 and 22 none, level 9
+    // AudioController's; buttons and gameplay play at the saved noise volume (squared).
     [Fact]
     public void ScenesPlayTheirSoundtrackAndSoundsAtTheSavedVolumes()
     {
@@ -111,6 +111,11 @@ public class TextAndSoundTests
             Play.Restart("--scene", silent).Do("wait 1");
             Assert.False(Get<AudioSource>("GameSoundManager(Clone)/SoundTrack").isPlaying);
         }
+
+        // the flying level's music is AudioController's alone, at the saved music volume
+        Play.Restart("--scene", "lvl09").Do("wait 1");
+        Assert.False(Get<AudioSource>("GameSoundManager(Clone)/SoundTrack").isPlaying);
+        Assert.Equal(0.5f, AudioController.instance.audioSrc.volume, 3);
     }
 
     // J30: the translation tool writes one JSON a language column into Resources, which TutStrings
