@@ -22,23 +22,30 @@ using UnityEngine.Events;
 
 public static partial class Scenes
 {
-    static void BlocksContents()
+    // A rail for movable blocks: its nodes (relative to it) and the pairs of nodes linked both ways.
+    static PathComponent Rail(string name, Vector3 position, Vector3[] positions, int[][] links)
     {
-        // the rail, in the plane z 4 in front of the player
-        var rail = Add<PathComponent>("Rail", null, new Vector3(0, 3.1f, 4));
+        var rail = Add<PathComponent>(name, null, position);
         GameObject nodes = New("NodesTransform", rail.transform);
         rail.NodesList = new List<NodeComponent>();
-        foreach (Vector3 position in new[] { new Vector3(-1.2f, 0, 0), new Vector3(-0.5f, 0, 0), Vector3.zero, Vector3.up, new Vector3(2, 0, 0) })
+        foreach (Vector3 node in positions)
         {
-            var node = nodes.AddComponent<NodeComponent>();
-            node.Position = position;
-            rail.NodesList.Add(node);
+            rail.NodesList.Add(nodes.AddComponent<NodeComponent>());
+            rail.NodesList[rail.NodesList.Count - 1].Position = node;
         }
-        foreach (int[] pair in new[] { new[] { 0, 1 }, new[] { 1, 2 }, new[] { 2, 3 }, new[] { 2, 4 } })
+        foreach (int[] pair in links)
         {
             rail.NodesList[pair[0]].ConnectTo(rail.NodesList[pair[1]]);
             rail.NodesList[pair[1]].ConnectTo(rail.NodesList[pair[0]]);
         }
+        return rail;
+    }
+
+    static void BlocksContents()
+    {
+        // the rail, in the plane z 4 in front of the player
+        PathComponent rail = Rail("Rail", new Vector3(0, 3.1f, 4), new[] { new Vector3(-1.2f, 0, 0), new Vector3(-0.5f, 0, 0), Vector3.zero, Vector3.up, new Vector3(2, 0, 0) },
+            new[] { new[] { 0, 1 }, new[] { 1, 2 }, new[] { 2, 3 }, new[] { 2, 4 } });
 
         var block = Add<MovableBlockScript>("Block", null, new Vector3(-0.5f, 3.1f, 4));
         block.gameObject.AddComponent<BoxCollider>();

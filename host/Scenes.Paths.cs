@@ -17,9 +17,11 @@
 //                    its Mask (tag MASK) passes GonGons (scriptSoundHiHi, randomnessGonGonAnim).
 //   SleepingCreature (26,1,-4) asleep on its path.
 //   Saw              KillEnemy (scie) and ScieDirectionParticles looping on SawPath (24,2,10)-(34,2,10)
-//                    through SawPlatform (ExplosingMovingPlatform, tag MovingPTF: Graph, FX) and
+//                    through SawPlatform (ExplosingMovingPlatform, tag MovingPTF: Graph, FX; a movable
+//                    block on SawPlatformRail, along z) and
 //                    SawRock (tag BlockKill).
-//   BlockedSaw       the same on BlockedSawPath (24,2,16)-(34,2,16), stopped by SawBlocker (a blocker).
+//   BlockedSaw       the same on BlockedSawPath (24,2,16)-(34,2,16), stopped by SawBlocker (a blocker
+//                    on SawBlockerRail).
 //   Freezer          FreezerAnimScript (-24,1,-10): Magnet animator, Feed.
 //   CutSceneSwitch (-3,2,-3)  a Switcher (trigger once) starting CutScene: the player goes to
 //                    CutScenePad (-20,0,-6), CutScenePlatform moves on CutScenePath, the freezer stops,
@@ -278,13 +280,15 @@ public static partial class Scenes
         saw.GetComponent<ScieDirectionParticles>().PS.SetActive(false);
     }
 
-    // A platform on its rail that a saw breaks (or, as a blocker, stops), coming back after a while.
+    // A platform on its rail that a saw breaks (or, as a blocker, stops), coming back after a while to
+    // its start segment.
     static ExplosingMovingPlatform Breakable(string name, Vector3 position)
     {
         var platform = Add<ExplosingMovingPlatform>(name, null, position);
         platform.tag = "MovingPTF";
         platform.gameObject.AddComponent<BoxCollider>().size = new Vector3(2, 1, 2);
-        platform.gameObject.AddComponent<MovableBlockScript>();
+        // on its rail, along z through its place
+        platform.gameObject.AddComponent<MovableBlockScript>().SetNewPathContainer(Rail(name + "Rail", position, new[] { new Vector3(0, 0, -2), new Vector3(0, 0, 2) }, new[] { new[] { 0, 1 } }));
         platform.Graph = New("Graph", platform.transform);
         platform.FXExplosion = New("FX", platform.transform);
         platform.FXExplosion.SetActive(false);

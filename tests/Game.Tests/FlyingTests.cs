@@ -65,18 +65,7 @@ public class FlyingTests
         Assert.True(button.IsOver);
         Assert.Equal(4.9f, Camera.main.GetComponent<Reticle>().ReticleTransform.position.z, 3);
         Assert.Equal(4.9f, Play.Find("ReticleOld").transform.position.z, 3);
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            host.Do("click");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("Button clicked: TestButton", output.ToString());
+        Assert.Contains("Button clicked: TestButton", host.Output("click"));
 
         // the gaze meets Slider's face (z 5.9) on its way to Spot (1.9,3.4,6): that point becomes the face's centre
         host.Do("look Slider/Spot");

@@ -211,19 +211,7 @@ public class MenuTests
     {
         var host = Play.Start("--obb", Directory.CreateTempSubdirectory().FullName).Do("wait 12", "controller on", "look Download", "click");
         Assert.StartsWith("The Download Will Start Shortly", Get<Text>("BoxCanvas/Message").text);
-        var output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            host.Do("wait 7.5");
-            Assert.DoesNotContain("store cannot be reached", output.ToString());
-            host.Do("wait 1");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("store cannot be reached", output.ToString());
+        Assert.DoesNotContain("store cannot be reached", host.Output("wait 7.5"));
+        Assert.Contains("store cannot be reached", host.Output("wait 1"));
     }
 }

@@ -68,7 +68,7 @@ public class PathsTests
 
     // J19: the freezer hums, a creature sleeps; the saw breaks the platform, which comes back, and a
     // rock, and a blocker stops the other saw; the creature walks, turns at its path's end, comes back, attacks
-    // the player on Pad6 and kills: game over 5 s later.
+    // the player on Pad6 and kills: game over 5 s later; the blocker is held on its rail.
     [Fact]
     public void CreaturesPatrolAndAttackSawsBreakPlatformsAndFreezersHum()
     {
@@ -90,6 +90,7 @@ public class PathsTests
         Assert.False(Play.Find("SawPlatform/FX").activeSelf);
         Assert.True(Get<BoxCollider>("SawPlatform").enabled);
 
+
         Assert.Equal(2f, At("Creature").z, 0);
         host.Do("wait 2.5");
         Assert.Equal(6f, At("Creature").z, 3);
@@ -103,6 +104,9 @@ public class PathsTests
         Assert.Equal("GonGon", Get<AudioSource>("GonGons").lastOneShot.name);
         host.Do("wait 5");
         Assert.True(InGameMenuManager.GameIsOver);
+
+        // from Pad6, the blocker is held on its rail
+        Assert.DoesNotContain("Exception", Level().Output("look Pads/Pad6", "wait 3", "look SawBlocker", "wait 2"));
     }
 
     // TriggerSpline: a left pull does nothing before the first right one; after it the movers run back.

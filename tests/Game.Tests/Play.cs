@@ -29,6 +29,23 @@ public static class Play
         return host;
     }
 
+    // Sends the commands and returns what the program printed meanwhile.
+    public static string Output(this Host host, params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            host.Do(commands);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     public static GameObject Find(string path)
     {
         return Engine.FindAny(path);
