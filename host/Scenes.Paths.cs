@@ -11,6 +11,8 @@
 //   Switch (-3,2,3)  a Switcher with a TriggerSpline: a swipe right starts SwitchMover (splineMove on
 //                    SwitchMoverPath) and SwitchPlatform (on SwitchPath, carrying the input lines
 //                    LineFed, fed by FeedLine, and LineOpen; NonFilledLine holds unfed lines).
+//   CratePlatform    on CratePath (-30,1,8)-(-30,1,14), held at its start by Crate (-30,1,9.5) in its way.
+//   Layers: Gate and Crate on "Block" (9), Freezer on "Freezer" (10), which the movers' look-ahead sees.
 //   ReversePlatform  looping on ReversePath (-25,1,8)-(-25,1,14) through ReverseZone (TriggerReverse).
 //   GiantTrigger (-6,4,10)  ShowGiantWhenPlayerLook: shows Giant and walks it along GiantPath.
 //   Creature         EnemyBehavior and KillEnemy, patrolling CreaturePath (20,1,-6)-(20,1,6) over Pad6;
@@ -46,13 +48,18 @@ public static partial class Scenes
         pad6.GetComponent<Spawner>().visibleSpawners = new[] { pad1.gameObject };
         Vector3 onPad2 = new Vector3(0, 2.4f, 12), onPad3 = new Vector3(0, 2.4f, 24);
 
-        // J18: platforms and movers
+        // J18: platforms and movers; the blocks and freezers in a mover's way are on the layers its look-ahead sees
+        LayerMask.Layers["Block"] = 9;
+        LayerMask.Layers["Freezer"] = 10;
+        Mover("CratePlatform", 3, new Vector3(-30, 1, 8), new Vector3(-30, 1, 14));
+        New("Crate", null, new Vector3(-30, 1, 9.5f)).AddComponent<BoxCollider>().gameObject.layer = 9;
         MovementPathScript loop = Mover("LoopPlatform", 3, new Vector3(-15, 1, 8), new Vector3(-15, 1, 14));
         loop.loopMovement = true;
         MovementPathScript blocked = Mover("BlockedPlatform", 3, new Vector3(-20, 1, 8), new Vector3(-20, 1, 20));
         blocked.ResumeMovementOnCollisionExit = true;
         var gate = Add<splineMove>("Gate", null, new Vector3(-20, 1, 14));
         gate.gameObject.AddComponent<BoxCollider>();
+        gate.gameObject.layer = 9;
         gate.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         gate.pathContainer = Path("GatePath", new Vector3(-20, 1, 14), new Vector3(-20, 5, 14));
         var splineTrigger = Zone<TriggerSpline>("SplineTrigger", onPad2);
@@ -127,6 +134,7 @@ public static partial class Scenes
         New("SawRock", null, new Vector3(32, 2, 10)).AddComponent<BoxCollider>().tag = "BlockKill";
 
         var freezer = Add<FreezerAnimScript>("Freezer", null, new Vector3(-24, 1, -10));
+        freezer.gameObject.layer = 10;
         freezer.anims.Add(Add<Animator>("Magnet", freezer.transform));
         freezer.gameObjectFeed = new List<GameObject> { New("Feed", freezer.transform) };
 

@@ -21,7 +21,8 @@ public class PathsTests
         return Play.Find(path).transform.position;
     }
 
-    // J18: platforms follow and loop, one waits at a gate; the giant comes when looked at; the switch
+    // J18: platforms follow and loop, one waits at a gate, one sees a crate ahead and stays; the giant
+    // comes when looked at; the switch
     // starts its movers (the stopped platform hides its unfed input line) and unlocks when all have
     // stopped; the reverse zone turns its platform back; walking onto Pad2 starts the set piece and
     // lifts the gate, and the waiting platform goes on.
@@ -32,6 +33,9 @@ public class PathsTests
         Assert.True(At("LoopPlatform").z > 13.5f);
         Assert.False(Get<MovementPathScript>("BlockedPlatform").CanMove);
         Assert.Equal(13.1f, At("BlockedPlatform").z, 1);
+        // the look-ahead keeps a platform from setting off into the crate 1.5 ahead
+        Assert.False(Get<MovementPathScript>("CratePlatform").CanMove);
+        Assert.Equal(8f, At("CratePlatform").z, 1);
 
         host.Do("look GiantTrigger", "wait 0.5");
         Assert.True(At("LoopPlatform").z < 13.5f);
