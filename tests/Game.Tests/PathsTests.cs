@@ -22,10 +22,9 @@ public class PathsTests
     }
 
     // J18: platforms follow and loop, one waits at a gate, one sees a crate ahead and stays; the giant
-    // comes when looked at; the switch
-    // starts its movers (the stopped platform hides its unfed input line) and unlocks when all have
-    // stopped; the reverse zone turns its platform back; walking onto Pad2 starts the set piece and
-    // lifts the gate, and the waiting platform goes on.
+    // comes when looked at; the switch starts its movers (the stopped platform hides its unfed input
+    // line) and unlocks when all have stopped; the reverse zone turns its platform back; walking onto
+    // Pad2 starts the set piece and lifts the gate, and the waiting platform goes on.
     [Fact]
     public void PathsLoopStopAtBlocksAndAreStartedReversedAndShown()
     {
