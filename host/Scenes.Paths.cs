@@ -13,6 +13,8 @@
 //                    LineFed, fed by FeedLine, and LineOpen; NonFilledLine holds unfed lines).
 //   CratePlatform    on CratePath (-30,1,8)-(-30,1,14), held at its start by Crate (-30,1,9.5) in its way.
 //   Layers: Gate and Crate on "Block" (9), Freezer on "Freezer" (10), which the movers' look-ahead sees.
+//   MergedPiece      its effect MergedEffect shows once SwitchMover and SwitchPlatform have both
+//                    reached their MergeSlot (an initializePos zone at each path's end).
 //   ReversePlatform  looping on ReversePath (-25,1,8)-(-25,1,14) through ReverseZone (TriggerReverse).
 //   GiantTrigger (-6,4,10)  ShowGiantWhenPlayerLook: shows Giant and walks it along GiantPath.
 //   Creature         EnemyBehavior and KillEnemy, patrolling CreaturePath (20,1,-6)-(20,1,6) over Pad6;
@@ -91,6 +93,19 @@ public static partial class Scenes
         switchPlatform.CanMove = false;
         switchSpline.SplineMoveList = new List<splineMove> { switchMover };
         switchSpline.movementPathList = new List<MovementPathScript> { switchPlatform };
+        // J21: the movers are pieces that join at their paths' ends; each slot's event adds one to
+        // MergedPiece, whose effect shows at the last
+        var merged = Add<MergedPiece>("MergedPiece", null, new Vector3(-16, 3, 2));
+        merged.pieceToMerge = new List<GameObject> { switchMover.gameObject, switchPlatform.gameObject };
+        merged.PS = New("MergedEffect", merged.transform);
+        merged.PS.SetActive(false);
+        switchMover.gameObject.AddComponent<BoxCollider>();
+        foreach (Vector3 end in new[] { new Vector3(-12, 1, 6), new Vector3(-20, 1, -2) })
+        {
+            var slot = Zone<initializePos>("MergeSlot", end);
+            slot.eventToTrigger = new UnityEvent();
+            slot.eventToTrigger.AddListener(merged.MergeNewPiece);
+        }
         switcher.OnSwitcherRightTriggred.AddListener(() => switchSpline.OnSwitcherStartRight(false));
         switcher.OnSwitcherLeftTriggered.AddListener(() => switchSpline.OnSwitcherStartLeft(false));
         Add<NonFilledLine>("NonFilledLine");

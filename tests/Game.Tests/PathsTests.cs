@@ -113,6 +113,7 @@ public class PathsTests
     }
 
     // TriggerSpline: a left pull does nothing before the first right one; after it the movers run back.
+    // MergedPiece counts the movers joining their places.
     [Fact]
     public void SwitchRunsItsMoversBackOnlyAfterAFirstRightPull()
     {
@@ -120,7 +121,14 @@ public class PathsTests
         Assert.Equal(2f, At("SwitchMover").z, 3);
         Assert.False(Get<MovementPathScript>("SwitchPlatform").CanMove);
 
-        host.Do("swipe 0.5 0", "wait 3.5", "swipe -0.5 0", "wait 3.5");
+        // J21: the movers join their places one by one; the merged effect shows at the last
+        host.Do("swipe 0.5 0", "wait 1.5");
+        Assert.Equal(6f, At("SwitchMover").z, 3);
+        Assert.False(Play.Find("MergedPiece/MergedEffect").activeSelf);
+        host.Do("wait 2");
+        Assert.True(Play.Find("MergedPiece/MergedEffect").activeSelf);
+
+        host.Do("swipe -0.5 0", "wait 3.5");
         Assert.Equal(2f, At("SwitchMover").z, 3);
         Assert.Equal(-14f, At("SwitchPlatform").x, 1);
         Assert.True(Get<Switcher>("Switch").canSwitch);
