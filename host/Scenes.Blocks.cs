@@ -28,10 +28,11 @@ public static partial class Scenes
         var rail = Add<PathComponent>(name, null, position);
         GameObject nodes = New("NodesTransform", rail.transform);
         rail.NodesList = new List<NodeComponent>();
-        foreach (Vector3 node in positions)
+        foreach (Vector3 at in positions)
         {
-            rail.NodesList.Add(nodes.AddComponent<NodeComponent>());
-            rail.NodesList[rail.NodesList.Count - 1].Position = node;
+            var node = nodes.AddComponent<NodeComponent>();
+            node.Position = at;
+            rail.NodesList.Add(node);
         }
         foreach (int[] pair in links)
         {

@@ -22,8 +22,7 @@
 //   SleepingCreature (26,1,-4) asleep on its path.
 //   Saw              KillEnemy (scie) and ScieDirectionParticles looping on SawPath (24,2,10)-(34,2,10)
 //                    through SawPlatform (ExplosingMovingPlatform, tag MovingPTF: Graph, FX; a movable
-//                    block on SawPlatformRail, along z) and
-//                    SawRock (tag BlockKill).
+//                    block on SawPlatformRail, along z) and SawRock (tag BlockKill).
 //   BlockedSaw       the same on BlockedSawPath (24,2,16)-(34,2,16), stopped by SawBlocker (a blocker
 //                    on SawBlockerRail).
 //   Freezer          FreezerAnimScript (-24,1,-10): Magnet animator, Feed.
