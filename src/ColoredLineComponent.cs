@@ -375,6 +375,7 @@ public class ColoredLineComponent : ColorSourceComponent
             combine[i].mesh = meshFilters[i].sharedMesh;
             combine[i].transform = meshFilters[i].transform.localToWorldMatrix;
         }
+        Destroy(obj.GetComponent<MeshFilter>().sharedMesh);
         obj.GetComponent<MeshFilter>().mesh = new Mesh();
         obj.GetComponent<MeshFilter>().mesh.CombineMeshes(combine);
         LineMeshRenderer.enabled = !merge;
@@ -483,9 +484,10 @@ public class ColoredLineComponent : ColorSourceComponent
     {
         if (pointToRemove != null && LinePoints.Contains(pointToRemove))
         {
+            LinePoints.Remove(pointToRemove);
             UpdateLineMesh();
 
-            return LinePoints.Remove(pointToRemove);
+            return true;
         }
         return false;
     }
@@ -719,7 +721,7 @@ public class ColoredLineComponent : ColorSourceComponent
 
         float TotalPathLength = 0;
 
-        if (LinePoints.Count <= 1)
+        if (LinePoints.Count == 1)
         {
             TotalPathLength = 0;
             LinePoints[0].Distance = 0;

@@ -98,7 +98,7 @@ public class ConnectorScript : MonoBehaviour
                 else if (!stateConnectorInput.turnedOff)
                 {
                     InputLine.Source = InputSourceLine;
-                    if (!inputSourceLineFilled)
+                    if (!inputSourceLineFilled && InputSourceLine != null)
                         ActivateFxLine(InputSourceLine, true);
                 }
                 else

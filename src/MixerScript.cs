@@ -118,7 +118,9 @@ public class MixerScript : SourceScript {
             
 
 			if (UseFakeColor && Same) {
-				SourceMeshIndicator.material.SetColor ("_Color", FakeColor);
+				if (SourceMeshIndicator) {
+					SourceMeshIndicator.material.SetColor ("_Color", FakeColor);
+				}
 				foreach (var mesh in SourceMeshIndicatorList)
 				{
 					mesh.material.SetColor("_Color", FakeColor);
@@ -129,7 +131,7 @@ public class MixerScript : SourceScript {
 				if (c != null) {
 						c.Source = this;
 						c.shouldRecheck = true;
-				} else {
+				} else if (c != null) {
 						c.Source = null;
 						c.shouldRecheck = true;
 				}
@@ -167,7 +169,7 @@ public class MixerScript : SourceScript {
 		if (c != null && assignSrc) {
 				c.Source = this;
 				c.shouldRecheck = true;
-			} else {
+			} else if (c != null) {
 				c.Source = null;
 				c.shouldRecheck = true;
 			}

@@ -241,14 +241,14 @@ public class MovementPathScript : MonoBehaviour
         }
         else
         {
+            this.transform.position = GetPositionAtDistance(CurrentDistance);
             StopMovement();
         }
     }
 
     void CheckCollisionNextPos() {
-        CurrentDistance += Time.fixedDeltaTime * MovementSpeed;
-        CurrentDistance = Mathf.Clamp(CurrentDistance, 0.0f, LineLength);
-        Vector3 nextPos = GetPositionAtDistance(CurrentDistance);
+        float nextDistance = Mathf.Clamp(CurrentDistance + Time.fixedDeltaTime * MovementSpeed, 0.0f, LineLength);
+        Vector3 nextPos = GetPositionAtDistance(nextDistance);
         Vector3 dir = nextPos - objCheck.transform.position;
         RaycastHit[] hits = Physics.RaycastAll(objCheck.transform.position, dir, 2, LayerMask.GetMask("Block", "Freezer"));
         foreach(RaycastHit hit in hits)

@@ -125,6 +125,7 @@ public class NonFilledLine : MonoBehaviour
             i++;
         }
 
+        Destroy(obj.GetComponent<MeshFilter>().sharedMesh);
         obj.GetComponent<MeshFilter>().mesh = new Mesh();
         obj.GetComponent<MeshFilter>().mesh.CombineMeshes(arrC);
         obj.GetComponent<MeshRenderer>().sharedMaterial = nfl.mat;

@@ -417,7 +417,7 @@ public class PathComponent : MonoBehaviour
 
         foreach (NodeComponent n in nodeslistLisr)
         {
-            Destroy(n);
+            DestroyImmediate(n);
         }
 
         foreach (NodeComponent n in NodesList)

@@ -26,7 +26,7 @@ public class PathSegment {
 
 	public override int GetHashCode ()
 	{
-		return base.GetHashCode ();
+		return (StartNode != null ? StartNode.GetHashCode () : 0) ^ (EndNode != null ? EndNode.GetHashCode () : 0);
 	}
 	public override bool Equals (object obj)
 	{

@@ -91,7 +91,7 @@ public class PathUtils {
 
     public static float ExpIn(float t)
     {
-        return Mathf.Pow(2, 10 * t - 10);
+        return t == 0 ? 0 : Mathf.Pow(2, 10 * t - 10);
     }
 
     public static Vector3 QuadInOutVector3(Vector3 StartPosition, Vector3 TargetPosition, float t)

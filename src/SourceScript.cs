@@ -33,7 +33,7 @@ public class SourceScript : ColorSourceComponent {
         {
             if (Application.isPlaying)
             {
-                if (SourceMeshIndicator != null)
+                if (SourceMeshIndicator != null || SourceMeshIndicatorList != null)
                 {
                     if (SourceMeshIndicatorList != null)
                     {

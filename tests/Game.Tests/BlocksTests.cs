@@ -61,19 +61,31 @@ public class BlocksTests
         Assert.Equal(new[] { new Vector3(-1.2f, 0, 0), Vector3.zero, Vector3.up, new Vector3(2, 0, 0) }, rail.ConvertAll(n => n.Position));
         Assert.True(rail[0].IsConnectedTo(rail[1]) && rail[1].IsConnectedTo(rail[0]));
 
-        var path = new GameObject("Path").AddComponent<PathComponent>();
-        path.NodesList = new List<NodeComponent>();
-        NodeComponent previous = null;
-        foreach (Vector3 position in new[] { a, new Vector3(1, 0, 0), b, new Vector3(2, 1, 0), new Vector3(2, 3, 0) })
+        PathComponent Path()
         {
-            var node = path.gameObject.AddComponent<NodeComponent>();
-            node.SetNodeAttachements(previous);
-            node.Position = position;
-            path.NodesList.Add(previous = node);
+            var path = new GameObject("Path").AddComponent<PathComponent>();
+            path.NodesList = new List<NodeComponent>();
+            NodeComponent previous = null;
+            foreach (Vector3 position in new[] { a, new Vector3(1, 0, 0), b, new Vector3(2, 1, 0), new Vector3(2, 3, 0) })
+            {
+                var node = path.gameObject.AddComponent<NodeComponent>();
+                node.SetNodeAttachements(previous);
+                node.Position = position;
+                path.NodesList.Add(previous = node);
+            }
+            return path;
         }
+        var path = Path();
         path.AutoRemoveLinearPoints();
         Assert.Equal(new[] { a, b, new Vector3(2, 3, 0) }, path.NodesList.ConvertAll(n => n.Position));
         Assert.True(path.AreConnectedNodes(0, 1) && path.AreConnectedNodes(1, 2));
+
+        // snap points that go straight through are removed at once; a segment is the same either way round
+        path = Path();
+        path.RemoveSnapPoints(new[] { 1, 3 });
+        Assert.Equal(new[] { a, b, new Vector3(2, 3, 0) }, path.NodesList.ConvertAll(n => n.Position));
+        Assert.True(path.AreConnectedNodes(0, 1) && path.AreConnectedNodes(1, 2));
+        Assert.Contains(new PathSegment(path.NodesList[1], path.NodesList[0]), new HashSet<PathSegment> { new PathSegment(path.NodesList[0], path.NodesList[1]) });
     }
 
     // J17: gazing off-centre turns the wheel by its step; swipes turn the switcher with its

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -46,6 +47,25 @@ public class LinesTests
         Assert.Contains(Line("Lines/LineC").LineMeshFilter, NonFilledLine.meshFilters);
     }
 
+    // A removed point leaves the drawn line; a source without a single indicator tints its list.
+    [Fact]
+    public void RemovedPointLeavesTheLineAndListIndicatorsTakeTheSourceColour()
+    {
+        Play.Start("--scene", "lvl02").Do("wait 1");
+        ColoredLineComponent line = Line("Lines/LineA");
+        Assert.True(line.RemovePoint(line.GetPoint(1)));
+        Assert.Empty(line.LineMeshFilter.sharedMesh.vertices);
+
+        var source = new GameObject("ListSource");
+        source.SetActive(false);
+        var script = source.AddComponent<SourceScript>();
+        script.SourceColor = Color.green;
+        script.SourceMeshIndicatorList = new List<MeshRenderer> { source.AddComponent<MeshRenderer>() };
+        script.SourceMeshIndicatorList[0].sharedMaterial = new Material(Shader.Find("Standard"));
+        source.SetActive(true);
+        Assert.Equal(Color.green, script.SourceMeshIndicatorList[0].sharedMaterial.color);
+    }
+
     // J14: turning the block into line (by the controller's swipe) joins its lines, through the chained relay; turning it away cuts them.
     [Fact]
     public void TurningTheBlockIntoLineJoinsItsLines()
@@ -90,6 +110,21 @@ public class LinesTests
         Assert.Equal(new Color(0.5f, 0, 0.5f, 1.5f), indicator.color);
         Assert.True(Line("Lines/LineG").IsFilled());
         Assert.Equal(new Color(0.5f, 0, 0.5f, 1.5f), Line("Lines/LineG").CurrentColor);
+        Assert.False(Play.Find("Lines/Gate").activeSelf);
+    }
+
+    // A mixer showing a fake colour at its target, with no single indicator and an empty output slot, still succeeds.
+    [Fact]
+    public void MixerWithAFakeColourAndAnEmptyOutputSlotSucceeds()
+    {
+        var host = Play.Start("--scene", "lvl02");
+        var mixer = Play.Find("Lines/Mixer").GetComponent<MixerScript>();
+        mixer.UseFakeColor = true;
+        mixer.SourceMeshIndicator = null;
+        mixer.Outputs = new[] { Line("Lines/LineG"), null };
+        Turn(host.Do("wait 2"), "Lines/Turner").Do("wait 1");
+        Assert.True(Line("Lines/LineG").IsFilled());
+        Assert.Equal(Color.white, Line("Lines/LineG").CurrentColor);
         Assert.False(Play.Find("Lines/Gate").activeSelf);
     }
 
@@ -142,6 +177,17 @@ public class LinesTests
         block.localPosition -= new Vector3(0.02f, 0, 0);
         host.Do("wait 0.2");
         Assert.Same(Line("Lines/LineA2"), line.Source);
+    }
+
+    // A chained connector with no line to take from leaves its line unfed when its input joins.
+    [Fact]
+    public void ChainedConnectorWithoutASourceLineStaysUnfed()
+    {
+        var host = Play.Start("--scene", "lvl02").Do("wait 1");
+        Play.Find("Lines/Relay").GetComponent<ConnectorScript>().InputSourceLine = null;
+        Assert.DoesNotContain("Exception", host.Output("controller on", "look Lines/Turner", "wait 1.5", "swipe 1 0", "wait 3"));
+        Assert.True(Line("Lines/LineC").IsFilled());
+        Assert.Null(Line("Lines/Relay/LineD").Source);
     }
 
     // Level 12: the wheel's line feeds the output line while its end meets the output's start.

@@ -47,7 +47,7 @@ public class PathsTests
         Assert.False(switcher.canSwitch);
         Assert.True(Get<MovementPathScript>("SwitchPlatform").CanMove);
         float farthest = 0;
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < 31; i++)
         {
             host.Do("wait 0.1");
             farthest = Math.Max(farthest, At("ReversePlatform").z);
