@@ -3,10 +3,10 @@
  * menu buttons from it. The pointer is a Daydream controller wand when that scheme is active;
  * otherwise it is the head camera. Update re-reads the control scheme, poses the wand, sets
  * doInteraction from a click release and draws the hand laser. It then casts rays from
- * RaySourceTransform, from platformSourceTransform and finally from the camera. All of these casts
- * overwrite the shared Hit field. LastInteractiveObject and ButtonInView hold the hovered object
- * and button, so that every in-view or over-start call is later matched by its out-of-view or
- * over-end call.
+ * RaySourceTransform, from platformSourceTransform and finally from the camera. All but the
+ * camera cast overwrite the shared Hit field. LastInteractiveObject and ButtonInView hold the
+ * hovered object and button, so that every in-view or over-start call is later matched by its
+ * out-of-view or over-end call.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -127,8 +127,8 @@ public class DetectionComponent : MonoBehaviour
     ParticleSystemRenderer hitEffect;
 
     /// <summary>
-    /// Set when the platform ray or the camera ray hits anything. The next frame's laser drawing
-    /// reads it to end the line at Hit.point.
+    /// Set when the platform ray hits anything. The next frame's laser drawing reads it to end the
+    /// line at Hit.point.
     /// </summary>
     bool hitBlocked = false;
 
@@ -506,7 +506,7 @@ public class DetectionComponent : MonoBehaviour
                     if (FillBar != null && FillBarGO.activeInHierarchy)
                     {
                         TeleportPointScript teleporterGO = (HitedObject as TeleportPointScript);
-                        MovableBlockScript movableBlockGO = null;
+                        MovableBlockScript movableBlockGO = (HitedObject as MovableBlockScript);
                         if (teleporterGO != null)
                         {
                             // For a teleporter, the bar sits one unit above the collider's pivot
@@ -714,11 +714,13 @@ public class DetectionComponent : MonoBehaviour
         }
 
         ///////CHECK IF CAMERA HAS HIT ANYTHING IN CASE THE CONTROLLER IS DISABLED PROBLEMS
-        if (Physics.Raycast(CameraTransform.position, CameraTransform.forward, out Hit, DetectionMaxRange, ~cameraIgnoredLayers))
+        // The camera ray keeps its own hit, so the laser drawn next frame still ends where the
+        // platform ray hit, not where the head looks.
+        RaycastHit cameraHit;
+        if (Physics.Raycast(CameraTransform.position, CameraTransform.forward, out cameraHit, DetectionMaxRange, ~cameraIgnoredLayers))
         {
-            Debug.DrawLine(CameraTransform.position, Hit.point, Color.magenta);
-            InteractiveObject HitedObject = Hit.collider.GetComponent<InteractiveObject>();
-            hitBlocked = true;
+            Debug.DrawLine(CameraTransform.position, cameraHit.point, Color.magenta);
+            InteractiveObject HitedObject = cameraHit.collider.GetComponent<InteractiveObject>();
 
             if (HitedObject != null)
             {
@@ -733,7 +735,7 @@ public class DetectionComponent : MonoBehaviour
                     if (dist <= MaxDistanceToInteractWithTeleporter)
                     {
                         LastInteractiveObject = HitedObject;
-                        LastInteractiveObject.ObjectInView(Hit.point);
+                        LastInteractiveObject.ObjectInView(cameraHit.point);
                     }
                 }
                 else
@@ -754,16 +756,16 @@ public class DetectionComponent : MonoBehaviour
                             if (!LastInteractiveObject.IsInView)
                             {
                                 LastInteractiveObject = HitedObject;
-                                LastInteractiveObject.ObjectInView(Hit.point);
+                                LastInteractiveObject.ObjectInView(cameraHit.point);
                             }
-                            LastInteractiveObject.UpdateHitPosition(Hit.point);
+                            LastInteractiveObject.UpdateHitPosition(cameraHit.point);
                         }
                     }
                     else
                     {
                         LastInteractiveObject.ObjectOutOfView();
                         LastInteractiveObject = HitedObject;
-                        LastInteractiveObject.ObjectInView(Hit.point);
+                        LastInteractiveObject.ObjectInView(cameraHit.point);
                     }
                 }
             }

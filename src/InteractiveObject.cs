@@ -22,6 +22,7 @@ public class InteractiveObject : MonoBehaviour {
     public float MinTimeToInterract = 1f;
     public float ControllerMinTimeToInteract = 0.1f;
     public Vector3 HitPosition { get; protected set; }
+    protected Coroutine SuspensionCoroutine;
     protected bool mergeLineOnInteractionEnd = true;
     private List<MeshFilter> inputLinecl = new List<MeshFilter>();
     private List<MeshRenderer> inputLineMeshRenderer = new List<MeshRenderer>();
@@ -150,7 +151,7 @@ public class InteractiveObject : MonoBehaviour {
         if (IsInteractionSuspended)
         {
             IsInteractionSuspended = false;
-            StopCoroutine(SuspendInteractionCoroutine());
+            StopCoroutine(SuspensionCoroutine);
         }
 
     }

@@ -210,7 +210,7 @@ public class MovableBlockScript : InteractiveObject
 
 		if (Vector3.Distance(HitPosition, DetectionComponent.Instance.transform.position) > minDistance)
 		{
-			StartCoroutine(SuspendInteractionCoroutine());
+			SuspensionCoroutine = StartCoroutine(SuspendInteractionCoroutine());
 		}
 
 		if (CurrentSpeed > 0.25f)

@@ -41,7 +41,10 @@ public class UIButtonBase : MenuButtonScript
     {
         base.Start();
 
-        btnManager = GetComponent<UIButtonsManager>();
+        if (btnManager == null)
+        {
+            btnManager = GetComponent<UIButtonsManager>();
+        }
 
         if (ButtonCanvas == null)
         {
@@ -147,10 +150,11 @@ public class UIButtonBase : MenuButtonScript
             ButtonCanvas.sortingOrder = IsOverButton ? UIButtonsManager.Instance.HighlightedLayerOrder : UIButtonsManager.Instance.NormalButtonLayerOrder;
         }
 
-        // Default settings in case no btnManager was not found for this button
-        Vector3 DefualtZoomOffset = UIButtonsManager.Instance.ZoomOffset;
-        float DefaultDuration = IsOverButton ? UIButtonsManager.Instance.ZoomInTime : UIButtonsManager.Instance.ZoomOutTime;
-        float DefualtScaleRatio = UIButtonsManager.Instance.HighlightedScaleRatio;
+        // This button's own btnManager settings, or the global ones in case no btnManager was found
+        UIButtonsManager ZoomManager = btnManager != null ? btnManager : UIButtonsManager.Instance;
+        Vector3 DefualtZoomOffset = ZoomManager.ZoomOffset;
+        float DefaultDuration = IsOverButton ? ZoomManager.ZoomInTime : ZoomManager.ZoomOutTime;
+        float DefualtScaleRatio = ZoomManager.HighlightedScaleRatio;
 
         Vector3 StartPosition = transform.localPosition;		// Set as current position to handle the case of interruption.
         Vector3 TargetPosition = IsOverButton ? InitialPosition + DefualtZoomOffset : InitialPosition;

@@ -35,7 +35,7 @@ public class VRDebug : MonoBehaviour
 
             gearRemoteTxt.text = "Swipe is: " + InputsManager.Instance.CurrentSwipeDirection.x + " , " +
                                  InputsManager.Instance.CurrentSwipeDirection.y;
-            gearRemoteTxt.text = Camera.main.nearClipPlane.ToString();
+            gearRemoteTxt.text += "\n" + Camera.main.nearClipPlane.ToString();
         }
         else
         {

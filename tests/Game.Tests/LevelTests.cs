@@ -78,6 +78,18 @@ public class LevelTests
         Assert.Equal("Pad2", PlayerPlace);
     }
 
+    // J12: the controller's laser ends where its own ray hits, not where the head looks.
+    [Fact]
+    public void TheLaserEndsAtItsOwnHitNotAtTheGazePoint()
+    {
+        var host = Level("lvl03").Do("controller on");
+        // the laser's ray passes the wall's layer; the head's ray stops at the wall
+        Play.Find("Wall").layer = 8;
+        DetectionComponent.Instance.IgnoredLayers = 1 << 8;
+        host.Do("look Wall", "click 0.5");
+        Assert.Equal(Vector3.zero, Play.Find("DetectionLaser(Clone)/HitEffect").transform.position);
+    }
+
     // J20, J07: the app button pauses; resume puts the player back, quit asks, restart reloads, main menu leaves.
     [Fact]
     public void PauseMenuResumesAsksToQuitRestartsAndLeaves()

@@ -138,7 +138,7 @@ namespace VRStandardAssets.Examples
 
 		private void setNewState(StateType newState)
 		{
-			if (mState != newState)
+			if (mNextState != newState)
 			{
 				mNextState = newState;
 			}
