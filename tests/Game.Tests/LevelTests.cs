@@ -65,6 +65,13 @@ public class LevelTests
         host.Do("look Wall");
         Assert.False(Play.Find("GazeBlock/Outline").activeSelf);
 
+        // carried beyond the interaction distance under the gaze, the object is let go
+        host.Do("look GazeBlock", "wait 1.5");
+        Transform head = Camera.main.transform, block = Play.Find("GazeBlock").transform;
+        block.position = head.position + (block.position - head.position) * 4;
+        Assert.DoesNotContain("Exception", host.Output("wait 0.5"));
+        Assert.False(Play.Find("GazeBlock/Outline").activeSelf);
+
         host.Do("look TouchBlock", "wait 1.5");
         Assert.False(Play.Find("TouchBlock/Outline").activeSelf);
         host.Do("click");
