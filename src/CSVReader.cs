@@ -22,8 +22,10 @@ public class CSVReader : MonoBehaviour {
         t = Resources.Load<TextAsset>("CsvGameRangi");
         Debug.Log(t.text);
 
-        string d = t.text;
-        string[] x = d.Split(new string[] { ";", "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+        // The cells are written into JSON strings: carriage returns are dropped, backslashes and
+        // quotes escaped. An empty cell stays, so each value keeps its language column.
+        string d = t.text.Replace("\r", string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"").TrimEnd('\n');
+        string[] x = d.Split(new string[] { ";", "\n" }, System.StringSplitOptions.None);
 
         int LanguageCount = 0;
         bool IsFillingDone = false;
@@ -83,12 +85,14 @@ public class CSVReader : MonoBehaviour {
             valueStringIntController.Add(item, 0);
         }
 
+        int row = -1;
         foreach (var item in values) {
+            row++;
             foreach (var subItem in TutStrings.translationValues.tutoStrings) {
 
                 if (item.ToLower().Contains("HEADCONTROLLER".ToLower()) && item.ToLower().Contains(subItem.ToLower())) {
-                    valueStringHead.Add(values.IndexOf(item), subItem);
-                    valueStringIntHead[subItem] = values.IndexOf(item);
+                    valueStringHead[row] = subItem;
+                    valueStringIntHead[subItem] = row;
                 }
 
             }
@@ -96,8 +100,8 @@ public class CSVReader : MonoBehaviour {
             foreach (var subItem in TutStrings.translationValues.tutoStringsController) {
 
                 if (item.ToLower().Contains("HANDCONTROL".ToLower()) && item.ToLower().Contains(subItem.ToLower())) {
-                    valueStringController.Add(values.IndexOf(item), subItem);
-                    valueStringIntController[subItem] = values.IndexOf(item);
+                    valueStringController[row] = subItem;
+                    valueStringIntController[subItem] = row;
                 }
 
             }
@@ -175,8 +179,10 @@ public class CSVReader : MonoBehaviour {
 
         counter = 0;
         string padding4 = "\n\"gameValuesStandardTranslate\" : [";
+        int row = -1;
         foreach (var item in values) {
-            if (valueStringController.ContainsKey(values.IndexOf(item)) || valueStringHead.ContainsKey(values.IndexOf(item))) {
+            row++;
+            if (valueStringController.ContainsKey(row) || valueStringHead.ContainsKey(row)) {
                 continue;
             }
 

@@ -127,7 +127,7 @@ public class CutSceneSpawnersScript : MonoBehaviour
 
 	public IEnumerator TeleportPlayerBack (Transform previousSpawner)
 	{
-		yield return 0.2f;
+		yield return new WaitForSeconds(0.2f);
 		yield return WaitAlittleMore();
 		// Fade Out again
 		DetectionComponent.Instance.PlayEndFadeAnimation();

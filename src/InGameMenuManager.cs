@@ -244,8 +244,9 @@ public class InGameMenuManager : MonoBehaviour
             LastTelportPoint = MainCharacterBase.Instance.transform.parent.GetComponent<TeleportPointScript>();
             LastPlayerPositionBeforePause = MainCharacterBase.Instance.transform.position;
         }
-        else
+        else if (MainCharacterBase.Instance.transform.parent != PlayerPositionContainer)
         {
+            LastTelportPoint = null;
             LastPlayerPositionBeforePause = MainCharacterBase.Instance.transform.position;
         }        
         MainCharacterBase.Instance.transform.parent = PlayerPositionContainer;

@@ -118,11 +118,11 @@ public class InsideASphere : MonoBehaviour
             count++;
         }
 
-        // Every sphere that arrives while count is 11 or more raises the hand and starts the
+        // The first sphere that arrives while count is 11 or more raises the hand and starts the
         // ending coroutine.
         if (count >= 11)
         {
-            if (SceneManager.GetActiveScene().name.ToLower().Contains("demo"))
+            if (SceneManager.GetActiveScene().name.ToLower().Contains("demo") && !animEnd.GetBool("HandUp"))
             {
                 animEnd.SetBool("HandUp", true);
                 StartCoroutine(waitSec());

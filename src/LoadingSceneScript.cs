@@ -32,10 +32,10 @@ public class LoadingSceneScript : MonoBehaviour {
             RandomIndex = demoGongonsSetup.Count - 1;
         }
 
-        int RandomIndex_Audio = Random.Range(0, GongonsList.Count);
+        int RandomIndex_Audio = Random.Range(0, GongonAudioClipsList.Count);
 
         if (!isDemoScene) {
-            if (GongonsList == null || GongonsList.Count <= 0) {
+            if (demoGongonsSetup == null || demoGongonsSetup.Count <= 0) {
                 return;
             }
             demoGongonsSetup[RandomIndex].SetActive(true);

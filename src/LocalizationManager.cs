@@ -78,7 +78,7 @@ public enum EGameLanguage { ENGLISH, FRENCH, SPANISH, GERMAN, ITALIAN };
         if (LocalizationFile != null)
         {
             Debug.Log("Initialized");
-            m_TableArray = LocalizationFile.text.Split(new char[] { ';', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+            m_TableArray = LocalizationFile.text.TrimEnd('\n').Split(new char[] { ';', '\n' });
         }
     }
 

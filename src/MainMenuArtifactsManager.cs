@@ -277,7 +277,7 @@ public class MainMenuArtifactsManager : MenuManagerBase
     public IEnumerator SwitchArtifactsPositions(Transform CenteredArtifact, Transform SelectedArtifact)
     {
         Vector3 SelectedArtInitPos = SelectedArtifact.localPosition;
-        Vector3 CenteredInitScale = SelectedArtifact.localScale;
+        Vector3 CenteredInitScale = CenteredArtifact.localScale;
         Vector3 SelectedArtInitScale = SelectedArtifact.localScale;
 
         float Speed = 1f / SwitchPositionDuration;

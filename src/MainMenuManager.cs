@@ -109,7 +109,7 @@ public class MainMenuManager : MenuManagerBase
                 ActiveSectionButton.SetSelected(false);
                 yield return ActiveSectionButton.MenuManagerContainer.OnDeactivate();
 
-                yield return ScaleUpdate(ActiveSectionButton.MenuManagerContainer.transform, ActiveSectionButton.MenuManagerContainer.InitialScale, Vector3.zero, SectionScaleInDuration);
+                yield return ScaleUpdate(ActiveSectionButton.MenuManagerContainer.transform, ActiveSectionButton.MenuManagerContainer.InitialScale, Vector3.zero, SectionScaleOutDuration);
                 yield return (LogoAlphaUpdate(true));
                 ClearActiveSectionManager();
             }
@@ -121,7 +121,7 @@ public class MainMenuManager : MenuManagerBase
                     ClickedButton.SetSelected(true);
                     yield return ActiveSectionButton.MenuManagerContainer.OnDeactivate();
 
-                    yield return ScaleUpdate(ActiveSectionButton.MenuManagerContainer.transform, ActiveSectionButton.MenuManagerContainer.InitialScale, Vector3.zero, SectionScaleInDuration);
+                    yield return ScaleUpdate(ActiveSectionButton.MenuManagerContainer.transform, ActiveSectionButton.MenuManagerContainer.InitialScale, Vector3.zero, SectionScaleOutDuration);
                     ActiveSectionButton = ClickedButton;
                     if (PlayButtonSpacialCasesChecked())
                     {

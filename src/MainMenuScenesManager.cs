@@ -89,7 +89,7 @@ public class MainMenuScenesManager : MenuManagerBase
                             ScenesStaticLibrary.matchingIndexWithBuildIndex.Add(m_index, currIndex);
                         }
                         LevelSelectionButtonScript GeneratedButton = Instantiate(LevelSelectionButtonPrefab, ButtonContainer);
-                        IsButtonActive = (currIndex - 1) <= ReachedLevel ? true : false;
+                        IsButtonActive = currIndex <= ReachedLevel ? true : false;
                         ButtonSprite = IsButtonActive ? LevelSelectionButtonSpritesList[currIndex - 1].NormalSprite : LevelSelectionButtonSpritesList[currIndex - 1].GrayscaleSprite;
                         GeneratedButton.Initialize(currIndex, IsButtonActive, ButtonSprite, ArtifactsManager.Instance.GetLevelArtifactStatus(currIndex), m_index);
 

@@ -67,7 +67,7 @@ public static class TutStrings
         {
             if(key.text.ToLower().Contains(s.ToLower()))
             {
-                if(key.text.Length==s.Length || key.text.Length == key.text.Length+5 || key.text.Length == key.text.Length-5)
+                if(key.text.Length==s.Length || key.text.Length == s.Length+5 || key.text.Length == s.Length-5)
                 {
                     key.text = dicStrings[s];
                     foundInTutorial = true;

@@ -131,6 +131,15 @@ public class LevelTests
         Assert.True(Menu("Pause/Resume").transform.localPosition.z < 2.5f);
     }
 
+    // J20: away from the pads (the credits), opening the menu twice and resuming puts the player back where it stood.
+    [Fact]
+    public void ResumeAwayFromThePadsReturnsToThePlaceBeforeThePause()
+    {
+        Play.Start("--scene", "credits").Do("wait 2", "controller on", "app", "app", "look Resume", "click", "wait 1");
+        Assert.False(InGameMenuManager.GameIsPaused);
+        Assert.Equal(Vector3.zero, MainCharacterBase.Instance.transform.position);
+    }
+
     // J20: confirming quit leaves for the headset's home and the logo scene.
     [Fact]
     public void ConfirmedQuitOpensTheLogoScene()

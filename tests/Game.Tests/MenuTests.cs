@@ -75,7 +75,9 @@ public class MenuTests
     [Fact]
     public void LevelTilesFollowTheSaveAndOpenLevels()
     {
-        var host = Menu("ReachedLevelIndex=5", "FirstLevelFinished", "OldPlayer", "Artifact_ELEPHANT_PIECE_01").Do("look Menu/Play", "click", "wait 2");
+        var host = Menu("ReachedLevelIndex=5", "FirstLevelFinished", "OldPlayer", "Artifact_ELEPHANT_PIECE_01");
+        Assert.Equal("Level06Grey", Get<Image>("06").sprite.name); // built by the same rule before the section opens
+        host.Do("look Menu/Play", "click", "wait 2");
         Assert.Equal("Level05", Get<Image>("05").sprite.name);
         Assert.True(Play.Find("05").transform.Find("LevelNumber").gameObject.activeSelf);
         Assert.Equal("Level06Grey", Get<Image>("06").sprite.name);

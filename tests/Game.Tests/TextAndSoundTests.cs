@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using VRStandardAssets.Examples;
@@ -50,6 +52,28 @@ public class TextAndSoundTests
         Assert.Equal("Localization Error !", LocalizationManager.GetEntryText(0));
     }
 
+    // J27: an empty cell keeps every later entry in its own language.
+    [Fact]
+    public void AnEmptyCellKeepsTheLaterEntriesInTheirLanguage()
+    {
+        File.WriteAllText(Path.Combine(Application.dataPath, "Resources", "SheetWithGap.csv"), "PLAY;;JUGAR;SPIELEN;GIOCA\nOPTIONS;OPTIONS;OPCIONES;OPTIONEN;OPZIONI\n");
+        FieldInfo cache = typeof(LocalizationManager).GetField("m_LocalizationFile", BindingFlags.NonPublic | BindingFlags.Static);
+        try
+        {
+            LocalizationManager.LocalizationFileFullPath = "SheetWithGap";
+            cache.SetValue(null, null);
+            LocalizationManager.Initialize();
+            Application.systemLanguage = SystemLanguage.Spanish;
+            Assert.Equal("OPCIONES", LocalizationManager.GetEntryText(2));
+        }
+        finally
+        {
+            LocalizationManager.LocalizationFileFullPath = "LocalizationSheet";
+            cache.SetValue(null, null);
+            LocalizationManager.Initialize();
+        }
+    }
+
     // J28: tutorial texts show the head wording of the language, with the sizes of its script, also
     // with the Daydream controller, and the controller wording on GearVR; story and credits texts
     // show their translation.
@@ -80,6 +104,19 @@ public class TextAndSoundTests
         Assert.Equal(300, Get<Text>("ThanksText/Canvas/Thanks").resizeTextMaxSize);
         Run("story", "French").Do("wait 0.5");
         Assert.StartsWith("Écoute. Entends-tu le rythme ?", Get<Text>("Story/Text1").text);
+        TutStrings.initialized = false;
+    }
+
+    // J28: a tutorial text five characters longer than its key shows the key's wording too.
+    [Fact]
+    public void ATutorialTextFiveCharactersLongerThanItsKeyIsTranslated()
+    {
+        Application.systemLanguage = SystemLanguage.French;
+        TutStrings.TutStringsInit();
+        var text = new GameObject("Tip").AddComponent<Text>();
+        text.text = "FOCUS ON THE WARP HERE";
+        TutStrings.GetTranslationOf(text);
+        Assert.Equal("VISE LE PORTAIL ET CLIQUE POUR TE TÉLÉPORTER", text.text);
         TutStrings.initialized = false;
     }
 
@@ -137,5 +174,33 @@ public class TextAndSoundTests
         TutStrings.TutStringsInit();
         Assert.Equal("VISE LE PORTAIL ET CLIQUE POUR TE TÉLÉPORTER", TutStrings.dicStrings["FOCUS ON THE WARP"]);
         TutStrings.initialized = false;
+    }
+
+    // J30: a head row naming two keys, a plain row repeating a head row, an empty cell, quotes, a
+    // backslash and Windows line ends leave every value in its column and each file readable.
+    [Fact]
+    public void CsvReaderKeepsEachValueInItsColumn()
+    {
+        string resources = Path.Combine(Application.dataPath, "Resources"), csv = Path.Combine(resources, "CsvGameRangi.csv");
+        string original = File.ReadAllText(csv);
+        string[][] cells = original.TrimEnd('\n').Split('\n').Select(row => row.Split(';')).ToArray();
+        cells[1][0] += " YOU CAN TELEPORT";
+        cells[24][2] = cells[1][2];
+        cells[25][1] = "";
+        cells[19][1] += " \"Chúkwú\" \\o/";
+        try
+        {
+            File.WriteAllText(csv, string.Join("\r\n", cells.Select(row => string.Join(";", row))) + "\r\n");
+            Play.Start("--scene", "translations").Do("wait 0.1");
+            Func<string, TranslateJsonValues> read = language => JsonUtility.FromJson<TranslateJsonValues>(File.ReadAllText(Path.Combine(resources, language + ".json")));
+            Assert.Equal(cells[1][2], read("Spanish").gameValuesStandardTranslate[5]);
+            Assert.Equal(new[] { cells[19][1], "" }, new[] { read("French").gameValuesStandardTranslate[0], read("French").gameValuesStandardTranslate[6] });
+            Assert.Equal(cells[25][9], read("Chinese").gameValuesStandardTranslate[6]);
+        }
+        finally
+        {
+            File.WriteAllText(csv, original);
+            Play.Start("--scene", "translations").Do("wait 0.1");
+        }
     }
 }
