@@ -30,6 +30,7 @@ public class CamShake : MonoBehaviour
 
     public IEnumerator Shake(float time, float timeToWait)
     {
+        Vector3 start = transform.localPosition;
         for (float i = 0; i < time; i += 0.1f)
         {
             transform.position = new Vector3(transform.position.x + distanceToShake, 
@@ -37,6 +38,7 @@ public class CamShake : MonoBehaviour
             distanceToShake = distanceToShake * -1.0f;
             yield return new WaitForSeconds(timeToWait);
         }
+        transform.localPosition = start;
     }
     #endregion
 }

@@ -77,7 +77,7 @@ public class CustomOptimizationScript : MonoBehaviour
         {
 
             Gizmos.color = colors[i % colors.Length];
-            Gizmos.DrawWireCube(Surface.bounds.center, Surface.bounds.size);
+            if (Surface != null) { Gizmos.DrawWireCube(Surface.bounds.center, Surface.bounds.size); }
 
             i++;
         }

@@ -100,6 +100,8 @@ public class EnemyBehavior : MonoBehaviour
     [HideInInspector]
     public float t;
     bool turnCoroutineFinished = true;
+    Coroutine walkAudio;
+    Coroutine turnAudio;
     // Use this for initialization
     void Start()
     {
@@ -303,7 +305,7 @@ public class EnemyBehavior : MonoBehaviour
         }
         else if (!finishedRotating)
         {
-                StartCoroutine(TurnCharacter(timeToWait));
+                StartCoroutine(TurnCharacter(turnTime));
         }
         else if (!turnCoroutineFinished)
         {
@@ -358,7 +360,7 @@ public class EnemyBehavior : MonoBehaviour
 
         isCurrentlyTurning = true;
 
-        StartCoroutine(playAudioTurn());
+        turnAudio = StartCoroutine(playAudioTurn());
         anim.SetBool("Jump", true);
 
         yield return new WaitForSeconds(0.01f);
@@ -404,15 +406,16 @@ public class EnemyBehavior : MonoBehaviour
         isCurrentlyWalking = isWalking;
         if (isWalking)
         {
-            StartCoroutine(playAudioWalk());
+            walkAudio = StartCoroutine(playAudioWalk());
 
-            StopCoroutine(playAudioTurn());
+            if (turnAudio != null)
+                StopCoroutine(turnAudio);
             isCurrentlyTurning = false;
         }
         else
         {
-
-            StopCoroutine(playAudioWalk());
+            if (walkAudio != null)
+                StopCoroutine(walkAudio);
         }
 
     }

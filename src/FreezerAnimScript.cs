@@ -67,8 +67,8 @@ public class FreezerAnimScript : MonoBehaviour
         {
             item.SetActive(true);
         }
-
-
+        AS.enabled = true;
+        AS.Play();
     }
 
     void Update()

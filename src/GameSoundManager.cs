@@ -193,7 +193,7 @@ public class GameSoundManager : MonoBehaviour
 
     public void PlayBeginMoveRockSFX(AudioSource Source, bool StopLastClip = true)
     {
-        PlaySFX(GamePlaySFX.BeginMoveRock, Source, true);
+        PlaySFX(GamePlaySFX.BeginMoveRock, Source, StopLastClip);
     }
 
     public void PlayDoorOpenSFX(AudioSource Source, bool StopLastClip = true)

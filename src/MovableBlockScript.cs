@@ -428,6 +428,7 @@ public class MovableBlockScript : InteractiveObject
 		CurrentMoveDirection = Vector3.zero;
 		LastValidMoveDirection = Vector3.zero;
 		MoveTime = 0;
+		MovingStarted = false;
 	}
 
 	public void SetNewPathContainer(PathComponent NewPath)

@@ -497,4 +497,9 @@ public class MovingPlatform : MonoBehaviour
         mHolded = false;
         mTimer = 0f;
     }
+
+    void OnDestroy()
+    {
+        mVRInput.OnClick -= onClick;
+    }
 }

@@ -25,6 +25,8 @@ public class RotatingBlock : InteractiveObject {
 
     public bool CanMove;
 
+    private bool IsRotating;
+
     
 
     public override void Start () {
@@ -63,6 +65,7 @@ public class RotatingBlock : InteractiveObject {
 
     IEnumerator RotateBlock (float RotationDirection) {
 
+        IsRotating = true;
         float LerpAlpha = 0f;
 
         float LastRotationZ = BlockMesh.localEulerAngles.z;
@@ -79,6 +82,7 @@ public class RotatingBlock : InteractiveObject {
         }
 
         yield return new WaitForSeconds(WaitTimeBetweenEachRotation);
+        IsRotating = false;
         CanMove = true;
         
     }
@@ -89,7 +93,7 @@ public class RotatingBlock : InteractiveObject {
 
     public override void ObjectOutOfView () {
 
-        CanMove = true;
+        CanMove = !IsRotating;
         base.ObjectOutOfView ();
     }
 

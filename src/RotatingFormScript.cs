@@ -93,8 +93,9 @@ public class RotatingFormScript : MonoBehaviour
                 // Set flag to active in case of input
                 if (CurrentRotationDirection == ERotationDirection.Left || CurrentRotationDirection == ERotationDirection.Right)
                 {
-                    speed = Step / Mathf.Abs(CurrentAngle - LastAngle) * StepMovementDuration;
+                    speed = Step / Mathf.Abs(CurrentAngle - LastAngle) / StepMovementDuration;
 
+                    ActiveRotationDirection = CurrentRotationDirection;
                     TargetAngle = LastAngle;
                     LastAngle = CurrentAngle;
 

@@ -14,6 +14,7 @@ public class SoundController : MonoBehaviour
         if (col.gameObject.tag=="Activator")
         {
             PlayOneShot();
+            played = true;
         }
     }
 

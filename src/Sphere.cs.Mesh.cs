@@ -1,10 +1,10 @@
 /*
  * Builds a flat ribbon mesh from this object's children, read in hierarchy order as a row of
  * points. Each pair of neighbouring children becomes one quad. The quad's far edge is pushed along
- * each point's forward direction by that point's own width, or by MeshWidth when its width is
- * zero. refreshMesh rebuilds everything from scratch, so it can be rerun after points move. Start
- * runs it once, and Point.refreshMesh reaches it through the parent. Every child needs a Point
- * component, and this object needs a MeshFilter.
+ * each point's forward direction (in this object's space) by that point's own width, or by
+ * MeshWidth when its width is zero. refreshMesh rebuilds everything from scratch, so it can be
+ * rerun after points move. Start runs it once, and Point.refreshMesh reaches it through the parent.
+ * Every child needs a Point component, and this object needs a MeshFilter.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -67,11 +67,11 @@ public class MeshGen : MonoBehaviour
             // A width of exactly zero means no override and falls back to the shared MeshWidth.
             if (width == 0)
             {
-                mVertices.Add(mPoints[i + 1].transform.localPosition + mPoints[i + 1].transform.forward * MeshWidth);
+                mVertices.Add(mPoints[i + 1].transform.localPosition + mPoints[i + 1].transform.localRotation * Vector3.forward * MeshWidth);
             }
             else
             {
-                mVertices.Add(mPoints[i + 1].transform.localPosition + mPoints[i + 1].transform.forward * width);
+                mVertices.Add(mPoints[i + 1].transform.localPosition + mPoints[i + 1].transform.localRotation * Vector3.forward * width);
 
             }
 
@@ -79,11 +79,11 @@ public class MeshGen : MonoBehaviour
 
             if (width == 0)
             {
-                mVertices.Add(mPoints[i].transform.localPosition + mPoints[i].transform.forward * MeshWidth);
+                mVertices.Add(mPoints[i].transform.localPosition + mPoints[i].transform.localRotation * Vector3.forward * MeshWidth);
             }
             else
             {
-                mVertices.Add(mPoints[i].transform.localPosition + mPoints[i].transform.forward * width);
+                mVertices.Add(mPoints[i].transform.localPosition + mPoints[i].transform.localRotation * Vector3.forward * width);
 
             }
                    
@@ -93,8 +93,8 @@ public class MeshGen : MonoBehaviour
 
             mUVs.Add(new Vector2(0, 1));
             mUVs.Add(new Vector2(1, 1));
-            mUVs.Add(new Vector2(0, 0));
             mUVs.Add(new Vector2(1, 0));
+            mUVs.Add(new Vector2(0, 0));
 
             // Quads share no vertices, so each one advances the base index by its own four.
             mTriIndex += 4;

@@ -91,7 +91,7 @@ public class BlocksTests
     // J17: gazing off-centre turns the wheel by its step; swipes turn the switcher with its
     // platform and the target by 90 degrees; a lever swipe plays its sound and, at its clip's
     // event, fires its side's event once (the turning platform turns 50 degrees); E and R turn the
-    // debug object.
+    // debug object, and back.
     [Fact]
     public void GazeSwipesAndKeysTurnTheRotatingPieces()
     {
@@ -123,5 +123,13 @@ public class BlocksTests
         Assert.Equal(-45f, Angle("DebugForm", 2), 2);
         host.Do("key R", "wait 2", "key R", "wait 2");
         Assert.Equal(45f, Angle("DebugForm", 2), 2);
+        // R pressed while E's step runs turns it back to where it began
+        host.Do("key E 0.5", "key R 0.3", "wait 2");
+        Assert.Equal(45f, Angle("DebugForm", 2), 2);
+
+        // the wheel: looking away and back while it turns (0.5 s of dwell with the controller) starts no
+        // second turn
+        Play.Start("--scene", "lvl04").Do("controller on", "wait 2.5", "look Wheel", "wait 0.6", "look WheelEdge", "look Turner", "look WheelEdge", "wait 0.55", "look Wheel", "wait 2");
+        Assert.Equal(-72f, Angle("Wheel/Mesh", 2), 2);
     }
 }

@@ -112,6 +112,20 @@ public class PathsTests
         Assert.DoesNotContain("Exception", Level().Output("look Pads/Pad6", "wait 3", "look SawBlocker", "wait 2"));
     }
 
+    // J19: a creature switched off in the middle of its turn ends the half turn when switched on again.
+    [Fact]
+    public void CreatureSwitchedOffMidTurnEndsItsHalfTurn()
+    {
+        var host = Level();
+        Get<EnemyBehavior>("Creature").timeToWait = 1;
+        host.Do("wait 2.9");
+        Play.Find("Creature").SetActive(false);
+        host.Do("wait 0.1");
+        Play.Find("Creature").SetActive(true);
+        host.Do("wait 2");
+        Assert.Equal(180f, Play.Find("Creature").transform.eulerAngles.y, 0);
+    }
+
     // TriggerSpline: a left pull does nothing before the first right one; after it the movers run back.
     // MergedPiece counts the movers joining their places.
     [Fact]
@@ -157,8 +171,8 @@ public class PathsTests
         Assert.Equal(-12f, At("CutScenePlatform").x, 1);
     }
 
-    // J25: the set piece's boulder rolls through the sound zone; on Pad3 the zones hide scenery, swap
-    // rooms and meshes, and fire their event (the giant goes).
+    // J25: the set piece's boulder rolls through the sound zone, which sounds once; on Pad3 the zones
+    // hide scenery, swap rooms and meshes, and fire their event (the giant goes).
     [Fact]
     public void ZonesHideShowPlayAndFireWhenEntered()
     {
@@ -174,5 +188,9 @@ public class PathsTests
         Assert.True(Get<MeshRenderer>("FarWall").enabled);
         Assert.False(Get<MeshRenderer>("NearWall").enabled);
         Assert.False(Play.Find("Giant").activeSelf);
+
+        Play.Find("Boulder").transform.position = At("SoundZone"); // in again: no second sound
+        host.Do("wait 0.1");
+        Assert.Equal(1, Get<AudioSource>("SoundZone").oneShotCount);
     }
 }

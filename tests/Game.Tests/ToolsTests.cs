@@ -67,7 +67,8 @@ public class ToolsTests
         Assert.True(Play.Find("Unculled").GetComponent<MeshRenderer>().enabled);
     }
 
-    // Three points give two quads; a point's own width overrides the ribbon's.
+    // Three points give two quads, textured from the row (v 1) to the far edge (v 0); a point's own
+    // width overrides the ribbon's.
     [Fact]
     public void RibbonHasOneQuadPerPairOfPoints()
     {
@@ -77,6 +78,12 @@ public class ToolsTests
         Assert.Equal(new[] { 0, 1, 3, 1, 2, 3, 4, 5, 7, 5, 6, 7 }, mesh.triangles);
         Assert.Equal(new Vector3(1, 0, 0.5f), mesh.vertices[3 + 4]);
         Assert.Equal(new Vector3(2, 0.5f, 1), mesh.vertices[2 + 4]);
+        Assert.Equal(new[] { new Vector2(0, 1), new Vector2(1, 1), new Vector2(1, 0), new Vector2(0, 0) }, mesh.uv[4..]);
+
+        // the far edges keep to the ribbon's own space when it is turned
+        Play.Find("Ribbon").transform.rotation = Quaternion.Euler(0, 90, 0);
+        Play.Find("Ribbon").GetComponent<MeshGen>().refreshMesh();
+        Assert.True(mesh.vertices[3 + 4] == new Vector3(1, 0, 0.5f));
     }
 
     // The VR layer is on with one device manager across loads, the reticle canvas is on top, a pause recentres.
