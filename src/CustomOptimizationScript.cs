@@ -77,7 +77,10 @@ public class CustomOptimizationScript : MonoBehaviour
         {
 
             Gizmos.color = colors[i % colors.Length];
-            if (Surface != null) { Gizmos.DrawWireCube(Surface.bounds.center, Surface.bounds.size); }
+            if (Surface != null)
+            {
+                Gizmos.DrawWireCube(Surface.bounds.center, Surface.bounds.size);
+            }
 
             i++;
         }

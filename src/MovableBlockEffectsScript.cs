@@ -105,7 +105,10 @@ public class MovableBlockEffectsScript : MonoBehaviour
     private void Update()
     {
         // a frame without time (time scale zero) tells no velocity
-        if (Time.deltaTime <= 0f) { return; }
+        if (Time.deltaTime <= 0f)
+        {
+            return;
+        }
 
         RotationDelta = TempRotation - transform.eulerAngles;
         TempRotation = transform.eulerAngles;
