@@ -10,8 +10,8 @@ public class randomnessGonGonAnim : MonoBehaviour
     {
         foreach (Animator g in animGonGons)
         {
-            float GG = Random.Range(0.5f,1.5f);
-            g.speed = GG;
+            float Speed = Random.Range(0.5f,1.5f);
+            g.speed = Speed;
         }
 	}
 	
