@@ -13,7 +13,7 @@ public class AudioSourceAutoVolume : MonoBehaviour
             {
                 source.volume = SavingSystemStaticLibrary.CheckMusicVolumeSaveData();
             }
-            else if (AudioSourceType == default(ESoundType))
+            else if (AudioSourceType == ESoundType.NOISE)
             {
                 source.volume = SavingSystemStaticLibrary.CheckNoiseVolumeSaveData();
             }
