@@ -75,9 +75,9 @@ public class MainMenuManager : MenuManagerBase
     {
         StartCoroutine(ToggleActiveSequence(ClickedButton));
     }
-    public void SetActiveSectionManager(MenuManagerBase ClickedButton)
+    public void SetActiveSectionManager(MenuManagerBase SectionManager)
     {
-        SetActiveSectionManager(GetBlockButton(ClickedButton));
+        SetActiveSectionManager(GetBlockButton(SectionManager));
     }
     public void ColapseActiveSection()
     {
