@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class CSVReader : MonoBehaviour {
 
-    TextAsset t;
+    TextAsset csvFile;
     Dictionary<int, List<string>> languages = new Dictionary<int, List<string>>();
     Dictionary<int, string> languagesName = new Dictionary<int, string>();
 
@@ -19,50 +19,50 @@ public class CSVReader : MonoBehaviour {
 
     // Start is called before the first frame update
     void Start() {
-        t = Resources.Load<TextAsset>("CsvGameRangi");
-        Debug.Log(t.text);
+        csvFile = Resources.Load<TextAsset>("CsvGameRangi");
+        Debug.Log(csvFile.text);
 
         // The cells are written into JSON strings: carriage returns are dropped, backslashes and
         // quotes escaped. An empty cell stays, so each value keeps its language column.
-        string d = t.text.Replace("\r", string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"").TrimEnd('\n');
-        string[] x = d.Split(new string[] { ";", "\n" }, System.StringSplitOptions.None);
+        string csvText = csvFile.text.Replace("\r", string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"").TrimEnd('\n');
+        string[] cells = csvText.Split(new string[] { ";", "\n" }, System.StringSplitOptions.None);
 
         int LanguageCount = 0;
         bool IsFillingDone = false;
 
-        foreach (var itemX in x) {
+        foreach (var cell in cells) {
 
             LanguageCount++;
 
             if (IsFillingDone == false) {
                 if (IsFillingDone == false && LanguageCount <= 10) {
                     languages.Add(LanguageCount, new List<string>());
-                    languagesName.Add(LanguageCount, itemX);
+                    languagesName.Add(LanguageCount, cell);
                 }
                 else {
                     IsFillingDone = true;
                     LanguageCount = 1;
-                    languages[LanguageCount].Add(itemX);
+                    languages[LanguageCount].Add(cell);
                 }
             }
 
 
             else if (LanguageCount <= 10) {
-                languages[LanguageCount].Add(itemX);
+                languages[LanguageCount].Add(cell);
             }
 
             else {
                 LanguageCount = 1;
-                languages[LanguageCount].Add(itemX);
+                languages[LanguageCount].Add(cell);
             }
 
         }
 
 
-        foreach (var itemY in languages.Keys) {
-            Debug.Log(languagesName[itemY] + ": ");
-            foreach (var itemZ in languages[itemY]) {
-                Debug.Log(itemZ);
+        foreach (var language in languages.Keys) {
+            Debug.Log(languagesName[language] + ": ");
+            foreach (var value in languages[language]) {
+                Debug.Log(value);
             }
         }
 
@@ -138,47 +138,47 @@ public class CSVReader : MonoBehaviour {
 
         string header = "{\n\"tutoStrings\" : [\"FOCUS ON THE WARP\" ,\"YOU CAN TELEPORT\", \"TAP TO RELEASE\",\"FOCUS ON A BLOCK\",\"TO FLY\",\"ROTATE THE ARTIFACT\",\"HOLD THEN ROTATE THE BLOCK\",\"HOLD THEN ROTATE THE WHEEL\",\"HOLD THEN SHIFT\"] ,";
 
-        string padding = "\"tutoStringsHead\" : [";
+        string headArray = "\"tutoStringsHead\" : [";
         int counter = 0;
         foreach (var item in valueStringIntHead.Keys) {
             if (counter == 0) {
-                padding = padding + "\n\"" + values[valueStringIntHead[item]] + "\"";
+                headArray = headArray + "\n\"" + values[valueStringIntHead[item]] + "\"";
                 counter++;
                 continue;
             }
 
-            padding = padding + ",\n\"" + values[valueStringIntHead[item]] + "\"";
+            headArray = headArray + ",\n\"" + values[valueStringIntHead[item]] + "\"";
         }
-        padding = padding + "],";
+        headArray = headArray + "],";
 
         counter = 0;
-        string padding2 = "\"tutoStringsController\" : [";
+        string controllerArray = "\"tutoStringsController\" : [";
         foreach (var item in valueStringIntController.Keys) {
             if (counter == 0) {
-                padding2 = padding2 + "\n\"" + values[valueStringIntController[item]] + "\"";
+                controllerArray = controllerArray + "\n\"" + values[valueStringIntController[item]] + "\"";
                 counter++;
                 continue;
             }
 
-            padding2 = padding2 + ",\n\"" + values[valueStringIntController[item]] + "\"";
+            controllerArray = controllerArray + ",\n\"" + values[valueStringIntController[item]] + "\"";
         }
-        padding2 = padding2 + "],";
+        controllerArray = controllerArray + "],";
 
         counter = 0;
-        string padding3 = "\n\"gameValuesStandard\" : [";
+        string gameValuesArray = "\n\"gameValuesStandard\" : [";
         foreach (var item in gameValuesStandard) {
             if (counter == 0) {
-                padding3 = padding3 + "\n\"" + item + "\"";
+                gameValuesArray = gameValuesArray + "\n\"" + item + "\"";
                 counter++;
                 continue;
             }
 
-            padding3 = padding3 + ",\n\"" + item + "\"";
+            gameValuesArray = gameValuesArray + ",\n\"" + item + "\"";
         }
-        padding3 = padding3 + "],";
+        gameValuesArray = gameValuesArray + "],";
 
         counter = 0;
-        string padding4 = "\n\"gameValuesStandardTranslate\" : [";
+        string translatedValuesArray = "\n\"gameValuesStandardTranslate\" : [";
         int row = -1;
         foreach (var item in values) {
             row++;
@@ -187,20 +187,20 @@ public class CSVReader : MonoBehaviour {
             }
 
             if (counter == 0) {
-                padding4 = padding4 + "\n\"" + item + "\"";
+                translatedValuesArray = translatedValuesArray + "\n\"" + item + "\"";
                 counter++;
                 continue;
             }
 
-            padding4 = padding4 + ",\n\"" + item + "\"";
+            translatedValuesArray = translatedValuesArray + ",\n\"" + item + "\"";
         }
-        padding4 = padding4 + "]";
+        translatedValuesArray = translatedValuesArray + "]";
 
 
-        header = header + "\n" + padding2 + "\n" + padding + "\n" + padding3 + padding4 + "}";
+        header = header + "\n" + controllerArray + "\n" + headArray + "\n" + gameValuesArray + translatedValuesArray + "}";
 
-        Debug.Log(padding);
-        Debug.Log(padding2);
+        Debug.Log(headArray);
+        Debug.Log(controllerArray);
 
         File.WriteAllText(Application.dataPath + "/Resources/" + languageName.Replace("\r", string.Empty) + ".json", header);
     }
