@@ -392,7 +392,7 @@ public class ColoredLineComponent : ColorSourceComponent
 
         for (int x = 0; x < AlphaTexWidth; x++)
         {
-            float colorValue = ((float)AlphaTex.width * FillAmount);
+            float colorValue = AlphaTex.width * FillAmount;
             var rampColor = x <= colorValue ? filledColor : toFillColor;
 
             AlphaTex.SetPixel(x, 0, rampColor);
