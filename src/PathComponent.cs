@@ -82,8 +82,7 @@ public class PathComponent : MonoBehaviour
 
     public Vector3 GetSegementDirection(NodeComponent StartNode, NodeComponent EndNode, Space CoordinateSpace = Space.World)
     {
-        PathSegment seg = new PathSegment(StartNode, EndNode);
-        return GetSegementDirection(seg, CoordinateSpace);
+        return GetSegementDirection(new PathSegment(StartNode, EndNode), CoordinateSpace);
     }
 
     public Vector3 GetSegementDirection(SegmentCoordinates SegementCoord, Space CoordinateSpace = Space.World)
@@ -130,8 +129,7 @@ public class PathComponent : MonoBehaviour
 
     public Vector3 GetLastNodePosition(Space CoordinateSpace = Space.World)
     {
-        Vector3 Result = GetNodePosition(GetNodesCount() - 1, CoordinateSpace);
-        return Result;
+        return GetNodePosition(GetNodesCount() - 1, CoordinateSpace);
     }
 
     public int GetNodeIndex(NodeComponent TargetNode)
@@ -146,8 +144,7 @@ public class PathComponent : MonoBehaviour
 
     public void SetNodePosition(NodeComponent TargetNode, Vector3 WorldPosition)
     {
-        Vector3 NewPosition = transform.InverseTransformPoint(WorldPosition);
-        TargetNode.Position = NewPosition;
+        TargetNode.Position = transform.InverseTransformPoint(WorldPosition);
     }
 
     public void SnapObject()
