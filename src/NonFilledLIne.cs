@@ -80,24 +80,24 @@ public class NonFilledLine : MonoBehaviour
     }
 
 
-    public static void RemoveNonFilledLine(MeshFilter cl)
+    public static void RemoveNonFilledLine(MeshFilter lineMeshFilter)
     {
         if (!nfl.useMERGINGLINETOOL)
             return;
-        if (cl != null && meshFilters.Contains(cl))
+        if (lineMeshFilter != null && meshFilters.Contains(lineMeshFilter))
         {
-            meshFilters.Remove(cl);
+            meshFilters.Remove(lineMeshFilter);
             CreateMesh();
         }
     }
 
-    public static void AddNonFilledLine(MeshFilter cl)
+    public static void AddNonFilledLine(MeshFilter lineMeshFilter)
     {
         if (!nfl.useMERGINGLINETOOL)
             return;
-        if (cl != null && !meshFilters.Contains(cl))
+        if (lineMeshFilter != null && !meshFilters.Contains(lineMeshFilter))
         {
-            meshFilters.Add(cl);
+            meshFilters.Add(lineMeshFilter);
             CreateMesh();
         }
     }
@@ -116,18 +116,18 @@ public class NonFilledLine : MonoBehaviour
 
         int i = 0;
 
-        CombineInstance[] arrC = new CombineInstance[meshFilters.Count];
+        CombineInstance[] combine = new CombineInstance[meshFilters.Count];
 
         while (i < meshFilters.Count)
         {
-            arrC[i].mesh = meshFilters[i].sharedMesh;
-            arrC[i].transform = meshFilters[i].transform.localToWorldMatrix;
+            combine[i].mesh = meshFilters[i].sharedMesh;
+            combine[i].transform = meshFilters[i].transform.localToWorldMatrix;
             i++;
         }
 
         Destroy(obj.GetComponent<MeshFilter>().sharedMesh);
         obj.GetComponent<MeshFilter>().mesh = new Mesh();
-        obj.GetComponent<MeshFilter>().mesh.CombineMeshes(arrC);
+        obj.GetComponent<MeshFilter>().mesh.CombineMeshes(combine);
         obj.GetComponent<MeshRenderer>().sharedMaterial = nfl.mat;
         foreach (var mf in meshFilters)
         {
