@@ -31,7 +31,7 @@ public class VRDebug : MonoBehaviour
         DebugText.text = Camera.main.nearClipPlane.ToString();
         if (GvrController.State == GvrConnectionState.Connected)
         {
-            var angularVelocity = GvrController.Orientation;
+            var orientation = GvrController.Orientation;
 
             gearRemoteTxt.text = "Swipe is: " + InputsManager.Instance.CurrentSwipeDirection.x + " , " +
                                  InputsManager.Instance.CurrentSwipeDirection.y;
