@@ -103,8 +103,7 @@ public class UISliderButton : UIButtonBase
     {
         Vector3 SliderVector = SliderEnd.localPosition - SliderStart.localPosition;
         float DotPosition = Vector3.Dot(WorldPosition - SliderStart.localPosition, SliderVector);
-        float SliderValue = DotPosition / SliderVector.sqrMagnitude;
-        return SliderValue;
+        return DotPosition / SliderVector.sqrMagnitude;
     }
 
     public void SetSliderValue(float NewValue)
@@ -123,7 +122,6 @@ public class UISliderButton : UIButtonBase
 
     public void SetSliderHandlePosition(Vector3 NewPosition)
     {
-		float NewValue = GetNearestValueFromWorldPosition(NewPosition);
-        SetSliderValue(NewValue);
+        SetSliderValue(GetNearestValueFromWorldPosition(NewPosition));
     }
 }
