@@ -44,9 +44,7 @@ public class InteractiveObject : MonoBehaviour {
         UpdateOutlineColor(true);
         SetOulineActive(false);
 
-        ConnectorScript[] att = GetComponents<ConnectorScript>();
-
-        foreach (ConnectorScript connector in att)
+        foreach (ConnectorScript connector in GetComponents<ConnectorScript>())
         {
             if (connector.InputLine != null)
                 if (connector.InputLine.useNFL == true)
