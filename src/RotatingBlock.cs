@@ -21,7 +21,7 @@ public class RotatingBlock : InteractiveObject {
 
     public int AnglesCount = 5;
 
-    private float UpdateRate;
+    private float RotationTime;
 
     public bool CanMove;
 
@@ -53,7 +53,7 @@ public class RotatingBlock : InteractiveObject {
                 float directionFactor = Vector3.Dot(transform.right, HitPosition - transform.position);
                 directionFactor = -Mathf.Sign(directionFactor);
 
-                UpdateRate = Mathf.Lerp(MaxRotationTime, MinRotationTime, RatioToRadius);
+                RotationTime = Mathf.Lerp(MaxRotationTime, MinRotationTime, RatioToRadius);
 
                 StartCoroutine("RotateBlock", directionFactor);
 
@@ -73,7 +73,7 @@ public class RotatingBlock : InteractiveObject {
 
         while (LerpAlpha < 1f)
         {
-            LerpAlpha += Time.deltaTime / UpdateRate;
+            LerpAlpha += Time.deltaTime / RotationTime;
 
             float NewRotationZ = Mathf.Lerp(LastRotationZ, NextRotationZ, LerpAlpha);
             BlockMesh.localEulerAngles = new Vector3(BlockMesh.localEulerAngles.x, BlockMesh.localEulerAngles.y, NewRotationZ);

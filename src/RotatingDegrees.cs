@@ -10,15 +10,15 @@ public class RotatingDegrees : MonoBehaviour
     public bool rotate = false;
     public int degrees = 90;
     bool finishedRotating = true;
-    int i = 0;
-    int j;
+    int positiveStepsDone = 0;
+    int negativeStepsLeft;
     Vector3 startVec;
 
     // Use this for initialization
     void Start()
     {
         startVec = currVec;
-        j = degrees;
+        negativeStepsLeft = degrees;
     }
 
     // Update is called once per frame
@@ -28,7 +28,7 @@ public class RotatingDegrees : MonoBehaviour
         {
             return;
         }
-        if (rotate && i < degrees && AxisRotation() > 0 && j == degrees)
+        if (rotate && positiveStepsDone < degrees && AxisRotation() > 0 && negativeStepsLeft == degrees)
         {
             finishedRotating = false;
             if (invert)
@@ -39,14 +39,14 @@ public class RotatingDegrees : MonoBehaviour
             {
                 transform.Rotate(currVec);
             }
-            i++;
-            if (i == degrees)
+            positiveStepsDone++;
+            if (positiveStepsDone == degrees)
             {
                 finishedRotating = true;
             }
         }
 
-        else if (rotate && i > 0 && AxisRotation() < 0 && j == degrees)
+        else if (rotate && positiveStepsDone > 0 && AxisRotation() < 0 && negativeStepsLeft == degrees)
         {
             if (invert)
             {
@@ -56,8 +56,8 @@ public class RotatingDegrees : MonoBehaviour
             {
                 transform.Rotate(currVec);
             }
-            i--;
-            if (i == 0)
+            positiveStepsDone--;
+            if (positiveStepsDone == 0)
             {
 
                 finishedRotating = true;
@@ -66,10 +66,10 @@ public class RotatingDegrees : MonoBehaviour
         else if (finishedRotating && AxisRotation() > 0)
         {
             rotate = false;
-            i = 0;
+            positiveStepsDone = 0;
         }
 
-        else if (rotate && j > 0 && AxisRotation() < 0 && i == 0)
+        else if (rotate && negativeStepsLeft > 0 && AxisRotation() < 0 && positiveStepsDone == 0)
         {
             finishedRotating = false;
             if (invert)
@@ -80,13 +80,13 @@ public class RotatingDegrees : MonoBehaviour
             {
                 transform.Rotate(currVec);
             }
-            j--;
-            if (j == 0)
+            negativeStepsLeft--;
+            if (negativeStepsLeft == 0)
             {
                 finishedRotating = true;
             }
         }
-        else if (rotate && j < degrees && AxisRotation() > 0 && i == 0)
+        else if (rotate && negativeStepsLeft < degrees && AxisRotation() > 0 && positiveStepsDone == 0)
         {
             if (invert)
             {
@@ -96,8 +96,8 @@ public class RotatingDegrees : MonoBehaviour
             {
                 transform.Rotate(currVec);
             }
-            j++;
-            if (j == degrees)
+            negativeStepsLeft++;
+            if (negativeStepsLeft == degrees)
             {
                 finishedRotating = true;
             }
@@ -105,7 +105,7 @@ public class RotatingDegrees : MonoBehaviour
         else if (finishedRotating && AxisRotation() < 0)
         {
             rotate = false;
-            j = degrees;
+            negativeStepsLeft = degrees;
         }
     }
 

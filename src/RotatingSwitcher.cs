@@ -15,7 +15,7 @@ public class RotatingSwitcher : InteractiveObject
     public GameObject rotateObj;
     //needed in case we have a button that'll set it in a way that it won't move into a direction that it shouldn't
     public List<RotatingDegrees> rotatingDegreesPlatform;
-    private RotatingDegrees r;
+    private RotatingDegrees rotatingDegrees;
     private BoxCollider ExtraBoxCollider;
     private Vector3 InitialSize;
     Vector3 CenterPosition;
@@ -33,7 +33,7 @@ public class RotatingSwitcher : InteractiveObject
         t = go.transform;
         t.localScale = Vector3.one;
 
-        r = rotateObj.AddComponent<RotatingDegrees>();
+        rotatingDegrees = rotateObj.AddComponent<RotatingDegrees>();
 
         ExtraBoxCollider = this.gameObject.AddComponent<BoxCollider>();
         InitialSize = GetComponent<BoxCollider>().size;
@@ -56,9 +56,9 @@ public class RotatingSwitcher : InteractiveObject
                 if (Mathf.Abs(xDiff) >= 0.15f)
                 {
                     int invert = (int)Mathf.Sign(xDiff);
-                    r.SetVec(-invert);
+                    rotatingDegrees.SetVec(-invert);
                     RotatePlatformsList(invert);
-                    r.rotate = true;
+                    rotatingDegrees.rotate = true;
                 }
             }
         }
@@ -71,9 +71,9 @@ public class RotatingSwitcher : InteractiveObject
                 if (Mathf.Abs(xDiff) >= 0.15f)
                 {
                     int invert = (int)Mathf.Sign(xDiff);
-                    r.SetVec(-invert);
+                    rotatingDegrees.SetVec(-invert);
                     RotatePlatformsList(invert);
-                    r.rotate = true;
+                    rotatingDegrees.rotate = true;
                 }
             }
 

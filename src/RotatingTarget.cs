@@ -11,7 +11,7 @@ public class RotatingTarget : InteractiveObject
     public GameObject interactifObj;
     private bool isHolded;
     public GameObject rotateObj;
-    private RotatingDegrees r;
+    private RotatingDegrees rotatingDegrees;
     float lastPosX;
     private BoxCollider ExtraBoxCollider;
     private Vector3 InitialSize;
@@ -37,7 +37,7 @@ public class RotatingTarget : InteractiveObject
         t = go.transform;
         t.localScale = Vector3.one;
 
-        r = rotateObj.AddComponent<RotatingDegrees>();
+        rotatingDegrees = rotateObj.AddComponent<RotatingDegrees>();
 
         ExtraBoxCollider = this.gameObject.AddComponent<BoxCollider>();
         InitialSize = GetComponent<BoxCollider>().size;
@@ -54,7 +54,7 @@ public class RotatingTarget : InteractiveObject
     public override void Update()
     {
         base.Update();
-        if (needMerge && !IsInUse && !r.rotate)
+        if (needMerge && !IsInUse && !rotatingDegrees.rotate)
         {
             needMerge = false;
             MergeLines();
@@ -76,8 +76,8 @@ public class RotatingTarget : InteractiveObject
                     if (Mathf.Abs(xDiff) >= 0.3f)
                     {
                         int invert = -(int)Mathf.Sign(xDiff) * inverser;
-                        r.SetVec(-invert);
-                        r.rotate = true;
+                        rotatingDegrees.SetVec(-invert);
+                        rotatingDegrees.rotate = true;
                     }
                 }
             }
@@ -90,8 +90,8 @@ public class RotatingTarget : InteractiveObject
                     if (Mathf.Abs(xDiff) >= 0.3f)
                     {
                         int invert = -(int)Mathf.Sign(xDiff) * inverser;
-                        r.SetVec(-invert);
-                        r.rotate = true;
+                        rotatingDegrees.SetVec(-invert);
+                        rotatingDegrees.rotate = true;
                     }
                 }
 
