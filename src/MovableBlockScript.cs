@@ -765,8 +765,8 @@ public class MovableBlockScript : InteractiveObject
 	/// </summary>
 	Vector3 GetLocalPositionAtSegment(PathSegment Seg, Vector3 StartPos, Vector3 HitPos)
 	{
-		Vector3 test = HitPos;
-		PathUtils.ProjectLookOnSegment(ref test, Seg, DetectionComponent.Instance.transform.forward, PathComponentContainer);
+		Vector3 ProjectedHitPos = HitPos;
+		PathUtils.ProjectLookOnSegment(ref ProjectedHitPos, Seg, DetectionComponent.Instance.transform.forward, PathComponentContainer);
 		Vector3 SegmentDirection = PathComponentContainer.GetSegementDirection(Seg, Space.World);
 		Matrix4x4 M = new Matrix4x4();
 		M.SetTRS(StartPos, Quaternion.LookRotation(SegmentDirection), Vector3.one);

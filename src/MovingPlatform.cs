@@ -434,13 +434,13 @@ public class MovingPlatform : MonoBehaviour
     {
         rayPosition = Vector3.zero;/// to avoid warning
         Vector3 pointOnRay;
-        Vector3 line;
+        Vector3 pointOnSegment;
 
-        bool intersection = Math3d.ClosestPointsOnTwoLines(out pointOnRay, out line, mRayPtfObj.transform.position, mRayPtfObj.transform.forward, mSegmentsList[segmentIndex].Start.transform.position, mSegmentsList[segmentIndex].Direction);        
+        bool intersection = Math3d.ClosestPointsOnTwoLines(out pointOnRay, out pointOnSegment, mRayPtfObj.transform.position, mRayPtfObj.transform.forward, mSegmentsList[segmentIndex].Start.transform.position, mSegmentsList[segmentIndex].Direction);        
 
         if(intersection)
         {
-            rayPosition = line;//get the opposite intersection in case it is intersected
+            rayPosition = pointOnSegment;//get the opposite intersection in case it is intersected
         }
 
         return intersection;

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class ShowNextObjects : MonoBehaviour
 {
     public List<GameObject> GOToShow;
-    private int i = 0;
+    private int nextIndex = 0;
     public Text t;
     public List<MonoBehaviour> scriptsToDisable;
     void Start ()
@@ -27,7 +27,7 @@ public class ShowNextObjects : MonoBehaviour
         foreach(GameObject go in GOToShow)
         {
             go.SetActive(false);
-            i = 0;
+            nextIndex = 0;
         }
     }
 
@@ -38,17 +38,17 @@ public class ShowNextObjects : MonoBehaviour
             // Each click hides all objects and shows the next one; after the last, a click shows
             // all and resets. With three objects, clicks one to three show each alone, click four
             // shows all, click five shows the first again.
-            if (i < GOToShow.Count)
+            if (nextIndex < GOToShow.Count)
             {
                 hideGameObjects();
-                GOToShow[i].SetActive(true);
+                GOToShow[nextIndex].SetActive(true);
                 if(t!=null)
-                    t.text = GOToShow[i].name;
-                i++;
+                    t.text = GOToShow[nextIndex].name;
+                nextIndex++;
             }
             else
             {
-                i = 0;
+                nextIndex = 0;
                 foreach(GameObject go in GOToShow)
                 {
                     go.SetActive(true);
