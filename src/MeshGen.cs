@@ -100,9 +100,7 @@ public class MeshGen : MonoBehaviour
             mTriIndex += 4;
         }
 
-        MeshFilter myMesh = GetComponent<MeshFilter>();
-
-        Mesh mesh = myMesh.mesh;
+        Mesh mesh = GetComponent<MeshFilter>().mesh;
         // Clearing first keeps old triangle indices from pointing past the end of a shorter new
         // vertex array.
         mesh.Clear();

@@ -49,8 +49,7 @@ public class RotatingSwitcher : InteractiveObject
         base.OnUpdate();
         if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.DAYDREAM)
         {
-            bool cond = GvrController.IsTouching;
-            if (cond)
+            if (GvrController.IsTouching)
             {
                 float xDiff = InputsManager.Instance.CurrentSwipeDirection.x;
                 if (Mathf.Abs(xDiff) >= 0.15f)
@@ -64,8 +63,7 @@ public class RotatingSwitcher : InteractiveObject
         }
         else
         {
-            bool cond = GvrController.IsTouching;
-            if (cond)
+            if (GvrController.IsTouching)
             {
                 float xDiff = InputsManager.Instance.CurrentSwipeDirection.x;
                 if (Mathf.Abs(xDiff) >= 0.15f)

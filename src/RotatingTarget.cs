@@ -69,8 +69,7 @@ public class RotatingTarget : InteractiveObject
             base.OnUpdate();
             if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.DAYDREAM)
             {
-                bool cond = GvrController.IsTouching;
-                if (cond)
+                if (GvrController.IsTouching)
                 {
                     float xDiff = InputsManager.Instance.CurrentSwipeDirection.x;
                     if (Mathf.Abs(xDiff) >= 0.3f)
@@ -83,8 +82,7 @@ public class RotatingTarget : InteractiveObject
             }
             else
             {
-                bool cond = GvrController.IsTouching;
-                if (cond)
+                if (GvrController.IsTouching)
                 {
                     float xDiff = InputsManager.Instance.CurrentSwipeDirection.x;
                     if (Mathf.Abs(xDiff) >= 0.3f)
@@ -116,8 +114,7 @@ public class RotatingTarget : InteractiveObject
             inverser = -1;
         }
 
-        Vector3 localHitPos = t.transform.InverseTransformPoint(HitPosition);
-        initialPosX = localHitPos.x;
+        initialPosX = t.transform.InverseTransformPoint(HitPosition).x;
 
 
         isHolded = true;

@@ -68,9 +68,7 @@ public class Switcher : InteractiveObject {
 
             if (PlatformDetector.Instance.currentControlScheme == EOControlScheme.DAYDREAM)
             {
-                bool IsTouching = GvrController.IsTouching;
-
-                if (IsTouching)
+                if (GvrController.IsTouching)
                 {
                     float CurrentTouchInXDirection = InputsManager.Instance.CurrentSwipeDirection.x;
 
@@ -92,9 +90,7 @@ public class Switcher : InteractiveObject {
             }
             else
             {
-                bool isTouching = GvrController.IsTouching;
-
-                if (isTouching)
+                if (GvrController.IsTouching)
                 {
                     float CurrentTouchInXDirection = InputsManager.Instance.CurrentSwipeDirection.x;
 
@@ -178,8 +174,7 @@ public class Switcher : InteractiveObject {
 
 
 
-        Vector3 temp = t.transform.InverseTransformPoint(HitPosition);
-        initialPosX = temp.x;
+        initialPosX = t.transform.InverseTransformPoint(HitPosition).x;
 
         isHolded = true;
     }
